@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class CameraTurbine : AircraftCamera {
+
+	public override void init () {
+        if(alreadyInited()){
+            return;
+        }
+	}
+
+	public override void enable(){
+		TGGameCamera.isCameraPassanger = true;
+	}
+
+	public override void disable(){
+		TGGameCamera.isCameraPassanger = false;
+	}
+
+}

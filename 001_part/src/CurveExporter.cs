@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CurveExporter : MonoBehaviour 
+{
+public AnimationCurve[] curves; 
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class FSDestroyAfterTime : MonoBehaviour {
+
+    // Use this for initialization
+    void Start()
+    {
+        Destroy(this.gameObject, 5);
+    }
+}

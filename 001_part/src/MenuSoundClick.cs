@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MenuSoundClick : MonoBehaviour
+{
+	public void playSoundGaveta()
+	{
+		HUDClickSound.playClickGaveta ();
+	}
+}

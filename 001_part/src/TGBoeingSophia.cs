@@ -1,0 +1,7 @@
+public class TGBoeingSophia : TGWingAnimated
+{
+	
+	public override void Off(){ }
+	
+	public override void On(){ }
+}

@@ -1,0 +1,12 @@
+public class TGConcordeExtra : TGExtra
+{
+	public override void initExtra() {}
+
+	public override void Off()
+	{
+	}
+
+	public override void On()
+	{
+	}
+}

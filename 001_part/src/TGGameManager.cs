@@ -1,0 +1,686 @@
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TGGameManager : MonoBehaviour
+{
+	public static string cityName = null;
+
+	public static Dictionary<string, CityPosition> cityPositions;
+
+	public static TGGameManager Instance;
+
+	public static bool isFsMission;
+
+	public static bool isTutorial;
+
+	public static Vector3 toAirport;
+
+	public TGCityBuildingsSpawner cityBuildingsSpawner;
+
+	[HideInInspector]
+	public Vector3 worldOffset;
+
+	[HideInInspector]
+	public Transform worldTransform;
+
+	private const float maxWorldPos = 10000f;
+
+	private const float minWorldPos = -10000f;
+
+	private Vector3 fromAirport;
+
+	private Vector3 fromAirportOriginal;
+
+	private TGMinimapController MinimapController;
+
+	private SaveAndLoadGame saveAndLoad;
+
+	private Vector3 toAirportOriginal;
+
+	public static FlightMission selectedMission;
+
+	[HideInInspector]
+	public float FlightHours;
+
+	public GameObject waypointObject;
+
+	private RectTransform waypointsParent;
+
+	[HideInInspector]
+	public List<GameObject> waypointsToPass;
+
+	[HideInInspector]
+	public int totalWaypoints;
+
+	private SetaPointToMission hudArrow;
+
+	public Sprite planeIconSprite;
+
+	public static string FSMissionDescription;
+
+	private int spawnBuildingSkip;
+
+	private GameObject airplaneIcon;
+
+	private GPSMissionsManager gpsManager;
+
+	private float worldX;
+
+	private float worldY;
+
+	private RectTransform airplaneIconRectT;
+
+	public class CityPosition
+	{
+		public float bottomDegrees;
+
+		public float leftDegrees;
+
+		public float rightDegrees;
+
+		public float topDegrees;
+	}
+
+	public static string GetFlightHour()
+	{
+		return GetFormattedTime(Instance.FlightHours);
+	}
+
+	public static string GetFormattedTime(float totaltime, bool remove0Hour = false)
+	{
+		float num = Mathf.Floor(totaltime);
+		float num2 = totaltime - num;
+		float num3 = num2 * 60f;
+		if (num == 0.0 && num3 < 1.0)
+		{
+			return "00m" + ((int)(totaltime * 3600f)).ToString("D2") + "s";
+		}
+		if (remove0Hour && (int)num == 0)
+		{
+			return ((int)num3).ToString("D2") + "m";
+		}
+		return ((int)num).ToString("D2") + "h" + ((int)num3).ToString("D2") + "m";
+	}
+
+	private void Start()
+	{
+		FlightHours = 0f;
+		spawnBuildingSkip = 0;
+		if (UnityEngine.Object.FindObjectOfType<TutorialConfigSet>() != null)
+		{
+			UnityEngine.Object.FindObjectOfType<TutorialConfigSet>().Initialize();
+		}
+		InitializeCityPositions();
+		worldOffset = Vector3.zero;
+		cityName = PlayerPrefs.GetString("SELECTED_MISSION_CITY").ToLower().Replace(" ", string.Empty);
+		string text = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
+		string text2 = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
+		if (text == "INAIR")
+		{
+			text = text2;
+		}
+		if (text2 == "INAIR")
+		{
+			text2 = text;
+		}
+		Instance = this;
+		cityBuildingsSpawner = new TGCityBuildingsSpawner();
+		GameObject gameObject = UnityEngine.Resources.Load<GameObject>("Terrain/World/" + cityName + "/" + cityName);
+		cityName = gameObject.name;
+		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
+		worldTransform = gameObject2.transform;
+		LoadMonument();
+		GameObject gameObject3 = GameObject.Find(text);
+		AirportData component = gameObject3.GetComponent<AirportData>();
+		int num = -1;
+		string @string = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
+		for (int i = 0; i < component.Names.Length; i++)
+		{
+			if (component.Names[i].Replace("Runway_" + text + "_", string.Empty).Replace("_Threshold", string.Empty) == @string)
+			{
+				num = i;
+				break;
+			}
+		}
+		if (num == -1)
+		{
+			Debug.LogError(@string);
+			num = UnityEngine.Random.Range(0, component.Positions.Length);
+			return;
+		}
+		GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
+		waypointsParent = gameObject4.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
+		string string2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
+		GameObject original = Resources.Load<GameObject>(string2);
+		GameObject gameObject5 = UnityEngine.Object.Instantiate(original);
+		TGAircraft component2 = gameObject5.GetComponent<TGAircraft>();
+		component2.init();
+		HUDReferenceToDisables component3 = gameObject4.GetComponent<HUDReferenceToDisables>();
+		component3.hudFadeOut.gameObject.SetActive(true);
+		isFsMission = PlayerPrefs.GetInt("IsFSMission") == 1;
+		if (!isFsMission)
+		{
+			gameObject5.transform.position = component.Positions[num];
+			gameObject5.transform.rotation = component.Rotations[num];
+			gameObject5.transform.Rotate(0f, 90f, 0f, Space.Self);
+		}
+		GameObject gameObject6 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AirplaneSpawners"));
+		gameObject6.transform.SetParent(gameObject5.transform, false);
+		GameObject gameObject7 = GameObject.Find(text2);
+		AirportData component4 = gameObject7.GetComponent<AirportData>();
+		int num2 = -1;
+		string string3 = PlayerPrefs.GetString("SELECTED_MISSION_TO_RUNWAY_NUMBER");
+		for (int j = 0; j < component4.Names.Length; j++)
+		{
+			if (component4.Names[j].Replace("Runway_" + text2 + "_", string.Empty).Replace("_Threshold", string.Empty) == string3)
+			{
+				num2 = j;
+				break;
+			}
+		}
+		TGAircraftFacade.missionStartingAirport = text;
+		TGAircraftFacade.missionEndingAirport = text2;
+		GameObject.Find(TGAircraftFacade.missionEndingAirport).tag = "DESTINATIONAIRPORT";
+		if (num2 == -1)
+		{
+			Debug.LogError(string3);
+			num2 = UnityEngine.Random.Range(0, component4.Positions.Length);
+			return;
+		}
+		TGLandingHelper tGLandingHelper = UnityEngine.Object.FindObjectOfType<TGLandingHelper>();
+		tGLandingHelper.thresholdLandingPosition = component4.Positions[num2];
+		tGLandingHelper.thresholdLandingRotation = component4.Rotations[num2];
+		tGLandingHelper.InitHelper();
+		toAirport = tGLandingHelper.thresholdLandingPosition;
+		toAirportOriginal = toAirport;
+		fromAirport = component.Positions[num];
+		fromAirportOriginal = fromAirport;
+		MinimapController = UnityEngine.Object.FindObjectOfType<TGMinimapController>();
+		MinimapController.Initialize(gameObject7, cityName);
+		TGAircraftCreator tGAircraftCreator = UnityEngine.Object.FindObjectOfType<TGAircraftCreator>();
+		string path = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE");
+		string path2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY");
+		Material mat = Resources.Load(path) as Material;
+		Material mat2 = Resources.Load(path2) as Material;
+		tGAircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material = mat;
+		tGAircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>().material = mat2;
+		mat2.SetFloat("_ShadowIntensity", 0.15f);
+		Transform transform = GameObject.Find("LandingHelper").transform;
+		transform.SetParent(worldTransform, true);
+		TGAircraftInfo aircraftInfo = UnityEngine.Object.FindObjectOfType<TGAircraftInfo>();
+		Material mat3 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabine);
+		Material mat4 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabineOpacity);
+		SetMaterialTo(tGAircraftCreator.cabine, mat3);
+		SetMaterialTo(tGAircraftCreator.cabineOpacity, mat4);
+		MeshRenderer component5 = tGAircraftCreator.cabineOpacity.GetComponent<MeshRenderer>();
+		SkinnedMeshRenderer component6 = tGAircraftCreator.cabineOpacity.GetComponent<SkinnedMeshRenderer>();
+		if (component5 != null)
+		{
+			component5.enabled = false;
+		}
+		if (component6 != null)
+		{
+			component6.enabled = false;
+		}
+		int @int = PlayerPrefs.GetInt("IS_NEW_GAME");
+		int num3 = -1;
+		if (@int != 0)
+		{
+			saveAndLoad = UnityEngine.Object.FindObjectOfType<SaveAndLoadGame>();
+			num3 = @int;
+			if (num3 >= 0)
+			{
+				saveAndLoad.loadGame(num3);
+			}
+		}
+		if (@int != 0)
+		{
+			if (num3 >= 0)
+			{
+				saveAndLoad.loadAircraftState(gameObject5.GetComponent<TGAircraft>());
+			}
+		}
+		else
+		{
+			TGAircraftFacade.changeCamera(TGAircraftFacade.Cameras.orbit, tGroundCamera: false);
+			Invoke("FadeOut", 0.5f);
+		}
+		if (isFsMission)
+		{
+			GameObject original2 = Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab"));
+			UnityEngine.Object.Instantiate(original2);
+		}
+		hudArrow = UnityEngine.Object.FindObjectOfType<SetaPointToMission>();
+		GPSMissionsManager gps = LoadGPS(gameObject4);
+		LoadWaypoints(gps);
+		if (worldX == 0f)
+		{
+			GetWorldPosition(0f, 0f, 0f);
+		}
+	}
+
+	private void LoadWaypoints(GPSMissionsManager gps)
+	{
+		waypointsToPass = new List<GameObject>();
+		if (selectedMission == null)
+		{
+			totalWaypoints = 0;
+			return;
+		}
+		for (int i = 0; i < selectedMission.points.Count; i++)
+		{
+			if (i != 0 && i != selectedMission.points.Count - 1)
+			{
+				GameObject gameObject = UnityEngine.Object.Instantiate(waypointObject);
+				FixInfo component = ((Component)gps.fixesParent.GetChild(0).GetChild(selectedMission.points[i].index)).GetComponent<FixInfo>();
+				AirWaypointBehaviour airWaypointBehaviour = gameObject.AddComponent<AirWaypointBehaviour>();
+				airWaypointBehaviour.SetText(component.name, this);
+				gameObject.transform.position = GetWorldPosition(component.latitude, 1000f, component.longitude);
+				gameObject.transform.SetParent(waypointsParent, false);
+				waypointsToPass.Add(gameObject);
+				if (i == 1)
+				{
+					hudArrow.toLook = gameObject.transform;
+				}
+			}
+		}
+		totalWaypoints = waypointsToPass.Count;
+	}
+
+	private GPSMissionsManager LoadGPS(GameObject hudInstantiated)
+	{
+		for (int i = 0; i < hudInstantiated.transform.GetChild(0).childCount; i++)
+		{
+			GameObject gameObject = hudInstantiated.transform.GetChild(0).GetChild(i).gameObject;
+			if (gameObject.name == "HUD-Pause")
+			{
+				GameObject gameObject2 = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("CanvasGPS"));
+				gpsManager = gameObject2.GetComponentInChildren<GPSMissionsManager>();
+				gpsManager.Initialize(false);
+				gpsManager.SetToGameSceneModeBefore();
+				gpsManager.ShowHideDeleteRouteButton(false);
+				gpsManager.SetToGameSceneModeAfter();
+				gameObject2.transform.SetParent(gameObject.transform, true);
+				RectTransform component = gameObject2.GetComponent<RectTransform>();
+				component.localScale = Vector3.one;
+				component.anchoredPosition = Vector2.zero;
+				component.sizeDelta = Vector2.zero;
+				component.SetAsFirstSibling();
+				airplaneIcon = new GameObject("planeIcon");
+				Image image = airplaneIcon.AddComponent<Image>();
+				image.sprite = planeIconSprite;
+				airplaneIcon.transform.SetParent(gpsManager.fixesParent, worldPositionStays: true);
+				return gpsManager;
+			}
+		}
+		return null;
+	}
+
+	private void LoadMonument()
+	{
+		GameObject original = null;
+		if (cityName == "newyork")
+		{
+			original = Resources.Load<GameObject>("Statue_Of_Liberty");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(40.68919f, 0f, -74.044464f), Quaternion.Euler(0f, 134f, 0f), worldTransform);
+		}
+		else if (cityName == "washington")
+		{
+			original = Resources.Load<GameObject>("White_House");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.897648f, 0f, -77.03654f), Quaternion.Euler(0f, 180f, 0f), worldTransform);
+			original = Resources.Load<GameObject>("Pentagon");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.871006f, 0f, -77.05598f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+		}
+		else if (cityName == "hawaii")
+		{
+			original = Resources.Load<GameObject>("Carrier");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(19.81048f, 0f, -156.0069f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(20.833918f, 0f, -156.11658f), Quaternion.Euler(0f, 139f, 0f), worldTransform);
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(21.330359f, 0f, -158.13257f), Quaternion.Euler(0f, -6f, 0f), worldTransform);
+		}
+		else if (cityName == "seattle")
+		{
+			original = Resources.Load<GameObject>("Carrier");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(47.587025f, -0.5f, -122.35304f), Quaternion.Euler(0f, 90f, 0f), worldTransform);
+		}
+		else if (cityName == "lasvegas")
+		{
+			original = Resources.Load<GameObject>("Tanks");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.21178f, 112f, -115.19465f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.22743f, 100.5f, -115.03904f), Quaternion.Euler(0f, -48.5f, 0f), worldTransform);
+		}
+		else if (cityName == "saintmartin")
+		{
+			original = Resources.Load<GameObject>("Carrier");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.034384f, 0f, -63.10695f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.11255f, 0f, -63.067253f), Quaternion.Euler(0f, -88.32f, 0f), worldTransform);
+		}
+		else if (cityName == "losangeles")
+		{
+			original = Resources.Load<GameObject>("Tanks");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(34.259785f, 16.5f, -118.40642f), Quaternion.Euler(0f, 49.153f, 0f), worldTransform);
+		}
+		else if (cityName == "sanfrancisco")
+		{
+			original = Resources.Load<GameObject>("Tanks");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.257008f, 8f, -122.6083f), Quaternion.Euler(0f, 36.387f, 0f), worldTransform);
+			original = Resources.Load<GameObject>("Carrier");
+			UnityEngine.Object.Instantiate(original, GetWorldPosition(37.762184f, 0f, -122.52144f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+		}
+	}
+
+	public static float DistanceTo(float lat1, float lon1, float lat2, float lon2, char unit = 'K')
+	{
+		float num = (float)Math.PI * lat1 / 180f;
+		float num2 = (float)Math.PI * lat2 / 180f;
+		float num3 = lon1 - lon2;
+		float num4 = (float)Math.PI * num3 / 180f;
+		float num5 = Mathf.Sin(num) * Mathf.Sin(num2) + Mathf.Cos(num) * Mathf.Cos(num2) * Mathf.Cos(num4);
+		num5 = Mathf.Acos(Mathf.Clamp(num5, -1f, 1f));
+		num5 = num5 * 180f / (float)Math.PI;
+		num5 = num5 * 60f * 1.1515f;
+		switch (unit)
+		{
+		case 'K':
+			return num5 * 1.609344f;
+		case 'N':
+			return num5 * 0.8684f;
+		default:
+			return num5;
+		}
+	}
+
+	private void FadeOut()
+	{
+		HUDFadeOut.fadeOut(true);
+	}
+
+	private Vector3 GetWorldPosition(float latitude, float Ypos, float longitude)
+	{
+		float num = 0f;
+		float num2 = 0f;
+		float num3 = 0f;
+		float num4 = 0f;
+		worldX = 0f;
+		worldY = 0f;
+		if (cityName == "newyork")
+		{
+			num = 41.20722f;
+			num3 = -74.55474f;
+			num2 = 40.342316f;
+			num4 = -73.412605f;
+			worldY = 127000f;
+			worldX = 127000f;
+		}
+		else if (cityName == "chicago")
+		{
+			num = 42.845078f;
+			num3 = -89.55926f;
+			num2 = 41.14759f;
+			num4 = -87.27497f;
+			worldY = 254000.5f;
+			worldX = 254001f;
+		}
+		else if (cityName == "hawaii")
+		{
+			num = 22.42806f;
+			num3 = -160.30504f;
+			num2 = 17.211405f;
+			num4 = -154.7575f;
+			worldY = 616858.4f;
+			worldX = -616858f;
+		}
+		else if (cityName == "lasvegas")
+		{
+			num = 37.33238f;
+			num3 = -116.4243f;
+			num2 = 35.494255f;
+			num4 = -114.14002f;
+			worldY = 254000.5f;
+			worldX = -254001f;
+		}
+		else if (cityName == "losangeles")
+		{
+			num = 34.451515f;
+			num3 = -118.69436f;
+			num2 = 32.546833f;
+			num4 = -116.41008f;
+			worldY = 254000.5f;
+			worldX = -254001f;
+		}
+		else if (cityName == "saintmartin")
+		{
+			num = 18.300522f;
+			num3 = -63.211147f;
+			num2 = 17.868166f;
+			num4 = -62.75632f;
+			worldY = 50574.375f;
+			worldX = -50574.5f;
+		}
+		else if (cityName == "sanfrancisco")
+		{
+			num = 38.741745f;
+			num3 = -123.03603f;
+			num2 = 36.937946f;
+			num4 = -120.751755f;
+			worldY = 254000.5f;
+			worldX = -254001f;
+		}
+		else if (cityName == "seattle")
+		{
+			num = 48.583168f;
+			num3 = -123.96764f;
+			num2 = 47.049408f;
+			num4 = -121.683365f;
+			worldY = 254000.5f;
+			worldX = -254000f;
+		}
+		else if (cityName == "sidney")
+		{
+			num = -33.574085f;
+			num3 = 150.27184f;
+			num2 = -34.462677f;
+			num4 = 151.34393f;
+			worldY = 119211f;
+			worldX = -119212f;
+		}
+		else if (cityName == "washington")
+		{
+			num = 39.784496f;
+			num3 = -78.209305f;
+			num2 = 38.00683f;
+			num4 = -75.925026f;
+			worldY = 254000.5f;
+			worldX = -254001f;
+		}
+		float num5 = num - num2;
+		float num6 = num4 - num3;
+		worldY = Mathf.Abs(worldY);
+		worldX = Mathf.Abs(worldX);
+		float num7 = worldY / 2f;
+		float num8 = worldX / 2f;
+		float x = (longitude - num3) / num6 * worldX - num8;
+		float z = (latitude - num2) / num5 * worldY - num7;
+		return new Vector3(x, Ypos, z);
+	}
+
+	private void InitializeCityPositions()
+	{
+		Dictionary<string, CityPosition> dictionary = new Dictionary<string, CityPosition>();
+		dictionary.Add("newyork", new CityPosition
+		{
+			topDegrees = 41.20722f,
+			leftDegrees = -74.55474f,
+			bottomDegrees = 40.342316f,
+			rightDegrees = -73.412605f
+		});
+		dictionary.Add("chicago", new CityPosition
+		{
+			topDegrees = 42.845078f,
+			leftDegrees = -89.55926f,
+			bottomDegrees = 41.14759f,
+			rightDegrees = -87.27497f
+		});
+		dictionary.Add("hawaii", new CityPosition
+		{
+			topDegrees = 22.42806f,
+			leftDegrees = -160.30504f,
+			bottomDegrees = 17.211405f,
+			rightDegrees = -154.7575f
+		});
+		dictionary.Add("lasvegas", new CityPosition
+		{
+			topDegrees = 37.33238f,
+			leftDegrees = -116.4243f,
+			bottomDegrees = 35.494255f,
+			rightDegrees = -114.14002f
+		});
+		dictionary.Add("losangeles", new CityPosition
+		{
+			topDegrees = 34.451515f,
+			leftDegrees = -118.69436f,
+			bottomDegrees = 32.546833f,
+			rightDegrees = -116.41008f
+		});
+		dictionary.Add("saintmartin", new CityPosition
+		{
+			topDegrees = 18.300522f,
+			leftDegrees = -63.211147f,
+			bottomDegrees = 17.868166f,
+			rightDegrees = -62.75632f
+		});
+		dictionary.Add("sanfrancisco", new CityPosition
+		{
+			topDegrees = 38.741745f,
+			leftDegrees = -123.03603f,
+			bottomDegrees = 36.937946f,
+			rightDegrees = -120.751755f
+		});
+		dictionary.Add("seattle", new CityPosition
+		{
+			topDegrees = 48.583168f,
+			leftDegrees = -123.96764f,
+			bottomDegrees = 47.049408f,
+			rightDegrees = -121.683365f
+		});
+		dictionary.Add("sidney", new CityPosition
+		{
+			topDegrees = -33.574085f,
+			leftDegrees = 150.27184f,
+			bottomDegrees = -34.462677f,
+			rightDegrees = 151.34393f
+		});
+		dictionary.Add("washington", new CityPosition
+		{
+			topDegrees = 39.784496f,
+			leftDegrees = -78.209305f,
+			bottomDegrees = 38.00683f,
+			rightDegrees = -75.925026f
+		});
+		cityPositions = dictionary;
+	}
+
+	private void MoveWorldIfNeeded()
+	{
+		if (!(TGAircraft.aircraftTransform != null) || !(TGAircraft.aircraftTransform.position.x > 10000f || TGAircraft.aircraftTransform.position.x < -10000f || TGAircraft.aircraftTransform.position.z > 10000f || TGAircraft.aircraftTransform.position.z < -10000f))
+		{
+			return;
+		}
+		worldTransform.position -= new Vector3(TGAircraft.aircraftTransform.position.x, 0f, TGAircraft.aircraftTransform.position.z);
+		worldOffset = -worldTransform.position;
+		toAirport = toAirportOriginal - worldOffset;
+		fromAirport = fromAirportOriginal - worldOffset;
+		TGAircraft.aircraftTransform.position = new Vector3(0f, TGAircraft.aircraftTransform.position.y, 0f);
+	}
+
+	private void SetMaterialTo(GameObject obj, Material mat)
+	{
+		if (!(obj == null))
+		{
+			MeshRenderer component = obj.GetComponent<MeshRenderer>();
+			if (component != null)
+			{
+				component.materials = new Material[1];
+				component.material = mat;
+				return;
+			}
+			SkinnedMeshRenderer component2 = obj.GetComponent<SkinnedMeshRenderer>();
+			if (component2 != null)
+			{
+				component2.materials = new Material[1];
+				component2.material = mat;
+			}
+			else
+			{
+				Debug.Log("Nao encontrou mesh para aplicar material: " + obj.name);
+			}
+		}
+	}
+
+	private void Update()
+	{
+		if (TGAircraft.aircraftTransform != null)
+		{
+			MoveWorldIfNeeded();
+			UpdateAltimeterCorrection();
+			spawnBuildingSkip++;
+			if (spawnBuildingSkip > 3)
+			{
+				cityBuildingsSpawner.SpawnBuilding();
+				spawnBuildingSkip = 0;
+			}
+			MinimapController.UpdateMinimap(worldOffset);
+			if (Time.deltaTime != 0f && Time.timeScale != 0f && !TGAircraft.aircraft.wheelsManager.isGrounded())
+			{
+				FlightHours += Time.deltaTime / Time.timeScale / 3600f;
+			}
+			Vector3 vector = TGAircraft.aircraftTransform.position + worldOffset;
+			float num = vector.x + worldX / 2f;
+			num /= worldX;
+			num *= 2048f;
+			num -= 1024f;
+			float num2 = vector.z + worldY / 2f;
+			num2 /= worldY;
+			num2 *= 2048f;
+			num2 -= 1024f;
+			if (airplaneIconRectT == null)
+			{
+				airplaneIconRectT = airplaneIcon.GetComponent<RectTransform>();
+			}
+			airplaneIconRectT.anchoredPosition = new Vector2(num, num2);
+			airplaneIconRectT.rotation = MinimapController.PlayerMinimapIcon.rotation;
+			airplaneIconRectT.sizeDelta = new Vector2(gpsManager.newAirportSizeDelta.x, gpsManager.newAirportSizeDelta.x);
+		}
+	}
+
+	private void UpdateAltimeterCorrection()
+	{
+		if (!(TGAircraft.aircraftTransform == null) && !(TGAircraft.aircraft == null))
+		{
+			float num = Vector3.Distance(fromAirport, TGAircraft.aircraftTransform.position);
+			float num2 = Vector3.Distance(toAirport, TGAircraft.aircraftTransform.position);
+			TGAircraftFacade.setDistanceToAirport(num2);
+			TGAircraft.aircraft.updateAltimeterCorrection((!(num < num2)) ? toAirport.y : fromAirport.y);
+		}
+	}
+
+	public void PassedWaypoint(AirWaypointBehaviour waypoint)
+	{
+		if (waypointsToPass.Count > 0 && waypointsToPass[0] == ((Component)waypoint).gameObject)
+		{
+			waypointsToPass.RemoveAt(0);
+			UnityEngine.Object.Destroy(((Component)waypoint).gameObject);
+			if (waypointsToPass.Count == 0)
+			{
+				hudArrow.toLook = UnityEngine.Object.FindObjectOfType<HUDControls>().airportPoint.transform;
+			}
+			else
+			{
+				hudArrow.toLook = waypointsToPass[0].transform;
+			}
+		}
+	}
+}

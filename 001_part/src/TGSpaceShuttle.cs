@@ -1,0 +1,6 @@
+public class TGSpaceShuttle : TGWingAnimated
+{
+	public override void Off(){ }
+
+	public override void On(){ }
+}

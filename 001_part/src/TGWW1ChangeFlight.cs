@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TGWW1ChangeFlight: TGAircraftDependency {
+
+	public override void aircraftOnScene() {
+		TGAircraft.aircraft.m_PitchEffect *= 2.5f;
+		TGAircraft.aircraft.m_RollEffect *= 2;
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AudioSource))]
+public class TOD_AudioAtDay : MonoBehaviour
+{
+    public float fadeTime = 1.0f;
+
+    private float lerpTime;
+    private AudioSource audioComponent;
+    private float audioVolume;
+
+    protected void Start()
+    {
+        audioComponent = GetComponent<AudioSource>();
+        audioVolume = audioComponent.volume;
+        audioComponent.enabled = TOD_Sky.Instance.IsDay;
+    }
+
+    protected void Update()
+    {
+        int factor = TOD_Sky.Instance.IsDay ? 1 : -1;
+        lerpTime = Mathf.Clamp01(lerpTime + factor * Time.deltaTime / fadeTime);
+        audioComponent.volume = Mathf.Lerp(0, audioVolume, lerpTime);
+        audioComponent.enabled = audioComponent.volume > 0;
+    }
+}

@@ -1,0 +1,125 @@
+using UnityEngine;
+using UnityEngine.UI;
+using FIMSpace;
+using FIMSpace.Generating;
+using FIMSpace.Graph;
+using TMPro;
+using SimpleFileBrowser;
+using FMODUnity;
+using UnityEngine.EventSystems;
+
+public class FeatureHideHandler : MonoBehaviour, IPointerClickHandler
+{
+    public FixTypes type;
+    public Image iconImage;
+
+    public void EnableState(bool enable)
+    {
+        switch (type)
+        {
+            case FixTypes.Fix: FindObjectOfType<GPSMissionsManager>().visibleFixes = enable; break;
+            case FixTypes.NDB: FindObjectOfType<GPSMissionsManager>().visibleNDBs = enable; break;
+            case FixTypes.TACAN: FindObjectOfType<GPSMissionsManager>().visibleTacans = enable; break;
+            case FixTypes.VOR: FindObjectOfType<GPSMissionsManager>().visibleVORs = enable; break;
+            case FixTypes.VOR_DME: FindObjectOfType<GPSMissionsManager>().visibleVORDMEs = enable; break;
+            case FixTypes.VORTAC: FindObjectOfType<GPSMissionsManager>().visibleVortacs = enable; break;
+            case FixTypes.Airway: FindObjectOfType<GPSMissionsManager>().visibleAirways = enable; break;
+        }
+        if (enable)
+        {
+            iconImage.color = Color.white;
+        }
+        else
+        {
+            iconImage.color = new Color(1, 1, 1, 0.3f);
+        }
+        FindObjectOfType<GPSMissionsManager>().DoMapScale();
+    }
+
+    public void SwitchState()
+    {
+        bool enable = true;
+        switch (type)
+        {
+            case FixTypes.Fix: FindObjectOfType<GPSMissionsManager>().visibleFixes = !FindObjectOfType<GPSMissionsManager>().visibleFixes; enable = FindObjectOfType<GPSMissionsManager>().visibleFixes; break;
+            case FixTypes.NDB: FindObjectOfType<GPSMissionsManager>().visibleNDBs = !FindObjectOfType<GPSMissionsManager>().visibleNDBs; enable = FindObjectOfType<GPSMissionsManager>().visibleNDBs; break;
+            case FixTypes.TACAN: FindObjectOfType<GPSMissionsManager>().visibleTacans = !FindObjectOfType<GPSMissionsManager>().visibleTacans; enable = FindObjectOfType<GPSMissionsManager>().visibleTacans; break;
+            case FixTypes.VOR: FindObjectOfType<GPSMissionsManager>().visibleVORs = !FindObjectOfType<GPSMissionsManager>().visibleVORs; enable = FindObjectOfType<GPSMissionsManager>().visibleVORs; break;
+            case FixTypes.VOR_DME: FindObjectOfType<GPSMissionsManager>().visibleVORDMEs = !FindObjectOfType<GPSMissionsManager>().visibleVORDMEs; enable = FindObjectOfType<GPSMissionsManager>().visibleVORDMEs; break;
+            case FixTypes.VORTAC: FindObjectOfType<GPSMissionsManager>().visibleVortacs = !FindObjectOfType<GPSMissionsManager>().visibleVortacs; enable = FindObjectOfType<GPSMissionsManager>().visibleVortacs; break;
+            case FixTypes.Airway: FindObjectOfType<GPSMissionsManager>().visibleAirways = !FindObjectOfType<GPSMissionsManager>().visibleAirways; enable = FindObjectOfType<GPSMissionsManager>().visibleAirways; break;
+        }
+        if (enable)
+        {
+            iconImage.color = Color.white;
+        }
+        else
+        {
+            iconImage.color = new Color(1, 1, 1, 0.3f);
+        }
+        FindObjectOfType<GPSMissionsManager>().DoMapScale();
+    }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        SwitchState();
+    }
+}
+
+public class FixInfo : MonoBehaviour, IPointerClickHandler
+{
+    public FixTypes type;
+    public float latitude;
+    public float longitude;
+    public bool addedToRoute;
+    public float visibleZoom;
+    GPSMissionsManager manager;
+    public string descriptiveName;
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        HUDClickSound.playClickSound();
+        if (manager == null)
+        {
+            manager = FindObjectOfType<GPSMissionsManager>();
+        }
+
+        manager.ShowAddFixPopup(this.gameObject);
+    }
+}
+
+public class FlightPlannerController : MonoBehaviour
+{
+    public GameObject MissionsBox;
+    public GameObject RouteBox;
+    GPSMissionsManager mapzoomScript;
+    public UIBitmapFont selectedText;
+    public UIBitmapFont unselectedText;
+
+    void Start()
+    {
+        mapzoomScript = FindObjectOfType<GPSMissionsManager>();
+    }
+
+    public void ChangeMissionState(int i)
+    {
+        if (mapzoomScript.CustomRouteVisible)
+        {
+            RouteBox.SetActive(false);
+            MissionsBox.SetActive(true);
+            mapzoomScript.CustomRouteVisible = false;
+            selectedText.text = "MISSIONS";
+            unselectedText.text = "ROUTE";
+        }
+        else 
+        {
+            RouteBox.SetActive(true);
+            MissionsBox.SetActive(false);
+            mapzoomScript.CustomRouteVisible = true;
+            unselectedText.text = "MISSIONS";
+            selectedText.text = "ROUTE";
+        }
+        mapzoomScript.UpdateRoute();
+        mapzoomScript.DoMapScale();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+using BrilaNia;
+
+//TG_BUTTON_CLOSE_SCRIPT
+public class TGButtonCloseInvoke : MonoBehaviour {
+
+    void Update() {
+        if (Input.GetKey(KeyCode.Escape)) {
+            GetComponent<Button>().onClick.Invoke();
+        }
+    }
+}
