@@ -1,0 +1,125 @@
+// Stand-in for Unity's engine: scenes built by the host's registered builders, sync and async loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		internal float m_Progress;
+		internal bool m_Done;
+		public bool isDone { get { return m_Done; } }
+		public float progress { get { return m_Progress; } }
+		public bool allowSceneActivation { get; set; } = true;
+		public int priority { get; set; }
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+	public struct Scene
+	{
+		internal string m_Name;
+		internal int m_Index;
+		public string name { get { return m_Name; } }
+		public int buildIndex { get { return m_Index; } }
+		public bool isLoaded { get { return m_Name != null; } }
+		public bool IsValid() { return m_Name != null; }
+	}
+
+	public static class SceneManager
+	{
+		internal class Entry { internal string name; internal int index; internal Action build; }
+		internal static readonly List<Entry> registered = new List<Entry>();
+		static Entry s_Pending;
+		static AsyncOperation s_PendingOp;
+		static int s_AsyncFrames;
+		static Scene s_Active;
+
+		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+		public static event UnityAction<Scene> sceneUnloaded;
+
+		public static int sceneCount { get { return s_Active.m_Name == null ? 0 : 1; } }
+		public static int sceneCountInBuildSettings { get { return registered.Count; } }
+		public static Scene GetActiveScene() { return s_Active; }
+
+		static Entry Find(string name)
+		{
+			foreach (Entry e in registered) if (e.name == name) return e;
+			Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+			return null;
+		}
+		static Entry Find(int index)
+		{
+			foreach (Entry e in registered) if (e.index == index) return e;
+			Debug.LogError("Scene with build index: " + index + " couldn't be loaded because it has not been added to the build settings.");
+			return null;
+		}
+
+		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+		public static void LoadScene(string sceneName, LoadSceneMode mode) { Entry e = Find(sceneName); if (e != null) { s_Pending = e; s_PendingOp = null; } }
+		public static void LoadScene(int sceneBuildIndex) { Entry e = Find(sceneBuildIndex); if (e != null) { s_Pending = e; s_PendingOp = null; } }
+
+		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadAsync(Find(sceneName)); }
+		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadAsync(Find(sceneName)); }
+		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadAsync(Find(sceneBuildIndex)); }
+		static AsyncOperation LoadAsync(Entry e)
+		{
+			if (e == null) return null;
+			s_PendingOp = new AsyncOperation();
+			s_Pending = e;
+			s_AsyncFrames = 0;
+			return s_PendingOp;
+		}
+
+		/// <summary>An async load's progress rises to 0.9 over a few frames, then the scene switches at the next frame.</summary>
+		internal static void AdvanceAsync()
+		{
+			if (s_PendingOp == null) return;
+			s_AsyncFrames++;
+			s_PendingOp.m_Progress = Mathf.Min(0.9f, s_AsyncFrames * 0.225f);
+		}
+
+		internal static void ProcessPending()
+		{
+			if (s_Pending == null) return;
+			if (s_PendingOp != null && (s_PendingOp.m_Progress < 0.9f || !s_PendingOp.allowSceneActivation)) return;
+			Entry e = s_Pending;
+			AsyncOperation op = s_PendingOp;
+			s_Pending = null;
+			s_PendingOp = null;
+			Switch(e);
+			if (op != null) { op.m_Progress = 1f; op.m_Done = true; }
+		}
+
+		static void Switch(Entry e)
+		{
+			Scene old = s_Active;
+			foreach (GameObject go in Loop.gameObjects.ToArray())
+				if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroy) go.DestroyNow();
+			if (old.m_Name != null && sceneUnloaded != null) sceneUnloaded(old);
+			s_Active = new Scene { m_Name = e.name, m_Index = e.index };
+			Time.LevelLoaded();
+			Loop.deferDepth++;
+			try { e.build(); }
+			catch (Exception ex) { Loop.LogException(ex); }
+			finally { Loop.deferDepth--; }
+			Loop.FlushActivations();
+			if (sceneLoaded != null)
+				foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+				{
+					try { handler(s_Active, LoadSceneMode.Single); }
+					catch (Exception ex) { Loop.LogException(ex); }
+				}
+		}
+
+		internal static void Reset()
+		{
+			s_Pending = null; s_PendingOp = null; s_Active = new Scene();
+			sceneLoaded = null; sceneUnloaded = null;
+		}
+	}
+}
