@@ -262,7 +262,7 @@ public class AirplanesTypeButton : MonoBehaviour
 		TGEnginesManager enginesManager = airplaneInstance.GetComponent<TGEnginesManager> ();
 		if(enginesManager)
 		{
-			for(int i = 0 ; i < enginesManager.engines.Count ; i ++){
+			for(int i = 0 ; i < enginesManager.engines.Length ; i ++){
 				
 				enginesManager.engines[i].percentPower = 1;
 				enginesManager.engines[i].percentPowerNext = 1;

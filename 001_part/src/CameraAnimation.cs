@@ -17,7 +17,7 @@ public class CameraAnimation : MonoBehaviour {
     void Awake() {
 
           if (depthOfField != null){
-               depthOfField.enabled = !BrilaNia.BrilaNia.isMobilePlatform();
+               depthOfField.enabled = !BrilaNia.isMobilePlatform();
           }
      }
 
@@ -26,7 +26,7 @@ public class CameraAnimation : MonoBehaviour {
             target = newTarget;
             size = newSize;
             if (enabled) TargetUpdated();
-             if (!BrilaNia.BrilaNia.isMobilePlatform()){
+             if (!BrilaNia.isMobilePlatform()){
                   UpdateDepthOfField();
              }
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using UnityEngine.UI;
-using BrilaNia;
+using static BrilaNia;
 using TMPro;
 
 public class FlightSchoolReader : MonoBehaviour {
@@ -98,7 +98,7 @@ public class FlightSchoolReader : MonoBehaviour {
             } 
         }
 
-        if (BrilaNia.BrilaNia.Billing.IsPurchased("unlockfsmissions")) {
+        if (BrilaNia.Billing.IsPurchased("unlockfsmissions")) {
             UnlockAllMissions();
         }
 
@@ -120,7 +120,7 @@ public class FlightSchoolReader : MonoBehaviour {
     }
 
     void OnEnable() {
-        BrilaNia.BrilaNia.Billing.onPurchasedInApp += InAppPurchased;
+        BrilaNia.Billing.onPurchasedInApp += InAppPurchased;
         if (PreviousMissionsSelected != null) {
             PreviousMissionsSelected.LoadMissionAirplane();
         } else {
@@ -140,8 +140,8 @@ public class FlightSchoolReader : MonoBehaviour {
     void OnDisable() {
         Destroy(instantiatedAirplane);
         FSGoToFlightSchool.backFromFS = true;
-        if(BrilaNia.BrilaNia.Billing != null)
-        BrilaNia.BrilaNia.Billing.onPurchasedInApp -= InAppPurchased;
+        if(BrilaNia.Billing != null)
+        BrilaNia.Billing.onPurchasedInApp -= InAppPurchased;
     }
 
     public void InAppPurchased(string bundle) {

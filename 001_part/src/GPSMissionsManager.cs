@@ -326,7 +326,7 @@ public class GPSMissionsManager : MonoBehaviour
 
         currentRewardHours.text = "00:00";
         currentRewardCash.text = 0f.ToString("n2");
-        if ((selectedMission != null) && (selectedMission.MISSION_TYPE == FlightMission.MissionTypes.Official))
+        if ((selectedMission != null) && (selectedMission.MISSION_TYPE == FlightMission.MissionTypes.Default))
         {
             deleteRouteButton.SetActive(false);
             routePartsTitle.text = "FLIGHT " + selectedMission.FLIGHT_NUMBER;

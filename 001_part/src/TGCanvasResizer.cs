@@ -3,6 +3,6 @@ using UnityEngine.UI;
 
 [RequireComponent(typeof(Canvas))]
 [RequireComponent(typeof(CanvasScaler))]
-public class TGCanvasResizer : MonoBehaviour
+public partial class TGCanvasResizer : MonoBehaviour
 {
 }

@@ -245,7 +245,7 @@ public class TGGameManager : MonoBehaviour
 		}
 		else
 		{
-			TGAircraftFacade.changeCamera(TGAircraftFacade.Cameras.orbit, tGroundCamera: false);
+			TGAircraftFacade.changeCamera(TGAircraftFacade.Cameras.orbit, PlayerChoice: false);
 			Invoke("FadeOut", 0.5f);
 		}
 		if (isFsMission)

@@ -17,7 +17,7 @@ public class TGParticleTurbine : MonoBehaviour
             turbines[i] = vetParticleEmitter[i].transform;
         }
         maxSize = TGAircraft.aircraft.aircraftInfo.aircraftSize / 25;
-        if (TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.GA || TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.WW2)
+        if (TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.Cessna || TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.WW2)
         {
             Destroy(emiter);
             enabled = false;

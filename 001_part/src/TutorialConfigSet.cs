@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using BrilaNia;
+using static BrilaNia;
 
 public class TutorialConfigSet : MonoBehaviour {
     public string Aircraft = "airbus_380_800";
@@ -54,7 +54,7 @@ public class TutorialConfigSet : MonoBehaviour {
     int TutorialSequence;
 
     void UpdateTutorial() {
-        if (BrilaNia.BrilaNia.isMobilePlatform() == false && TutorialObjs[6].activeInHierarchy == true) {
+        if (BrilaNia.isMobilePlatform() == false && TutorialObjs[6].activeInHierarchy == true) {
             TutorialObjs[6].SetActive(false);
         } else {
             TutorialObjs[TutorialSequence].SetActive(false);
@@ -62,7 +62,7 @@ public class TutorialConfigSet : MonoBehaviour {
 
         TutorialSequence++;
 
-        if (TutorialSequence == 3 && BrilaNia.BrilaNia.isMobilePlatform() == false) {
+        if (TutorialSequence == 3 && BrilaNia.isMobilePlatform() == false) {
 
             TutorialObjs[6].SetActive(true);
         } else {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrilaNia;
+using static BrilaNia;
 
 public class TutorialLoader : MonoBehaviour {
 
@@ -10,9 +10,9 @@ public class TutorialLoader : MonoBehaviour {
         if (tutorialDone != 69) {
             PlayerPrefs.SetInt("LOAD_TUTORIAL", 69);
             PlayerPrefs.Save();
-            BrilaNia.BrilaNia.LoadScene("TutorialScene");
+            BrilaNia.LoadScene("TutorialScene");
         } else {
-            BrilaNia.BrilaNia.LoadScene("MenuScene");
+            BrilaNia.LoadScene("MenuScene");
         }
 
         

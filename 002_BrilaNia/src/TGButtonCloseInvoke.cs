@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BrilaNia;
+using static BrilaNia;
 
 //TG_BUTTON_CLOSE_SCRIPT
 public class TGButtonCloseInvoke : MonoBehaviour {

@@ -1,11 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BrilaNia;
+using static BrilaNia;
 
 [RequireComponent(typeof(Canvas))]
 [RequireComponent(typeof(CanvasScaler))]
 
-public class TGCanvasResizer : MonoBehaviour {
+public partial class TGCanvasResizer : MonoBehaviour {
     Canvas myCanvas;
 
     private void Start() {

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using BrilaNia;
+using static BrilaNia;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine.Networking;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BrilaNia;
+using static BrilaNia;
 
 public class TGLocalNotification : MonoBehaviour {
 

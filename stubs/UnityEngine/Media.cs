@@ -118,6 +118,12 @@ namespace UnityEngine
 			m_States.Add(new AnimationState { clip = c, name = newName, wrapMode = wrapMode });
 			if (clip == null) clip = c;
 		}
+		/// <summary>A clip cut from the frames firstFrame..lastFrame of another.</summary>
+		public void AddClip(AnimationClip c, string newName, int firstFrame, int lastFrame)
+		{
+			AnimationClip cut = new AnimationClip { name = newName, frameRate = c.frameRate, length = Mathf.Max(0, lastFrame - firstFrame) / c.frameRate };
+			AddClip(cut, newName);
+		}
 		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 		public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }

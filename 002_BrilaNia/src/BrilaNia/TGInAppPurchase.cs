@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-namespace BrilaNia {
     // FORMAT INAPP CLASS TO APP
 
     [Serializable]
@@ -27,4 +26,3 @@ namespace BrilaNia {
         public string screenShotPath = Application.dataPath + "/Plugins/_ProjectConfig_/INAPPS_CSV/menu_screenshot.png";
     }
 
-}

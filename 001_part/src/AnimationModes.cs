@@ -1,0 +1,5 @@
+public enum AnimationModes
+{
+    Horizontal,
+    Vertical
+}
