@@ -7,7 +7,6 @@
  * to match.
  */
 using UnityEngine;
-using TouchScript.Gestures;
 
 public class GearManager : TGAircraftDependency {
 

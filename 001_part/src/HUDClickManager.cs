@@ -4,8 +4,6 @@
  */
 using UnityEngine;
 
-using TouchScript.Gestures;
-using TouchScript.Hit;
 using UnityEngine.UI;
 
 

@@ -5,7 +5,6 @@
  * then blocks until Unblock runs at the clip's end.
  */
 using UnityEngine;
-using TouchScript.Gestures;
 
 public class ReverseManager : MonoBehaviour {
 

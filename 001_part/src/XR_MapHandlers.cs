@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FIMSpace;
-using FIMSpace.Generating;
-using FIMSpace.Graph;
 using TMPro;
-using SimpleFileBrowser;
-using FMODUnity;
 using UnityEngine.EventSystems;
 
 public class FeatureHideHandler : MonoBehaviour, IPointerClickHandler
