@@ -130,6 +130,23 @@ namespace UnityEngine
 			return false;
 		}
 
+		/// <summary>An object by its path from a root ("Canvas/Panel/Button"), or else by a path from any object
+		/// with the first name; inactive ones too.</summary>
+		public static GameObject Find(string path)
+		{
+			string[] parts = path.Trim('/').Split(new[] { '/' }, 2);
+			GameObject fallback = null;
+			foreach (GameObject go in Loop.gameObjects.ToArray())
+			{
+				if (go.m_Destroyed || go.name != parts[0]) continue;
+				Transform t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
+				if (t == null) continue;
+				if (go.transform.parent == null) return t.gameObject;
+				if (fallback == null) fallback = t.gameObject;
+			}
+			return fallback;
+		}
+
 		/// <summary>For a job whose trigger or collision the plain shapes cannot produce.</summary>
 		public static void RaiseTrigger(Collider a, Collider b, string message) { Physics.RaiseTrigger(a, b, message); }
 

@@ -104,8 +104,10 @@ namespace UnityEngine
 			{
 				root = CopyTree(srcGo, map);
 				root.name = srcGo.name + "(Clone)";
-				foreach (KeyValuePair<object, object> pair in map)
+				foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
 					if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
+				foreach (object copy in map.Values)
+					if (copy is MonoBehaviour mb) Loop.CheckActivation(mb);
 				if (parent != null) root.transform.SetParent(parent, worldPositionStays || position.HasValue);
 				if (position.HasValue) { root.transform.position = position.Value; root.transform.rotation = rotation.Value; }
 			}

@@ -1,0 +1,102 @@
+// The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
+// frame loop and passes on the player's input typed on standard input, one line each:
+//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+using System;
+using System.Globalization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			Scenes.Register();
+			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
+			SceneManager.LoadScene(0);
+			EngineHost.Frame();
+
+			string line;
+			while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+			{
+				try { Command(line.Trim()); }
+				catch (Exception e) { Console.WriteLine("! " + e.Message); }
+			}
+			if (!EngineHost.QuitRequested) EngineHost.RunUntil(() => !Loading(), 3000);
+			EngineHost.Shutdown();
+			return 0;
+		}
+
+		static bool Loading()
+		{
+			return SceneManager.GetActiveScene().name == "LoadingScene" || Time.frameCount < 2;
+		}
+
+		static void Command(string line)
+		{
+			if (line.Length == 0 || line.StartsWith("#")) return;
+			string[] w = line.Split(new[] { ' ' }, 2);
+			string arg = w.Length > 1 ? w[1].Trim() : string.Empty;
+			switch (w[0])
+			{
+				case "frames":
+					EngineHost.RunFrames(int.Parse(arg));
+					break;
+				case "click":
+					if (!EngineHost.Click(Find(arg))) Console.WriteLine("! nothing to click at " + arg);
+					break;
+				case "key":
+					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					EngineHost.Frame();
+					break;
+				case "axis":
+					string[] a = arg.Split(' ');
+					EngineHost.SetAxis(a[0], float.Parse(a[1], CultureInfo.InvariantCulture));
+					break;
+				case "tilt":
+					string[] t = arg.Split(' ');
+					EngineHost.SetAcceleration(new Vector3(F(t[0]), F(t[1]), F(t[2])));
+					break;
+				case "show":
+					Console.WriteLine(arg + ": " + Show(Find(arg)));
+					break;
+				case "quit":
+					EngineHost.QuitRequested = true;
+					break;
+				default:
+					throw new ArgumentException("unknown command '" + w[0] + "'");
+			}
+		}
+
+		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		static GameObject Find(string path)
+		{
+			GameObject go = EngineHost.Find(path);
+			if (go == null) throw new ArgumentException("no object at " + path);
+			return go;
+		}
+
+		/// <summary>The text, value or state the player would see on the object.</summary>
+		public static string Show(GameObject go)
+		{
+			string state = go.activeInHierarchy ? "" : " (hidden)";
+			UIBitmapFont bitmap = go.GetComponent<UIBitmapFont>();
+			if (bitmap != null) return bitmap.text + state;
+			TMP_Text tmp = go.GetComponent<TMP_Text>();
+			if (tmp != null) return tmp.text + state;
+			Text text = go.GetComponent<Text>();
+			if (text != null) return text.text + state;
+			Toggle toggle = go.GetComponent<Toggle>();
+			if (toggle != null) return (toggle.isOn ? "on" : "off") + state;
+			Slider slider = go.GetComponent<Slider>();
+			if (slider != null) return slider.value.ToString(CultureInfo.InvariantCulture) + state;
+			Image image = go.GetComponent<Image>();
+			if (image != null && image.type == Image.Type.Filled) return image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + state;
+			return go.activeInHierarchy ? "shown" : "hidden";
+		}
+	}
+}
