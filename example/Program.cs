@@ -53,8 +53,8 @@ namespace Example
 					EngineHost.Frame();
 					break;
 				case "axis":
-					string[] a = arg.Split(' ');
-					EngineHost.SetAxis(a[0], float.Parse(a[1], CultureInfo.InvariantCulture));
+					int space = arg.LastIndexOf(' ');
+					EngineHost.SetAxis(arg.Substring(0, space), F(arg.Substring(space + 1)));
 					break;
 				case "tilt":
 					string[] t = arg.Split(' ');

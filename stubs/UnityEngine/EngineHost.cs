@@ -160,13 +160,13 @@ namespace UnityEngine
 		{
 			bool echo = EchoLog;
 			EchoLog = false;
-			Loop.Reset();
-			EchoLog = echo;
-			SceneManager.Reset();
 			SceneManager.registered.Clear();
 			s_Prefabs.Clear();
 			s_PrefabPrefixes.Clear();
 			s_PrefabAssets.Clear();
+			Loop.Reset();
+			EchoLog = echo;
+			SceneManager.Reset();
 			Resources.Reset();
 			Time.Reset();
 			Input.Reset();

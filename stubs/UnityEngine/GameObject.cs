@@ -75,6 +75,7 @@ namespace UnityEngine
 			try { c = (Component)Activator.CreateInstance(type, true); }
 			finally { Loop.constructing--; }
 			AttachComponent(c);
+			if (Loop.deferDepth > 0 && !m_IsAsset) Loop.editorBuilt.Add(c);
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (rt != null && GetComponent(rt) == null) AddComponent(rt);

@@ -118,9 +118,13 @@ namespace UnityEngine
 			if (!active) StopCoroutines(mb);
 		}
 
+		internal static readonly List<Component> editorBuilt = new List<Component>();
+
 		internal static void FlushActivations()
 		{
 			if (deferDepth > 0) return;
+			foreach (Component c in editorBuilt.ToArray()) if (!c.m_Destroyed) Cloner.Deserialized(c, 0);
+			editorBuilt.Clear();
 			while (pendingActivation.Count > 0)
 			{
 				MonoBehaviour mb = pendingActivation[0];
@@ -189,8 +193,8 @@ namespace UnityEngine
 				try { e.method.Invoke(e.owner, null); }
 				catch (TargetInvocationException ex) { LogException(ex.InnerException ?? ex); }
 			}
-			ResumeCoroutines(Coroutine.Phase.Update);
 			SceneManagement.SceneManager.AdvanceAsync();
+			ResumeCoroutines(Coroutine.Phase.Update);
 			foreach (Object o in FindAll(typeof(ITicking))) ((ITicking)o).Tick(Time.deltaTime);
 			RunPhase("LateUpdate");
 			ResumeCoroutines(Coroutine.Phase.EndOfFrame);
@@ -217,7 +221,8 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) go.DestroyNow();
+			for (int pass = 0; pass < 3 && gameObjects.Count > 0; pass++)
+				foreach (GameObject go in gameObjects.ToArray()) if (go.transform.parent == null) go.DestroyNow();
 			gameObjects.Clear();
 			pendingDestroy.Clear();
 			delayedDestroy.Clear();
@@ -225,6 +230,7 @@ namespace UnityEngine
 			invokes.Clear();
 			pendingActivation.Clear();
 			startQueue.Clear();
+			editorBuilt.Clear();
 			deferDepth = 0;
 			buildingAsset = 0;
 			fixedAccumulator = 0f;

@@ -168,19 +168,52 @@ namespace UnityEngine
 		{
 			CopyEngineState(src, dst, map);
 			for (Type t = src.GetType(); t != null && !IsEngineType(t); t = t.BaseType)
-			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					if (!IsSerialized(f)) continue;
-					f.SetValue(dst, CopyValue(f.GetValue(src), map, false));
-				}
-			}
+					if (IsSerialized(f)) f.SetValue(dst, CopyValue(f.GetValue(src), map, false));
+			Deserialized(dst, 0);
 		}
 
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute))) return false;
-			return f.IsPublic || f.IsDefined(typeof(SerializeField));
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializableType(f.FieldType, 0);
+		}
+
+		/// <summary>What Unity's serializer keeps: primitives, strings, enums, objects, engine structs and
+		/// [Serializable] classes, and one-dimensional arrays and lists of them.</summary>
+		static bool IsSerializableType(Type t, int depth)
+		{
+			if (depth > 7) return false;
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && !t.GetElementType().IsArray && IsSerializableType(t.GetElementType(), depth + 1);
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializableType(t.GetGenericArguments()[0], depth + 1);
+			if (typeof(Delegate).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface || t.IsGenericTypeDefinition) return false;
+			if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
+			return t.IsDefined(typeof(SerializableAttribute), false) || (t.IsGenericType && IsEngineType(t));
+		}
+
+		/// <summary>As after Unity deserializes a script: no null array, list, string or serializable class
+		/// in its serialized fields.</summary>
+		internal static void Deserialized(object target, int depth)
+		{
+			if (depth > 7) return;
+			for (Type t = target.GetType(); t != null && !IsEngineType(t); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f)) continue;
+					object v = f.GetValue(target);
+					Type ft = f.FieldType;
+					if (v == null)
+					{
+						if (ft == typeof(string)) v = string.Empty;
+						else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
+						else if (!typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) v = Activator.CreateInstance(ft);
+						else continue;
+						f.SetValue(target, v);
+					}
+					if (!ft.IsValueType && !(v is Object) && !(v is string) && !(v is System.Collections.IEnumerable) && !IsEngineType(ft))
+						Deserialized(v, depth + 1);
+				}
 		}
 
 		internal static object CopyValue(object value, Dictionary<object, object> map, bool engine)
@@ -225,12 +258,29 @@ namespace UnityEngine
 			Delegate result = null;
 			foreach (Delegate part in d.GetInvocationList())
 			{
-				object target;
-				Delegate copy = part.Target != null && map.TryGetValue(part.Target, out target)
-					? Delegate.CreateDelegate(part.GetType(), target, part.Method) : part;
+				object target = RebindTarget(part.Target, map);
+				Delegate copy = target != part.Target ? Delegate.CreateDelegate(part.GetType(), target, part.Method) : part;
 				result = Delegate.Combine(result, copy);
 			}
 			return result;
+		}
+
+		/// <summary>A listener's target inside the copy: the copied object, or a copy of a lambda's captured
+		/// variables pointing at the copied objects.</summary>
+		static object RebindTarget(object target, Dictionary<object, object> map)
+		{
+			object mapped;
+			if (target == null) return null;
+			if (map.TryGetValue(target, out mapped)) return mapped;
+			if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return target;
+			object closure = CloneShallow(target);
+			bool changed = false;
+			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				object v = f.GetValue(target), nv = RebindTarget(v, map);
+				if (nv != v) { f.SetValue(closure, nv); changed = true; }
+			}
+			return changed ? closure : target;
 		}
 
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);

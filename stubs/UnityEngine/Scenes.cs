@@ -75,24 +75,24 @@ namespace UnityEngine.SceneManagement
 			return s_PendingOp;
 		}
 
-		/// <summary>An async load's progress rises to 0.9 over a few frames, then the scene switches at the next frame.</summary>
+		/// <summary>An async load's progress rises over a few frames to 1, when it is done; the scene switches at
+		/// the start of the next frame, so what waits on the load sees it done first.</summary>
 		internal static void AdvanceAsync()
 		{
-			if (s_PendingOp == null) return;
+			if (s_PendingOp == null || s_PendingOp.m_Done) return;
 			s_AsyncFrames++;
-			s_PendingOp.m_Progress = Mathf.Min(0.9f, s_AsyncFrames * 0.225f);
+			s_PendingOp.m_Progress = Mathf.Min(1f, s_AsyncFrames * 0.225f);
+			if (s_PendingOp.m_Progress >= 1f && s_PendingOp.allowSceneActivation) s_PendingOp.m_Done = true;
 		}
 
 		internal static void ProcessPending()
 		{
 			if (s_Pending == null) return;
-			if (s_PendingOp != null && (s_PendingOp.m_Progress < 0.9f || !s_PendingOp.allowSceneActivation)) return;
+			if (s_PendingOp != null && !s_PendingOp.m_Done) return;
 			Entry e = s_Pending;
-			AsyncOperation op = s_PendingOp;
 			s_Pending = null;
 			s_PendingOp = null;
 			Switch(e);
-			if (op != null) { op.m_Progress = 1f; op.m_Done = true; }
 		}
 
 		static void Switch(Entry e)

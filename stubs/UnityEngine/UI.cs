@@ -54,6 +54,8 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
+	[RequireComponent(typeof(RectTransform))]
+	[RequireComponent(typeof(CanvasRenderer))]
 	public class Graphic : UIBehaviour
 	{
 		[SerializeField] Color m_Color = Color.white;
@@ -63,7 +65,11 @@ namespace UnityEngine.UI
 		[NonSerialized] bool m_FadeIgnoreTimeScale, m_Fading;
 
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public virtual Material material { get { return m_Material; } set { m_Material = value; } }
+		public virtual Material material
+		{
+			get { if (m_Material == null) m_Material = new Material { name = "Default UI Material" }; return m_Material; }
+			set { m_Material = value; }
+		}
 		public virtual Material materialForRendering { get { return material; } }
 		public virtual Texture mainTexture { get { return null; } }
 		public bool raycastTarget { get; set; } = true;

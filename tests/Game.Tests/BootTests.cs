@@ -1,20 +1,35 @@
+using System.Text.RegularExpressions;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
 	public class BootTests : EngineTest
 	{
+		static Vector3 Threshold(string icao, string runway)
+		{
+			AirportData airport = GameObject.Find(icao).GetComponent<AirportData>();
+			return airport.Positions[System.Array.IndexOf(airport.Names, "Runway_" + icao + "_" + runway + "_Threshold")];
+		}
+
+		static Vector3 AircraftWorldPosition()
+		{
+			return TGAircraft.aircraftTransform.position + TGGameManager.Instance.worldOffset;
+		}
+
 		[Fact]
 		public void FirstLaunchPlaysTheTutorialOnTheRunwayAndTheNextOpensTheMenu()
 		{
 			Launch();
 			Assert.Equal("TutorialScene", SceneManager.GetActiveScene().name);
 			EngineHost.RunFrames(30);
-			AirportData tncm = GameObject.Find("TNCM").GetComponent<AirportData>();
-			int runway = System.Array.IndexOf(tncm.Names, "Runway_TNCM_10_Threshold");
-			Assert.True(Vector3.Distance(TGAircraft.aircraftTransform.position, tncm.Positions[runway]) < 5f);
+			Assert.True(Vector3.Distance(AircraftWorldPosition(), Threshold("TNCM", "10")) < 5f);
+			Vector3 along = Threshold("TNCM", "28") - Threshold("TNCM", "10");
+			Assert.True(Vector3.Angle(TGAircraft.aircraftTransform.forward, along) < 1f);
+			Assert.NotNull(Object.FindObjectOfType<HUDInfos>());
 			AssertNoErrors();
 
 			Relaunch();
@@ -24,14 +39,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LoadingScreenShowsTheVersionAndFillsItsBar()
+		public void LoadingScreenShowsTheVersionFillsItsBarAndKeepsBrilaNia()
 		{
 			PlayerPrefs.SetInt("LOAD_TUTORIAL", 69);
 			SceneManager.LoadScene(0);
 			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "LoadingScene", 10);
 			EngineHost.RunFrames(2);
 			Assert.Matches(@"^V3\.5\.5 \(35506\) Q\d$", Find<UIBitmapFont>("Canvas/Version").text);
-			UnityEngine.UI.Image bar = Find<UnityEngine.UI.Image>("Canvas/LoadingBar");
+			BrilaNia brilaNia = BrilaNia.Instance;
+			Image bar = Find<Image>("Canvas/LoadingBar");
+			UIBitmapFont percentage = Find<UIBitmapFont>("Canvas/Percentage");
 			float last = 0f;
 			while (SceneManager.GetActiveScene().name == "LoadingScene" && Time.frameCount < 300)
 			{
@@ -39,7 +56,26 @@ namespace Game.Tests
 				last = bar.fillAmount;
 				EngineHost.Frame();
 			}
+			Assert.Equal("100%", percentage.text);
 			Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+			Assert.True(brilaNia == BrilaNia.Instance);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ThrottleUpRollsTheAircraftDownTheRunwayWithTheSpeedOnTheHud()
+		{
+			Launch();
+			EngineHost.RunFrames(10);
+			Vector3 start = AircraftWorldPosition();
+			EngineHost.SetAxis("throttle joystick", -1f);
+			EngineHost.RunSeconds(12f);
+			Vector3 moved = AircraftWorldPosition() - start;
+			Vector3 along = Threshold("TNCM", "28") - Threshold("TNCM", "10");
+			Assert.True(moved.magnitude > 50f);
+			Assert.True(Vector3.Angle(new Vector3(moved.x, 0f, moved.z), along) < 5f);
+			int knots = int.Parse(Regex.Match(Find<TMP_Text>("Layout/Infos/Speed").text, @"Speed (\d+) kts").Groups[1].Value);
+			Assert.True(knots > 20);
 			AssertNoErrors();
 		}
 	}
