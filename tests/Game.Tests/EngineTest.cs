@@ -22,10 +22,38 @@ namespace Game.Tests
 			StartEngine();
 		}
 
+		/// <summary>As a new process: the engine reset, and the statics a launch sets back as the build has them.</summary>
 		protected static void StartEngine()
 		{
 			EngineHost.Reset();
+			Unibiller.onBillerReady = null;
+			Unibiller.onTransactionsRestored = null;
+			Unibiller.onPurchaseFailed = null;
+			Unibiller.onPurchaseCompleteEvent = null;
+			Unibiller.onPurchaseDeferred = null;
+			TGBuildConfig.BUILD_TYPE = TGBuildType.Paid;
+			if (catalogue == null) catalogue = Array.ConvertAll(TGInApps.INAPPS, inapp => inapp.purchased);
+			for (int i = 0; i < catalogue.Length; i++) TGInApps.INAPPS[i].purchased = catalogue[i];
 			Example.Scenes.Register();
+		}
+		static bool[] catalogue;
+
+		/// <summary>The store takes payment: what the stand-in refuses, the test completes (test code only).</summary>
+		protected static void StorePays()
+		{
+			Unibiller.onPurchaseFailed = failed => Unibiller.onPurchaseCompleteEvent(new PurchaseEvent(failed.PurchasedItem));
+		}
+
+		protected static TGInAppPurchase InApp(string bundle)
+		{
+			return Array.Find(TGInApps.INAPPS, inapp => inapp.bundle == bundle);
+		}
+
+		protected static void OpenMenu()
+		{
+			PlayerPrefs.SetInt("LOAD_TUTORIAL", 69);
+			Launch();
+			EngineHost.RunFrames(5);
 		}
 
 		/// <summary>Starts the game as the player does and runs until the loading screen has gone.</summary>
