@@ -523,6 +523,27 @@ namespace Example
 			tip.imgBKG = UI<Image>("Background", tip.transform);
 			tip.rectBKG = tip.imgBKG.GetComponent<RectTransform>();
 
+			HudFlightCompleted completed = UI<HudFlightCompleted>("FlightCompleted", l);
+			Transform f = completed.transform;
+			completed.FlightNumber = Tmp("FlightNumber", f);
+			completed.Hours = Tmp("Hours", f);
+			completed.Objectives = Tmp("Objectives", f);
+			completed.TotalHours = Tmp("TotalHours", f);
+			completed.Ranking = Tmp("Ranking", f);
+			completed.waypoints = Tmp("Waypoints", f);
+			completed.ObjsTodisableIfDisconnected = new[] { completed.Ranking.gameObject };
+			completed.MissionFailed = UI("MissionFailed", f);
+			completed.AllInCaseOfFail = UI("Completed", f);
+			completed.Header = UI("Header", f);
+			completed.MenuBtnFailed = Button("Menu", f, completed.GoToMenu).gameObject;
+			completed.VideoBtnFailed = Button("Revive", f, completed.WatchVideo).gameObject;
+			completed.WatchVideoHoursBtn = Button("WatchVideo", f, completed.WatchVideoToEarnHours).gameObject;
+			completed.video10 = UI("Video10", f);
+			completed.TopBorder = UI("TopBorder", f);
+			completed.TopBorderFailed = UI("TopBorderFailed", f);
+			completed.gameObject.SetActive(false);
+			controls.HudCompletedMission = completed.gameObject;
+
 			HUDFadeOut fade = UI<HUDFadeOut>("Fade", l);
 			fade.imageToFade = UI<Image>("Image", fade.transform);
 			fade.label = Tmp("Label", fade.transform);

@@ -106,5 +106,39 @@ namespace Game.Tests
 			Assert.Equal(10f, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.FUEL));
 			Assert.False(fuel.fuelPurchaseOptions.activeSelf);
 		}
+
+		[Fact]
+		public void HoursFlownAndBoughtMeetInOneBalanceThatUnlocksAnAircraft()
+		{
+			Launch();
+			EngineHost.SetAxis("throttle joystick", -1f);
+			EngineHost.RunSeconds(40f);
+			Assert.True(TGGameManager.Instance.FlightHours > 0f);
+			TGAircraftFacade.hudControls.setMissionStatus(true);
+			EngineHost.RunSeconds(11f);
+			Assert.True(EngineHost.Find("Layout/FlightCompleted").activeInHierarchy);
+			float flown = TGGameManager.Instance.FlightHours;
+			Assert.Equal(flown, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.FlightHours), 4);
+
+			Relaunch();
+			StorePays();
+			EngineHost.Click(EngineHost.Find("Canvas/Store/packhoursone"));
+			Assert.Equal(flown + 5f, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.HOURS), 4);
+
+			InApp("baron").purchased = false;
+			TMP_Text hours = null;
+			PromoItemsBehaviour promo = null;
+			EngineHost.Build(() =>
+			{
+				MenuHoursCheck check = new GameObject("Hours").AddComponent<MenuHoursCheck>();
+				hours = check.HoursTxt = new GameObject("Text").AddComponent<TextMeshProUGUI>();
+				promo = new GameObject("baron-Promo").AddComponent<PromoItemsBehaviour>();
+				promo.requiredHours = 5f + flown / 2f;
+			});
+			EngineHost.RunFrames(2);
+			Assert.Equal(TGGameManager.GetFormattedTime(flown + 5f), hours.text);
+			Assert.True(BrilaNia.Billing.IsPurchased("baron"));
+			Assert.False(promo.gameObject.activeSelf);
+		}
 	}
 }
