@@ -74,7 +74,7 @@ namespace UnityEngine
 
 		public static void Frame() { Loop.Frame(FrameStep); }
 		public static void RunFrames(int count) { for (int i = 0; i < count && !QuitRequested; i++) Frame(); }
-		public static void RunSeconds(float seconds) { RunFrames(Mathf.CeilToInt(seconds / FrameStep)); }
+		public static void RunSeconds(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameStep)); }
 		public static bool RunUntil(Func<bool> done, int maxFrames)
 		{
 			for (int i = 0; i < maxFrames && !QuitRequested; i++)
@@ -95,7 +95,7 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
-		/// <summary>A tap on the object, as the event system delivers it: pointer down, up and click reach the
+		/// <summary>A tap on the object, as the event system delivers it: the click reaches the
 		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
@@ -105,8 +105,6 @@ namespace UnityEngine
 					if (g.enabled && !g.blocksRaycasts) return false;
 			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
 			bool handled = false;
-			handled |= Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
-			handled |= Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 			Loop.FlushActivations();
 			return handled;

@@ -126,12 +126,6 @@ namespace UnityEngine
 			}
 			return default(T);
 		}
-		public T[] GetComponentsInParent<T>()
-		{
-			List<T> list = new List<T>();
-			for (Transform t = m_Transform; t != null; t = t.parent) list.AddRange(t.m_GameObject.GetComponents<T>());
-			return list.ToArray();
-		}
 
 		internal static IEnumerable<T> Collect<T>(Transform root, bool includeInactive, bool skipRoot)
 		{
@@ -164,17 +158,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Loop.gameObjects)
-				if (!go.m_Destroyed && go.activeInHierarchy && go.tag == tag) return go;
-			return null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Loop.gameObjects.FindAll(go => !go.m_Destroyed && go.activeInHierarchy && go.tag == tag).ToArray();
-		}
 
 		internal override void DestroyNow()
 		{
@@ -210,7 +193,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
-		public T[] GetComponentsInParent<T>() { return m_GameObject.GetComponentsInParent<T>(); }
 
 		internal override void DestroyNow()
 		{

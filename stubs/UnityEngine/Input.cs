@@ -22,11 +22,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Input
@@ -40,9 +38,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; internal set; }
 		public static Vector3 acceleration { get; internal set; } = new Vector3(0f, 0f, -1f);
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool anyKey { get { return held.Count > 0 || buttons.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0 || buttonsDown.Count > 0; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
@@ -64,13 +59,8 @@ namespace UnityEngine
 		}
 
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return button >= 0 && button < 3 && mouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return button >= 0 && button < 3 && mouseDown[button]; }
-		public static bool GetMouseButtonUp(int button) { return button >= 0 && button < 3 && mouseUp[button]; }
 
 		internal static void SetKey(KeyCode key, bool pressed)
 		{

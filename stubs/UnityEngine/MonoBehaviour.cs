@@ -54,7 +54,6 @@ namespace UnityEngine
 			foreach (Coroutine c in Loop.coroutines)
 				if (c.m_Owner == this && c.m_MethodName == methodName) c.m_Done = true;
 		}
-		public void StopAllCoroutines() { Loop.StopCoroutines(this); }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -69,8 +68,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { Loop.invokes.RemoveAll(e => e.owner == this); }
 		public void CancelInvoke(string methodName) { Loop.invokes.RemoveAll(e => e.owner == this && e.name == methodName); }
-		public bool IsInvoking() { return Loop.invokes.Exists(e => e.owner == this); }
-		public bool IsInvoking(string methodName) { return Loop.invokes.Exists(e => e.owner == this && e.name == methodName); }
 
 		internal override void DestroyComponent(bool wasActive)
 		{
@@ -102,12 +99,6 @@ namespace UnityEngine
 		float m_Until;
 		public WaitForSecondsRealtime(float time) { m_Until = Time.realtimeSinceStartup + time; }
 		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_Until; } }
-	}
-	public class WaitUntil : CustomYieldInstruction
-	{
-		Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -7,10 +7,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-	public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
-	public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
 	public class Rigidbody : Component
 	{
@@ -22,13 +18,7 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
-		public bool detectCollisions { get; set; } = true;
-		public float maxAngularVelocity { get; set; } = 7f;
-		public float sleepThreshold { get; set; } = 0.005f;
-		public RigidbodyConstraints constraints { get; set; }
-		public RigidbodyInterpolation interpolation { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
-		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
+		const float maxAngularVelocity = 7f;
 
 		public float mass { get { return m_Mass; } set { m_Mass = Mathf.Max(1e-7f, value); } }
 		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
@@ -36,8 +26,7 @@ namespace UnityEngine
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public Vector3 centerOfMass { get { return m_CenterOfMass ?? Vector3.zero; } set { m_CenterOfMass = value; } }
-		public Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
-		public void ResetCenterOfMass() { m_CenterOfMass = null; }
+		internal Vector3 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
 		/// <summary>Unless set, that of a solid box filling the bounds of the body's colliders.</summary>
 		public Vector3 inertiaTensor
@@ -52,7 +41,6 @@ namespace UnityEngine
 			}
 			set { m_InertiaTensor = value; }
 		}
-		public void ResetInertiaTensor() { m_InertiaTensor = null; }
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
@@ -81,33 +69,18 @@ namespace UnityEngine
 				case ForceMode.VelocityChange: m_AngularVelocity += torque; break;
 			}
 		}
-		public void AddRelativeTorque(Vector3 torque) { AddTorque(transform.TransformDirection(torque)); }
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { AddTorque(transform.TransformDirection(torque), mode); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
 		{
 			AddForce(force, mode);
 			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
 		}
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
-		{
-			Vector3 d = worldCenterOfMass - explosionPosition;
-			float dist = d.magnitude;
-			if (dist > explosionRadius) return;
-			AddForce(d.normalized * explosionForce * (1f - dist / Mathf.Max(explosionRadius, 1e-4f)), ForceMode.Impulse);
-		}
 		public Vector3 GetPointVelocity(Vector3 worldPoint) { return m_Velocity + Vector3.Cross(m_AngularVelocity, worldPoint - worldCenterOfMass); }
-		public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { m_Velocity = Vector3.zero; m_AngularVelocity = Vector3.zero; }
-		public void WakeUp() { }
-		public bool IsSleeping() { return false; }
 
 		/// <summary>Torque to angular acceleration (or the reverse) through the body-frame inertia tensor.</summary>
 		Vector3 ApplyInertia(Vector3 worldTorque, bool toTorque)
 		{
-			Quaternion frame = rotation * inertiaTensorRotation;
+			Quaternion frame = rotation;
 			Vector3 local = Quaternion.Inverse(frame) * worldTorque, inertia = inertiaTensor;
 			local = toTorque ? Vector3.Scale(local, inertia)
 				: new Vector3(inertia.x > 0f ? local.x / inertia.x : 0f, inertia.y > 0f ? local.y / inertia.y : 0f, inertia.z > 0f ? local.z / inertia.z : 0f);
@@ -120,17 +93,13 @@ namespace UnityEngine
 			Vector3 acc = m_Force / m_Mass + (useGravity ? Physics.gravity : Vector3.zero);
 			m_Velocity += acc * dt;
 			m_Velocity *= Mathf.Clamp01(1f - drag * dt);
-			bool noSpin = freezeRotation || (constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation;
-			if (noSpin) m_AngularVelocity = Vector3.zero;
+			if (freezeRotation) m_AngularVelocity = Vector3.zero;
 			else
 			{
 				m_AngularVelocity += ApplyInertia(m_Torque, false) * dt;
 				m_AngularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
 				if (m_AngularVelocity.magnitude > maxAngularVelocity) m_AngularVelocity = m_AngularVelocity.normalized * maxAngularVelocity;
 			}
-			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) m_Velocity.x = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) m_Velocity.y = 0f;
-			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) m_Velocity.z = 0f;
 			m_Force = m_Torque = Vector3.zero;
 			Vector3 com = worldCenterOfMass;
 			float w = m_AngularVelocity.magnitude;
@@ -144,17 +113,13 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { public float dynamicFriction, staticFriction, bounciness; }
 
 	public class Collider : Component
 	{
 		internal bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isTrigger { get; set; }
-		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get; set; }
-		public float contactOffset { get; set; } = 0.01f;
-		public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
+		internal Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
 		public Bounds bounds { get { Physics.Shape s = Shape(); Vector3 e = s.Extents(); return new Bounds(s.center, e * 2f); } }
 		internal virtual Bounds LocalBox() { return new Bounds(Vector3.zero, Vector3.one); }
 		internal virtual bool IsSphere { get { return false; } }
@@ -170,8 +135,6 @@ namespace UnityEngine
 			if (IsSphere) shape.radius = Mathf.Max(shape.half[0], Mathf.Max(shape.half[1], shape.half[2]));
 			return shape;
 		}
-		public Vector3 ClosestPoint(Vector3 p) { return Shape().Closest(p); }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Physics.RaycastOne(this, ray.origin, ray.direction, maxDistance, out hitInfo); }
 	}
 
 	public class BoxCollider : Collider
@@ -187,35 +150,16 @@ namespace UnityEngine
 		internal override bool IsSphere { get { return true; } }
 		internal override Bounds LocalBox() { return new Bounds(center, Vector3.one * radius * 2f); }
 	}
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
-		internal override Bounds LocalBox()
-		{
-			Vector3 size = Vector3.one * radius * 2f;
-			size[direction] = Mathf.Max(height, radius * 2f);
-			return new Bounds(center, size);
-		}
-	}
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 		internal override Bounds LocalBox() { return sharedMesh != null ? sharedMesh.bounds : new Bounds(Vector3.zero, Vector3.one); }
 	}
 	public class WheelCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
-		public float suspensionDistance { get; set; } = 0.3f;
-		public float motorTorque { get; set; }
-		public float brakeTorque { get; set; }
-		public float steerAngle { get; set; }
-		public float mass { get; set; } = 20f;
-		public float rpm { get; internal set; }
+		internal float suspensionDistance = 0.3f;
 		internal override bool IsSphere { get { return true; } }
 		internal override Bounds LocalBox() { return new Bounds(center, Vector3.one * radius * 2f); }
 		/// <summary>On the ground when a ray down from its centre meets a collider within radius and suspension travel.</summary>
@@ -228,15 +172,8 @@ namespace UnityEngine
 				return Physics.RaycastExcept(attachedRigidbody, origin, -transform.up, radius + suspensionDistance, out hit);
 			}
 		}
-		public void GetWorldPose(out Vector3 pos, out Quaternion quat) { pos = transform.TransformPoint(center); quat = transform.rotation; }
 	}
 
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
-	}
 
 	public struct RaycastHit
 	{
@@ -245,14 +182,12 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public struct ContactPoint
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public float separation { get; internal set; }
 		public Collider thisCollider { get; internal set; }
 		public Collider otherCollider { get; internal set; }
 	}
@@ -261,23 +196,16 @@ namespace UnityEngine
 	{
 		internal ContactPoint[] m_Contacts;
 		internal Collider m_Collider;
-		internal Vector3 m_RelativeVelocity;
 		public ContactPoint[] contacts { get { return m_Contacts; } }
 		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
 		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
-		public ContactPoint GetContact(int i) { return m_Contacts[i]; }
-		public int contactCount { get { return m_Contacts.Length; } }
 	}
 
 	public static class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
-		public static bool queriesHitTriggers { get; set; } = true;
+		const int DefaultRaycastLayers = ~(1 << 2);
 
 		/// <summary>A world-space box (centre, axes, half sizes) or sphere.</summary>
 		internal struct Shape
@@ -407,7 +335,7 @@ namespace UnityEngine
 			Dictionary<KeyValuePair<Collider, Collider>, Collision> contacts = new Dictionary<KeyValuePair<Collider, Collider>, Collision>();
 			foreach (Rigidbody rb in bodies)
 			{
-				if (rb.isKinematic || !rb.detectCollisions) continue;
+				if (rb.isKinematic) continue;
 				for (int i = 0; i < all.Count; i++)
 				{
 					ColliderInfo mine = all[i];
@@ -420,14 +348,12 @@ namespace UnityEngine
 						if (!Overlap(shape, other.shape, out n, out depth)) continue;
 						rb.transform.position += n * depth;
 						float into = Vector3.Dot(rb.m_Velocity, n);
-						Vector3 relative = rb.m_Velocity;
 						if (into < 0f) rb.m_Velocity -= n * into;
 						Vector3 point = shape.sphere ? shape.center - n * shape.radius : shape.center - n * shape.Project(n);
 						contacts[new KeyValuePair<Collider, Collider>(mine.collider, other.collider)] = new Collision
 						{
 							m_Collider = other.collider,
-							m_RelativeVelocity = relative,
-							m_Contacts = new[] { new ContactPoint { point = point, normal = n, separation = -depth, thisCollider = mine.collider, otherCollider = other.collider } }
+							m_Contacts = new[] { new ContactPoint { point = point, normal = n, thisCollider = mine.collider, otherCollider = other.collider } }
 						};
 					}
 				}
@@ -502,9 +428,9 @@ namespace UnityEngine
 			for (int i = 0; i < points.Length; i++)
 			{
 				ContactPoint p = c.m_Contacts[i];
-				points[i] = new ContactPoint { point = p.point, normal = -p.normal, separation = p.separation, thisCollider = p.otherCollider, otherCollider = p.thisCollider };
+				points[i] = new ContactPoint { point = p.point, normal = -p.normal, thisCollider = p.otherCollider, otherCollider = p.thisCollider };
 			}
-			return new Collision { m_Collider = other, m_RelativeVelocity = -c.m_RelativeVelocity, m_Contacts = points };
+			return new Collision { m_Collider = other, m_Contacts = points };
 		}
 
 		internal static void RaiseTrigger(Collider a, Collider b, string message) { SendPair(new KeyValuePair<Collider, Collider>(a, b), message); }
@@ -536,7 +462,7 @@ namespace UnityEngine
 					if (Mathf.Abs(f) > 1e-8f)
 					{
 						float t1 = (e + s.half[i]) / f, t2 = (e - s.half[i]) / f;
-						Vector3 n = -s.axes[i] * Mathf.Sign(f);
+						Vector3 n = -s.axes[i] * (f >= 0f ? 1f : -1f);
 						if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
 						if (t1 > tMin) { tMin = t1; normal = n; }
 						if (t2 < tMax) tMax = t2;
@@ -559,7 +485,6 @@ namespace UnityEngine
 			{
 				if (except != null && info.body == except) continue;
 				if (((1 << info.collider.gameObject.layer) & layerMask) == 0) continue;
-				if (info.collider.isTrigger && !queriesHitTriggers) continue;
 				RaycastHit hit;
 				if (RaycastOne(info.collider, origin, direction, maxDistance, out hit) && (!found || hit.distance < hitInfo.distance))
 				{
@@ -574,14 +499,6 @@ namespace UnityEngine
 			return Cast(origin, direction, maxDistance, DefaultRaycastLayers, except, out hit);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Cast(origin, direction, Mathf.Infinity, DefaultRaycastLayers, null, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { RaycastHit h; return Cast(origin, direction, maxDistance, DefaultRaycastLayers, null, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { RaycastHit h; return Cast(origin, direction, maxDistance, layerMask, null, out h); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Cast(origin, direction, Mathf.Infinity, DefaultRaycastLayers, null, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Cast(origin, direction, maxDistance, DefaultRaycastLayers, null, out hitInfo); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(origin, direction, maxDistance, layerMask, null, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray.origin, ray.direction, Mathf.Infinity, DefaultRaycastLayers, null, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Cast(ray.origin, ray.direction, maxDistance, DefaultRaycastLayers, null, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(ray.origin, ray.direction, maxDistance, layerMask, null, out hitInfo); }
 	}
 }

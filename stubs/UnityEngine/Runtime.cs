@@ -13,15 +13,11 @@ namespace UnityEngine
 		internal static bool inFixedStep;
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.333f;
 		public static float deltaTime { get { return inFixedStep ? fixedDeltaTime * timeScale : s_DeltaTime; } }
 		public static float fixedTime { get; private set; }
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		public static float time { get; private set; }
-		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
 		public static int frameCount { get; private set; }
 		static float s_LevelLoadTime;
 
@@ -31,14 +27,13 @@ namespace UnityEngine
 			s_UnscaledDeltaTime = step;
 			s_DeltaTime = step * timeScale;
 			time += s_DeltaTime;
-			unscaledTime += step;
 			realtimeSinceStartup += step;
 		}
 		internal static void LevelLoaded() { s_LevelLoadTime = time; }
 		internal static void Reset()
 		{
 			timeScale = 1f; fixedDeltaTime = 0.02f; s_DeltaTime = 0f; s_UnscaledDeltaTime = 0f;
-			time = 0f; unscaledTime = 0f; realtimeSinceStartup = 0f; frameCount = 0; fixedTime = 0f; s_LevelLoadTime = 0f;
+			time = 0f; realtimeSinceStartup = 0f; frameCount = 0; fixedTime = 0f; s_LevelLoadTime = 0f;
 			inFixedStep = false;
 		}
 	}
@@ -50,20 +45,11 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { EngineHost.Write(LogType.Log, message); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { EngineHost.Write(LogType.Warning, message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { EngineHost.Write(LogType.Error, message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { Loop.LogException(e); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform
@@ -72,7 +58,6 @@ namespace UnityEngine
 		LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WSAPlayerX86 = 18, WSAPlayerX64 = 19, WSAPlayerARM = 20
 	}
 	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
@@ -88,18 +73,11 @@ namespace UnityEngine
 			}
 		}
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static string streamingAssetsPath { get { return Path.Combine(dataPath, "StreamingAssets"); } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
 		public static string productName { get; set; } = "Game";
-		public static string version { get; set; } = "1.0";
-		public static string identifier { get; set; } = string.Empty;
 		public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
-		public static NetworkReachability internetReachability { get { return NetworkReachability.NotReachable; } }
-		public static bool runInBackground { get; set; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { EngineHost.QuitRequested = true; }
 	}
@@ -240,54 +218,37 @@ namespace UnityEngine
 			s_Cache[key] = result;
 			return result;
 		}
-		public static T[] LoadAll<T>(string path) where T : Object { T one = Load<T>(path); return one == null ? new T[0] : new[] { one }; }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 1920;
 		public static int height { get; set; } = 1080;
-		public static float dpi { get { return 96f; } }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; } = true;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return 8192; } }
 		public static int graphicsMemorySize { get { return 2048; } }
 		public static int processorCount { get { return 4; } }
-		public static string deviceModel { get { return "Desktop"; } }
-		public static string deviceName { get { return "Desktop"; } }
-		public static string deviceUniqueIdentifier { get { return "0"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static string graphicsDeviceName { get { return "None"; } }
 	}
 
 	public enum AnisotropicFiltering { Disable = 0, Enable = 1, ForceEnable = 2 }
-	public enum ShadowQuality { Disable = 0, HardOnly = 1, All = 2 }
 
+	/// <summary>Seven levels as the player's quality list; the last one, 6, is the automatic choice.</summary>
 	public static class QualitySettings
 	{
-		/// <summary>Seven levels as the player's quality list; the last one, 6, is the automatic choice.</summary>
-		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic", "Auto" }; } }
 		static int s_Level = 6;
 		public static int GetQualityLevel() { return s_Level; }
 		public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = Mathf.Clamp(index, 0, names.Length - 1); }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { s_Level = Mathf.Clamp(index, 0, 6); }
 		public static float shadowDistance { get; set; } = 150f;
 		public static int masterTextureLimit { get; set; }
 		public static AnisotropicFiltering anisotropicFiltering { get; set; } = AnisotropicFiltering.Enable;
 		public static int antiAliasing { get; set; }
 		public static int vSyncCount { get; set; } = 1;
-		public static ShadowQuality shadows { get; set; } = ShadowQuality.All;
-		public static float lodBias { get; set; } = 1f;
-		public static int pixelLightCount { get; set; } = 4;
 		internal static void Reset() { s_Level = 6; shadowDistance = 150f; masterTextureLimit = 0; anisotropicFiltering = AnisotropicFiltering.Enable; antiAliasing = 0; vSyncCount = 1; }
 	}
 
@@ -297,9 +258,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Method)] public sealed class ImageEffectOpaque : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -314,9 +272,6 @@ namespace UnityEngine
 	public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
 	[AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, Inherited = true, AllowMultiple = true)]
 	public sealed class SpaceAttribute : PropertyAttribute { public readonly float height; public SpaceAttribute() { height = 8f; } public SpaceAttribute(float height) { this.height = height; } }
-	public sealed class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
 	public sealed class ColorUsageAttribute : PropertyAttribute
 	{
 		public readonly bool showAlpha, hdr;

@@ -11,8 +11,6 @@ namespace UnityEngine
 		internal bool m_Done;
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return m_Progress; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 }
 
@@ -25,9 +23,6 @@ namespace UnityEngine.SceneManagement
 		internal string m_Name;
 		internal int m_Index;
 		public string name { get { return m_Name; } }
-		public int buildIndex { get { return m_Index; } }
-		public bool isLoaded { get { return m_Name != null; } }
-		public bool IsValid() { return m_Name != null; }
 	}
 
 	public static class SceneManager
@@ -43,7 +38,6 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene> sceneUnloaded;
 
 		public static int sceneCount { get { return s_Active.m_Name == null ? 0 : 1; } }
-		public static int sceneCountInBuildSettings { get { return registered.Count; } }
 		public static Scene GetActiveScene() { return s_Active; }
 
 		static Entry Find(string name)
@@ -82,7 +76,7 @@ namespace UnityEngine.SceneManagement
 			if (s_PendingOp == null || s_PendingOp.m_Done) return;
 			s_AsyncFrames++;
 			s_PendingOp.m_Progress = Mathf.Min(1f, s_AsyncFrames * 0.225f);
-			if (s_PendingOp.m_Progress >= 1f && s_PendingOp.allowSceneActivation) s_PendingOp.m_Done = true;
+			if (s_PendingOp.m_Progress >= 1f) s_PendingOp.m_Done = true;
 		}
 
 		internal static void ProcessPending()

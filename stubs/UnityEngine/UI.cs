@@ -6,17 +6,9 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
 	public class Canvas : Behaviour
 	{
-		public RenderMode renderMode { get; set; }
-		public int sortingOrder { get; set; }
-		public bool overrideSorting { get; set; }
-		public Camera worldCamera { get; set; }
-		public float planeDistance { get; set; } = 100f;
-		public float scaleFactor { get; set; } = 1f;
-		public bool pixelPerfect { get; set; }
 		public static void ForceUpdateCanvases() { }
 	}
 
@@ -32,24 +24,12 @@ namespace UnityEngine
 	{
 		internal Color m_Color = Color.white;
 		public void SetAlpha(float alpha) { m_Color.a = alpha; }
-		public float GetAlpha() { return m_Color.a; }
 		public void SetColor(Color color) { m_Color = color; }
 		public Color GetColor() { return m_Color; }
-		public bool cull { get; set; }
 	}
 
-	public class RectOffset
-	{
-		public int left, right, top, bottom;
-		public RectOffset() { }
-		public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
-	}
 
 	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-	public class Font : Object { }
 }
 
 namespace UnityEngine.UI
@@ -70,10 +50,8 @@ namespace UnityEngine.UI
 			get { if (m_Material == null) m_Material = new Material { name = "Default UI Material" }; return m_Material; }
 			set { m_Material = value; }
 		}
-		public virtual Material materialForRendering { get { return material; } }
 		public virtual Texture mainTexture { get { return null; } }
 		public bool raycastTarget { get; set; } = true;
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 		public CanvasRenderer canvasRenderer
 		{
@@ -85,11 +63,6 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void SetNativeSize() { }
-		public virtual void SetAllDirty() { }
-		public virtual void SetVerticesDirty() { }
-		public virtual void SetMaterialDirty() { }
-		public virtual void SetLayoutDirty() { }
-		protected virtual void OnPopulateMesh(VertexHelper vh) { }
 
 		/// <summary>The canvas renderer's colour reaches the target over the duration, as frames run.</summary>
 		public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true); }
@@ -119,32 +92,21 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class VertexHelper
-	{
-		public void Clear() { }
-		public int currentVertCount { get { return 0; } }
-	}
 
 	public class MaskableGraphic : Graphic
 	{
-		public bool maskable { get; set; } = true;
 	}
 
 
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-		public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1f;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-		public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 		public bool preserveAspect { get; set; }
 		public Type type { get; set; }
-		public FillMethod fillMethod { get; set; }
-		public int fillOrigin { get; set; }
-		public bool fillClockwise { get; set; } = true;
 		public override Texture mainTexture { get { return m_Sprite == null ? null : m_Sprite.texture; } }
 	}
 
@@ -159,34 +121,16 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] string m_Text = string.Empty;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
-		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
-		public FontStyle fontStyle { get; set; }
 		public TextAnchor alignment { get; set; }
-		public bool resizeTextForBestFit { get; set; }
-		public int resizeTextMaxSize { get; set; } = 40;
-		public int resizeTextMinSize { get; set; } = 10;
-		public bool supportRichText { get; set; } = true;
-		public float lineSpacing { get; set; } = 1f;
-		public float preferredWidth { get { return m_Text.Length * fontSize * 0.5f; } }
-		public float preferredHeight { get { return fontSize * 1.2f * (m_Text.Split('\n').Length); } }
 	}
 
-	public struct ColorBlock
-	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
-		public float colorMultiplier, fadeDuration;
-		public static ColorBlock defaultColorBlock { get { return new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray, colorMultiplier = 1f, fadeDuration = 0.1f }; } }
-	}
 
 	public class Selectable : UIBehaviour
 	{
-		public enum Transition { None = 0, ColorTint = 1, SpriteSwap = 2, Animation = 3 }
 		[SerializeField] bool m_Interactable = true;
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public Graphic targetGraphic { get; set; }
-		public Transition transition { get; set; } = Transition.ColorTint;
-		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
 		public Image image { get { return targetGraphic as Image; } set { targetGraphic = value; } }
 		public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
 
@@ -221,13 +165,11 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public enum ToggleTransition { None = 0, Fade = 1 }
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		[SerializeField] ToggleGroup m_Group;
 		[SerializeField] bool m_IsOn;
 		public ToggleEvent onValueChanged = new ToggleEvent();
 		public Graphic graphic;
-		public ToggleTransition toggleTransition = ToggleTransition.Fade;
 
 		public ToggleGroup group
 		{
@@ -285,38 +227,18 @@ namespace UnityEngine.UI
 			}
 		}
 		public bool AnyTogglesOn() { return m_Toggles.Exists(t => t.isOn); }
-		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.FindAll(t => t.isOn); }
-		public void SetAllTogglesOff() { SetAllTogglesOff(true); }
-		public void SetAllTogglesOff(bool sendCallback)
-		{
-			bool old = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (Toggle t in m_Toggles.ToArray()) { if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false); }
-			m_AllowSwitchOff = old;
-		}
 	}
 
 	public class Slider : Selectable
 	{
-		public enum Direction { LeftToRight = 0, RightToLeft = 1, BottomToTop = 2, TopToBottom = 3 }
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
 		[SerializeField] bool m_WholeNumbers;
 		public SliderEvent onValueChanged = new SliderEvent();
-		public Direction direction { get; set; }
-		public RectTransform fillRect { get; set; }
-		public RectTransform handleRect { get; set; }
 
 		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, true); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
 		public float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
-		public float normalizedValue
-		{
-			get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-		}
-		public void SetValueWithoutNotify(float input) { Set(input, false); }
 		void Set(float input, bool notify)
 		{
 			float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
@@ -327,53 +249,25 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Scrollbar : Selectable
-	{
-		[Serializable] public class ScrollEvent : UnityEvent<float> { }
-		public ScrollEvent onValueChanged = new ScrollEvent();
-		float m_Value;
-		public float value { get { return m_Value; } set { float v = Mathf.Clamp01(value); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); } }
-		public float size { get; set; } = 0.2f;
-	}
 
 	public class ScrollRect : UIBehaviour
 	{
-		public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
 		[Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public RectTransform content;
-		public RectTransform viewport;
-		public bool horizontal = true, vertical = true, inertia = true;
-		public MovementType movementType = MovementType.Elastic;
-		public float elasticity = 0.1f, decelerationRate = 0.135f, scrollSensitivity = 1f;
-		public Scrollbar horizontalScrollbar, verticalScrollbar;
+		public bool horizontal = true, vertical = true;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 		[SerializeField] Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 		public Vector2 velocity { get; set; }
-		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; onValueChanged.Invoke(value); } }
-		public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { normalizedPosition = new Vector2(value, m_NormalizedPosition.y); } }
-		public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); } }
-		public void StopMovement() { velocity = Vector2.zero; }
 	}
 
-	public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-	public class RectMask2D : UIBehaviour { }
-	public class Shadow : UIBehaviour { public Color effectColor { get; set; } = new Color(0f, 0f, 0f, 0.5f); public Vector2 effectDistance { get; set; } = new Vector2(1f, -1f); }
-	public class Outline : Shadow { }
 
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
-		public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
-		public ScaleMode uiScaleMode { get; set; }
-		public ScreenMatchMode screenMatchMode { get; set; }
 		public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-		public float matchWidthOrHeight { get; set; }
-		public float scaleFactor { get; set; } = 1f;
 	}
 
 	public abstract class LayoutGroup : UIBehaviour
 	{
-		public RectOffset padding { get; set; } = new RectOffset();
 		public TextAnchor childAlignment { get; set; }
 	}
 	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -381,19 +275,9 @@ namespace UnityEngine.UI
 		public float spacing { get; set; }
 		public bool childForceExpandWidth { get; set; } = true;
 		public bool childForceExpandHeight { get; set; } = true;
-		public bool childControlWidth { get; set; } = true;
-		public bool childControlHeight { get; set; } = true;
 	}
 	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class GridLayoutGroup : LayoutGroup
-	{
-		public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
-		public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-		public Vector2 spacing { get; set; }
-		public Constraint constraint { get; set; }
-		public int constraintCount { get; set; } = 2;
-	}
 	public class ContentSizeFitter : UIBehaviour
 	{
 		public enum FitMode { Unconstrained = 0, MinSize = 1, PreferredSize = 2 }
@@ -402,17 +286,6 @@ namespace UnityEngine.UI
 	}
 	public class LayoutElement : UIBehaviour
 	{
-		public bool ignoreLayout { get; set; }
-		public float minWidth { get; set; } = -1f;
-		public float minHeight { get; set; } = -1f;
-		public float preferredWidth { get; set; } = -1f;
 		public float preferredHeight { get; set; } = -1f;
-		public float flexibleWidth { get; set; } = -1f;
-		public float flexibleHeight { get; set; } = -1f;
-	}
-	public static class LayoutRebuilder
-	{
-		public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-		public static void MarkLayoutForRebuild(RectTransform rect) { }
 	}
 }

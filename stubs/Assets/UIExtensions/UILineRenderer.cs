@@ -22,7 +22,6 @@ namespace UnityEngine.UI.Extensions
 			set
 			{
 				m_points = value;
-				SetAllDirty();
 			}
 		}
 
@@ -32,7 +31,6 @@ namespace UnityEngine.UI.Extensions
 			set
 			{
 				lineThickness = value;
-				SetAllDirty();
 			}
 		}
 	}
@@ -48,7 +46,6 @@ namespace UnityEngine.UI.Extensions
 			set
 			{
 				m_points = value;
-				SetAllDirty();
 			}
 		}
 	}
