@@ -120,18 +120,94 @@ namespace Example
 		static void BuildMenu()
 		{
 			GameObject canvas = Canvas("Canvas");
+			Transform c = canvas.transform;
 			UI("EventSystem", null).AddComponent<EventSystem>();
+			Obj("MenuMusic").AddComponent<TGMenuBackgroundMusic>().gameObject.AddComponent<AudioSource>();
 
-			TGMenuBuyButton buyButton = UI<TGMenuBuyButton>("FlyNow", canvas.transform);
+			TGMenuBuyButton buyButton = UI<TGMenuBuyButton>("FlyNow", c);
 			buyButton.gameObject.AddComponent<Button>().onClick.AddListener(buyButton.OnButtonPressed);
+			FlyNowPressed flyNow = buyButton.gameObject.AddComponent<FlyNowPressed>();
+			flyNow.InAppPrice = Tmp("Price", buyButton.transform);
+			flyNow.inAppPriceHeader = Tmp("PriceHeader", buyButton.transform);
+			flyNow.Glow = UI<RawImage>("Glow", buyButton.transform);
 
-			Transform families = UI("Families", canvas.transform).transform;
-			Transform store = UI("Store", canvas.transform).transform;
+			Transform families = UI("Families", c).transform;
+			Transform store = UI("Store", c).transform;
 			foreach (TGInAppPurchase inapp in TGInApps.INAPPS)
 			{
 				bool family = inapp.customData != null && inapp.customData.airplane;
 				StoreItem(inapp.bundle, family ? families : store, family ? buyButton : null);
 			}
+
+			FlightMissionManager missions = Obj("MissionManager").AddComponent<FlightMissionManager>();
+			missions.missionTxtFile = Resources.Load<TextAsset>("Missions");
+			FlightMissionScrollManager list = UI<FlightMissionScrollManager>("Missions", c);
+			list.myRectTransform = list.GetComponent<RectTransform>();
+			list.content = UI("Content", list.transform).transform;
+			list.tgroup = list.content.gameObject.AddComponent<ToggleGroup>();
+			list.missionManager = missions;
+			list.missionButtonPrefab = EngineHost.Prefab(BuildMissionButton);
+			list.unlockMisionsButton = UI("UnlockMissions", c);
+			list.buyButton = buyButton;
+			list.imageHoursToUnlock = UI("IMAGE_HOURS_TO_UNLOCK", c);
+			Tmp("Text", list.imageHoursToUnlock.transform);
+			list.flyNowButton = flyNow;
+
+			ButtonBackScript back = UI<ButtonBackScript>("Back", c);
+			back.gameObject.AddComponent<Button>().onClick.AddListener(back.BackClick);
+			back.buttonText = Tmp("Text", back.transform);
+			back.ArrowImage = UI("Arrow", back.transform);
+			back.standardMissionsScroll = list.gameObject;
+			back.scrollAirplanesFamilies = families.gameObject;
+			back.scrollAirplanesTypes = UI("AirplanesTypes", c);
+			back.buttonBuy = buyButton.gameObject;
+			back.buttonOffers = UI("Offers", c);
+			back.buttonMissions = UI("MissionsButton", c);
+			back.clearTouches = UI("ClearTouches", c);
+			back.UnlockAllMissionsButton = list.unlockMisionsButton;
+			back.unlockAirplaneWithHoursButton = UI("UnlockWithHours", c);
+
+			PilotMessageBox pilotMessage = UI<PilotMessageBox>("PilotMessage", c);
+			pilotMessage.textmesh = Tmp("Text", pilotMessage.transform);
+			pilotMessage.gameObject.SetActive(false);
+
+			FlightMissionNewRoute newRoute = UI<FlightMissionNewRoute>("NewRoute", c);
+			newRoute.gameObject.AddComponent<Button>().onClick.AddListener(newRoute.SwitchToNewRoute);
+			newRoute.parent = canvas.GetComponent<RectTransform>();
+			newRoute.backButton = back;
+			newRoute.message = pilotMessage;
+			newRoute.loadingMessage = UI("Loading", c);
+			newRoute.loadingMessage.SetActive(false);
+			back.flightMissionNewRouteButton = newRoute.gameObject;
+		}
+
+		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
+		static GameObject BuildMissionButton()
+		{
+			GameObject root = UI("MissionButton", null);
+			Transform t = root.transform;
+			FlightMissionButton button = root.AddComponent<FlightMissionButton>();
+			Toggle toggle = root.AddComponent<Toggle>();
+			toggle.onValueChanged.AddListener(button.Toggled);
+			button.toggleButton = toggle;
+			button.backgroundImage = root.AddComponent<Image>();
+			toggle.targetGraphic = button.backgroundImage;
+			button.myCanvasGroup = root.AddComponent<CanvasGroup>();
+			button.layoutElement = root.AddComponent<LayoutElement>();
+			button.layoutElement.preferredHeight = 201f;
+			button.FLIGHT_NUMBER = Tmp("FlightNumber", t);
+			button.FROM_NAME = Tmp("From", t);
+			button.TO_NAME = Tmp("To", t);
+			button.CITY_NAME = Tmp("City", t);
+			button.CASH_REWARD = Tmp("CashReward", t);
+			button.TIME_REWARD = Tmp("TimeReward", t);
+			button.expandedInfoObject = UI("Expanded", t);
+			button.selected = UI("Selected", t);
+			button.lockedImage = UI("Locked", t);
+			button.playImage = UI("Play", t);
+			button.cityImage = UI<Image>("CityImage", t);
+			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			return root;
 		}
 
 		/// <summary>A store item button named after its bundle, with its title, description, price and owned texts.</summary>
@@ -552,27 +628,60 @@ namespace Example
 			return root;
 		}
 
-		/// <summary>The GPS map canvas, as the flight uses it.</summary>
+		/// <summary>The GPS map canvas: the map with its cities, the fix popup and the route panel.</summary>
 		static GameObject BuildCanvasGps()
 		{
 			GameObject root = Canvas("CanvasGPS");
 			GPSMissionsManager gps = UI<GPSMissionsManager>("GPS", root.transform);
 			Transform g = gps.transform;
-			gps.addFixButtonScript = gps.gameObject.AddComponent<AddRoutePartClickHandler>();
 			gps.Scroll = UI<ScrollRect>("Scroll", g);
 			UI("FixesParent", gps.Scroll.transform);
 			gps.ScrollRectT = UI("Map", gps.Scroll.transform).GetComponent<RectTransform>();
 			gps.MapImageComponent = gps.ScrollRectT.gameObject.AddComponent<RawImage>();
-			gps.routesContent = UI("Routes", g).GetComponent<RectTransform>();
+			gps.CityPoints = new RectTransform[Cities.Length];
+			gps.cityTexts = new TextMeshProFontResizer[Cities.Length];
+			for (int i = 0; i < Cities.Length; i++)
+			{
+				Image point = UI<Image>(Cities[i].name + "Point", gps.ScrollRectT);
+				point.gameObject.AddComponent<OpenCityClickHandler>();
+				gps.CityPoints[i] = point.GetComponent<RectTransform>();
+				gps.CityPoints[i].anchoredPosition = new Vector2(800f * i - 400f, 0f);
+				gps.cityTexts[i] = Tmp(Cities[i].name + "Label", gps.ScrollRectT, Cities[i].name).gameObject.AddComponent<TextMeshProFontResizer>();
+			}
+
+			AddRoutePartClickHandler addPart;
 			gps.addFixObject = UI("AddFix", g);
+			gps.addFixBackground = UI("Background", gps.addFixObject.transform).GetComponent<RectTransform>();
+			gps.addFixObjectImage = UI<Image>("Icon", gps.addFixObject.transform);
+			gps.addFixObjectText = Tmp("Name", gps.addFixObject.transform);
+			gps.addFixObjectFixTypeText = Tmp("Type", gps.addFixObject.transform);
+			gps.addFixButtonScript = addPart = UI<AddRoutePartClickHandler>("AddButton", gps.addFixObject.transform);
+			gps.addFixObject.SetActive(false);
+
+			gps.routesContent = UI("Routes", g).GetComponent<RectTransform>();
+			addPart.routeParentTransform = gps.routesContent;
+			addPart.routePartPrefab = EngineHost.Prefab(BuildRoutePart);
 			gps.legendControls = UI("Legend", g);
 			gps.deleteRouteButton = UI("DeleteRoute", g);
+			gps.buyMissionsButton = UI("BuyMissions", g);
 			gps.saveRouteButton = UI<SaveCustomRoute>("SaveRoute", g);
 			gps.saveButtonText = Tmp("SaveText", gps.saveRouteButton.transform);
 			gps.currentRewardHours = Tmp("RewardHours", g);
 			gps.currentRewardCash = Tmp("RewardCash", g);
 			gps.routePartsTitle = Tmp("RouteTitle", g);
 			return root;
+		}
+
+		/// <summary>A row of the route panel, with the button that removes it.</summary>
+		static GameObject BuildRoutePart()
+		{
+			RoutePartInfo part = UI<RoutePartInfo>("RoutePart", null);
+			UI<Image>("ImageWaypointIcon", part.transform);
+			Tmp("WaypointText", part.transform);
+			Tmp("DistanceText", part.transform);
+			Tmp("ETEText", part.transform);
+			part.removeRoutePartHandler = UI<RemoveRoutePartClickHandler>("Remove", part.transform);
+			return part.gameObject;
 		}
 	}
 }

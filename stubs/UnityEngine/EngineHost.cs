@@ -42,6 +42,14 @@ namespace UnityEngine
 			s_PrefabPrefixes.Add(new KeyValuePair<string, Func<string, GameObject>>(prefix, build));
 		}
 
+		/// <summary>A prefab asset for an inspector reference: built once, runs no scripts, copied by Instantiate.</summary>
+		public static GameObject Prefab(Func<GameObject> build)
+		{
+			Loop.buildingAsset++;
+			try { return build(); }
+			finally { Loop.buildingAsset--; }
+		}
+
 		internal static GameObject LoadPrefab(string path)
 		{
 			GameObject go;
@@ -56,9 +64,7 @@ namespace UnityEngine
 					if (path.StartsWith(p.Key) && p.Key.Length > best) { best = p.Key.Length; build = p.Value; }
 			}
 			if (build == null) return null;
-			Loop.buildingAsset++;
-			try { go = build(path); }
-			finally { Loop.buildingAsset--; }
+			go = Prefab(() => build(path));
 			if (go != null) s_PrefabAssets[path] = go;
 			return go;
 		}

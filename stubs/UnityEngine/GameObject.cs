@@ -140,24 +140,23 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>An active object by name; a path "a/b" names an object b whose parent is a, anywhere, and a
+		/// path starting with '/' starts at a root.</summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) return null;
-			string path = name.TrimStart('/');
-			bool isPath = path.Contains("/");
+			bool rooted = name.StartsWith("/");
+			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject go in Loop.gameObjects.ToArray())
 			{
-				if (go.m_Destroyed || !go.activeInHierarchy) continue;
-				if (!isPath) { if (go.name == name) return go; continue; }
-				if (go.transform.parent != null) continue;
-				string[] parts = path.Split('/');
-				if (go.name != parts[0]) continue;
-				Transform t = parts.Length == 1 ? go.transform : go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+				if (go.m_Destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1]) continue;
+				Transform t = go.transform;
+				int i = parts.Length - 1;
+				while (i > 0 && t.parent != null && t.parent.name == parts[i - 1]) { t = t.parent; i--; }
+				if (i == 0 && (!rooted || t.parent == null)) return go;
 			}
 			return null;
 		}
-
 
 		internal override void DestroyNow()
 		{
