@@ -14,11 +14,6 @@ public class TGAds : MonoBehaviour
 
 	bool bannerShown;
 
-	/// <summary>Whether the banner is up, as ShowBanner and HideBanner last left it.</summary>
-	public bool IsBannerShown
-	{
-		get { return bannerShown; }
-	}
 
 	public void ShowBanner()
 	{

@@ -10,8 +10,8 @@ using UnityEngine;
 /// </summary>
 public class TOD_Sky : MonoBehaviour
 {
-	public const float SunriseHour = 6f;
-	public const float SunsetHour = 18f;
+	const float SunriseHour = 6f;
+	const float SunsetHour = 18f;
 
 	static TOD_Sky s_Instance;
 

@@ -10,11 +10,11 @@ using UnityEngine;
 public class TOD_Time : MonoBehaviour
 {
 	public bool ProgressTime = true;
-	public float DayLengthInMinutes = 30f;
+	const float DayLengthInMinutes = 30f;
 
 	void Update()
 	{
-		if (!ProgressTime || DayLengthInMinutes <= 0f)
+		if (!ProgressTime)
 		{
 			return;
 		}
