@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class CameraManager : MonoBehaviour {
 
-    // The camera that watches from the ground, the tower's.
-    public enum CameraType { GROUND = (int)TGAircraftFacade.Cameras.tower }
+	// The camera that watches from the ground, the tower's.
+	public enum CameraType { GROUND = (int)TGAircraftFacade.Cameras.tower }
 
 	public GameObject[] order;
 	public Camera mainCamera;
