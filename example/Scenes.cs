@@ -40,7 +40,6 @@ namespace Example
 			EngineHost.RegisterPrefabPrefix("Hud/", BuildHud);
 			EngineHost.RegisterPrefab("AirplaneSpawners", () => Obj("AirplaneSpawners"));
 			EngineHost.RegisterPrefab("CanvasGPS", BuildCanvasGps);
-			EngineHost.RegisterPrefab("GroundSmoke", () => Obj("GroundSmoke").AddComponent<ParticleSystem>().gameObject);
 		}
 
 		// ---- helpers ----
@@ -296,7 +295,7 @@ namespace Example
 			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
 		}
 
-		public class City
+		class City
 		{
 			public string key, name;
 			public float top, left, bottom, right, worldX, worldY;
@@ -308,7 +307,7 @@ namespace Example
 			}
 		}
 
-		public static readonly City[] Cities =
+		static readonly City[] Cities =
 		{
 			new City { key = "saintmartin", name = "SaintMartin", top = 18.300522f, left = -63.211147f, bottom = 17.868166f, right = -62.75632f, worldX = 50574.5f, worldY = 50574.375f },
 			new City { key = "lasvegas", name = "LasVegas", top = 37.33238f, left = -116.4243f, bottom = 35.494255f, right = -114.14002f, worldX = 254001f, worldY = 254000.5f },
@@ -449,7 +448,7 @@ namespace Example
 			controller.animationNames = new[] { "Flaps", "Gear", "Reverse", "Wing" };
 			controller.animationTimes = new float[] { 1f, 1f, 1f, 1f };
 			TGWheelsManager wheels = root.AddComponent<TGWheelsManager>();
-			wheels.smokeGroundPrefab = Resources.Load<GameObject>("GroundSmoke");
+			wheels.smokeGroundPrefab = EngineHost.Prefab(() => Obj("GroundSmoke").AddComponent<ParticleSystem>().gameObject);
 			root.AddComponent<TGAutoPilot>();
 			root.AddComponent<TGDestroyAircraft>();
 			root.AddComponent<JoystickManche>();
@@ -497,7 +496,6 @@ namespace Example
 			return root;
 		}
 
-		static GameObject UIImage(string name, Transform parent) { return UI<Image>(name, parent).gameObject; }
 
 		/// <summary>The in-flight HUD: the panels, instruments and controls the flight scripts look up.</summary>
 		static GameObject BuildHud(string path)

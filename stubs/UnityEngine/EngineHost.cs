@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static bool EchoLog = true;
 		public static bool QuitRequested;
 		public static readonly List<string> Log = new List<string>();
-		public static event Action<LogType, string> LogWritten;
 
 		static readonly Dictionary<string, Func<GameObject>> s_Prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly List<KeyValuePair<string, Func<string, GameObject>>> s_PrefabPrefixes = new List<KeyValuePair<string, Func<string, GameObject>>>();
@@ -24,7 +23,6 @@ namespace UnityEngine
 			string text = message == null ? "Null" : message.ToString();
 			Log.Add(type + ": " + text);
 			if (EchoLog) Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
-			if (LogWritten != null) LogWritten(type, text);
 		}
 		public static List<string> Errors { get { return Log.FindAll(l => l.StartsWith("Error: ") || l.StartsWith("Exception: ")); } }
 
@@ -151,13 +149,9 @@ namespace UnityEngine
 			return fallback;
 		}
 
-		/// <summary>For a job whose trigger or collision the plain shapes cannot produce.</summary>
-		public static void RaiseTrigger(Collider a, Collider b, string message) { Physics.RaiseTrigger(a, b, message); }
-
 		/// <summary>What Unity does when the player ends: PlayerPrefs are written.</summary>
 		public static void Shutdown() { PlayerPrefs.Save(); }
 
-		public static void SendApplicationFocus(bool focus) { Loop.SendToAll("OnApplicationFocus", focus); }
 
 		/// <summary>Everything back to a fresh start: objects, scenes, prefabs, time, input, PlayerPrefs (re-read).</summary>
 		public static void Reset()
@@ -183,7 +177,6 @@ namespace UnityEngine
 			EventSystem.current = null;
 			RenderTexture.active = null;
 			Log.Clear();
-			LogWritten = null;
 			QuitRequested = false;
 		}
 	}

@@ -214,11 +214,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void SendToAll(string message, object arg)
-		{
-			foreach (MonoBehaviour mb in Behaviours()) Send(mb, message, arg);
-		}
-
 		internal static void Reset()
 		{
 			for (int pass = 0; pass < 3 && gameObjects.Count > 0; pass++)

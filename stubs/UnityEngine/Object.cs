@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		string m_Name = string.Empty;
 		internal bool m_Destroyed;
-		internal bool m_DestroyQueued;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value ?? string.Empty; } }
 		public HideFlags hideFlags { get; set; }
@@ -36,7 +35,6 @@ namespace UnityEngine
 		{
 			if (IsNull(obj)) return;
 			if (t > 0f) { Loop.DestroyLater(obj, Time.time + t); return; }
-			obj.m_DestroyQueued = true;
 			Loop.pendingDestroy.Add(obj);
 		}
 		public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }

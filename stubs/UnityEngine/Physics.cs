@@ -433,7 +433,6 @@ namespace UnityEngine
 			return new Collision { m_Collider = other, m_Contacts = points };
 		}
 
-		internal static void RaiseTrigger(Collider a, Collider b, string message) { SendPair(new KeyValuePair<Collider, Collider>(a, b), message); }
 
 		internal static bool RaycastOne(Collider c, Vector3 origin, Vector3 direction, float maxDistance, out RaycastHit hit)
 		{

@@ -35,7 +35,6 @@ namespace UnityEngine.SceneManagement
 		static Scene s_Active;
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
 
 		public static int sceneCount { get { return s_Active.m_Name == null ? 0 : 1; } }
 		public static Scene GetActiveScene() { return s_Active; }
@@ -91,10 +90,8 @@ namespace UnityEngine.SceneManagement
 
 		static void Switch(Entry e)
 		{
-			Scene old = s_Active;
 			foreach (GameObject go in Loop.gameObjects.ToArray())
 				if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroy) go.DestroyNow();
-			if (old.m_Name != null && sceneUnloaded != null) sceneUnloaded(old);
 			s_Active = new Scene { m_Name = e.name, m_Index = e.index };
 			Time.LevelLoaded();
 			Loop.deferDepth++;
@@ -113,7 +110,7 @@ namespace UnityEngine.SceneManagement
 		internal static void Reset()
 		{
 			s_Pending = null; s_PendingOp = null; s_Active = new Scene();
-			sceneLoaded = null; sceneUnloaded = null;
+			sceneLoaded = null;
 		}
 	}
 }
