@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | slide <object path> <value> |
+//   show <object path> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -59,6 +60,10 @@ namespace Example
 				case "tilt":
 					string[] t = arg.Split(' ');
 					EngineHost.SetAcceleration(new Vector3(F(t[0]), F(t[1]), F(t[2])));
+					break;
+				case "slide":
+					int at = arg.LastIndexOf(' ');
+					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));

@@ -38,7 +38,7 @@ namespace Example
 			}
 			EngineHost.RegisterPrefabPrefix("Aircraft/", BuildAircraft);
 			EngineHost.RegisterPrefabPrefix("Hud/", BuildHud);
-			EngineHost.RegisterPrefab("AirplaneSpawners", () => Obj("AirplaneSpawners"));
+			RegisterWorldPrefabs();
 			EngineHost.RegisterPrefab("CanvasGPS", BuildCanvasGps);
 		}
 

@@ -56,6 +56,7 @@ namespace Example
 			rain.ThunderWhiteOBJ = Obj("ThunderWhite", rain.transform);
 			rain.ThunderWhiteOBJ.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
+			BuildSkyEffects(skyDome, skyCamera, rain);
 		}
 
 		class City
@@ -116,6 +117,8 @@ namespace Example
 				airport.Rotations = rotations.ToArray();
 				if (positions.Count > 1) airport.transform.position = (positions[0] + positions[1]) / 2f;
 			}
+			BuildWorldVolumes(city, root);
+			BuildDayAndNight(root);
 			return root;
 		}
 

@@ -36,7 +36,9 @@ namespace Example
 			pause.controls = UI("Controls", pause.transform);
 			pause.calibrateObj = UI("Calibrate", pause.transform);
 			pause.hudControl = UI("HudControl", pause.transform);
-			pause.hudWeather = UI("HudWeather", pause.transform);
+			BuildHudBack(l);
+			pause.hudWeather = BuildWeatherPanel(l, pause, UI<HUDWeatherChange>("WeatherChange", l));
+			Button("Weather", pause.transform, pause.onWeatherTime);
 			pause.gameObject.SetActive(false);
 
 			HUDControls controls = UI<HUDControls>("Controls", l);

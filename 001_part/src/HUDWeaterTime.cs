@@ -52,7 +52,7 @@ public class HUDWeaterTime : MonoBehaviour
         sliderVisibility.value = valueVisibility / 50000f;
         sliderWindSpeed.value = valueWindSpeed / 45f;
         sliderWindDirection.value = valueWindDirection / 360f;
-        sliderTurbulence.value = valueTurbulence;
+        sliderTurbulence.value = valueTurbulence / (float)turbulenceNames.Length;
         sliderTemperature.value = valueTemperature / 70f;
 
         onChangeVisibility();
@@ -198,6 +198,7 @@ public class HUDWeaterTime : MonoBehaviour
     {
         hour = value > 0 ? (hour + 1 > 12 ? 1 : hour + 1) : (value < 0 ? hour - 1 < 1 ? 12 : hour - 1 : hour);
         textHour.text = ""+hour;
+        changeAMPM(0);
     }
     public void changeMinute(int value)
     {
@@ -208,7 +209,7 @@ public class HUDWeaterTime : MonoBehaviour
     {
         value = amPm == value && amPm == 1 ? -1 : amPm == value && amPm == -1 ? 1 : value;
         amPm = value == 0 ? amPm : value;
-        textAmPm.text = amPm == 1 ? "AM" : amPm == -1 ? "PM" : "AM";
+        textAmPm.text = (amPm != 1) != (hour == 12) ? "PM" : "AM";
     }
     public void changeYear(int value)
     {

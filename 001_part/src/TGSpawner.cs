@@ -131,14 +131,14 @@ public class TGSpawner : MonoBehaviour
         for (int i = 0; i < airportData.Positions.Length; i += 2)
         {
             GameObject tempLights = Instantiate(lightsPrefab) as GameObject;
-            tempLights.transform.SetParent(parent, false);
+            tempLights.transform.SetParent(spawned[spawned.Count - 1].transform, false);
             float temoLenght = sizeOfRunways[i / 2] - (15f);
             Vector3 tempStartPos = Vector3.MoveTowards(airportData.Positions[i] - TGGameManager.Instance.worldOffset, airportData.Positions[i + 1] - TGGameManager.Instance.worldOffset, -(temoLenght / 2));
             Vector3 tempEndPos = Vector3.MoveTowards(airportData.Positions[i + 1] - TGGameManager.Instance.worldOffset, airportData.Positions[i] - TGGameManager.Instance.worldOffset, -(temoLenght / 2));
 
             GameObject tempObj = tempLights.GetComponent<RunwayLights>().init(airportData.Rotations[i], tempStartPos, tempEndPos, temoLenght);
             tempObj.transform.Translate(0, 0, -(temoLenght / 2), Space.Self);
-            tempObj.transform.SetParent(parent, true);
+            tempObj.transform.SetParent(spawned[spawned.Count - 1].transform, true);
             tempObj.transform.position = tempEndPos;
         }
     }

@@ -57,8 +57,8 @@ public class TOD_Fog : MonoBehaviour
     }
 
     /// <summary>
-    /// Because of the else-if chain, at most one missing reference is filled per call, in the order
-    /// probe, camera, material; the method calls itself again until all are present.
+    /// Fills each missing reference, in the order probe, camera, material; until all are present,
+    /// OnRenderImage calls it again.
     /// </summary>
     public void UpdateComponents()
     {
@@ -66,11 +66,11 @@ public class TOD_Fog : MonoBehaviour
         {
             _probe = GameObject.Find("SkyDome-ReflectionProbe").GetComponent<TOD_ReflectionProbe>().probe;
         }
-        else if (todCamera == null)
+        if (todCamera == null)
         {
             todCamera = FindObjectOfType<TOD_Camera>();
         }
-        else if (_material == null)
+        if (_material == null)
         {
             _material = Resources.Load("Fog") as Material;
         }
@@ -84,10 +84,6 @@ public class TOD_Fog : MonoBehaviour
         if (_material != null && todCamera != null && _probe != null && todCamera.cameraComponent != null)
         {
             SetConfig();
-        }
-        else
-        {
-            UpdateComponents();
         }
 
     }

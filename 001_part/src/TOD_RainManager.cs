@@ -96,19 +96,22 @@ public class TOD_RainManager : MonoBehaviour
         ThunderWhiteOBJ.SetActive(false);
 
 
-        //used to instantiate rain sound
-        RainAudioSource = new GameObject().AddComponent<AudioSource>();
-        RainAudioSource.name = "RainAudioSource";
-        RainAudioSource.transform.parent = transform;
-        RainAudioVolume = 0;
-        RainAudioSource.volume = RainAudioVolume;
-        RainAudioSource.loop = true;
+        //used to instantiate rain sound, once
+        if (RainAudioSource == null)
+        {
+            RainAudioSource = new GameObject().AddComponent<AudioSource>();
+            RainAudioSource.name = "RainAudioSource";
+            RainAudioSource.transform.parent = transform;
+            RainAudioVolume = 0;
+            RainAudioSource.volume = RainAudioVolume;
+            RainAudioSource.loop = true;
 
-        ThunderAudioSource = new GameObject().AddComponent<AudioSource>();
-        ThunderAudioSource.name = "ThunderAudioSource";
-        ThunderAudioSource.transform.parent = transform;
-        DisableThunder += TimeBetweenThunders;
-        AuxThunderTimer = TimeBetweenThunders;
+            ThunderAudioSource = new GameObject().AddComponent<AudioSource>();
+            ThunderAudioSource.name = "ThunderAudioSource";
+            ThunderAudioSource.transform.parent = transform;
+            DisableThunder += TimeBetweenThunders;
+            AuxThunderTimer = TimeBetweenThunders;
+        }
         ConfigRainType();
         tod_rain.Initialize(weatherManager.tod_Camera);
         RainEnabled = true;

@@ -149,6 +149,12 @@ namespace UnityEngine
 			return fallback;
 		}
 
+		/// <summary>The project's layer collision matrix: colliders on these two layers never meet.</summary>
+		public static void IgnoreLayers(string layer1, string layer2)
+		{
+			Physics.s_IgnoredLayers.Add(Physics.LayerPair(LayerMask.NameToLayer(layer1), LayerMask.NameToLayer(layer2)));
+		}
+
 		/// <summary>What Unity does when the player ends: PlayerPrefs are written.</summary>
 		public static void Shutdown() { PlayerPrefs.Save(); }
 

@@ -323,7 +323,12 @@ namespace UnityEngine
 
 		static readonly HashSet<KeyValuePair<Collider, Collider>> s_Triggers = new HashSet<KeyValuePair<Collider, Collider>>();
 		static readonly Dictionary<KeyValuePair<Collider, Collider>, Collision> s_Collisions = new Dictionary<KeyValuePair<Collider, Collider>, Collision>();
-		internal static void Reset() { s_Triggers.Clear(); s_Collisions.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
+		internal static void Reset() { s_Triggers.Clear(); s_Collisions.Clear(); s_IgnoredLayers.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
+
+		/// <summary>The project's layer collision matrix: pairs of layers that never meet.</summary>
+		internal static readonly HashSet<int> s_IgnoredLayers = new HashSet<int>();
+		internal static int LayerPair(int a, int b) { return Math.Min(a, b) * 32 + Math.Max(a, b); }
+		static bool Ignored(ColliderInfo a, ColliderInfo b) { return s_IgnoredLayers.Contains(LayerPair(a.collider.gameObject.layer, b.collider.gameObject.layer)); }
 
 		internal static void Step(float dt)
 		{
@@ -342,7 +347,7 @@ namespace UnityEngine
 					if (mine.body != rb || mine.collider.isTrigger) continue;
 					foreach (ColliderInfo other in all)
 					{
-						if (other.body != null || other.collider.isTrigger) continue;
+						if (other.body != null || other.collider.isTrigger || Ignored(mine, other)) continue;
 						Shape shape = mine.collider.Shape();
 						Vector3 n; float depth;
 						if (!Overlap(shape, other.shape, out n, out depth)) continue;
@@ -371,7 +376,7 @@ namespace UnityEngine
 					ColliderInfo a = all[i], b = all[j];
 					if (a.body == null && b.body == null) continue;
 					if (a.body != null && a.body == b.body) continue;
-					if (b.collider.isTrigger && j < i) continue;
+					if ((b.collider.isTrigger && j < i) || Ignored(a, b)) continue;
 					Vector3 n; float d;
 					if (Overlap(a.shape, b.shape, out n, out d)) triggers.Add(new KeyValuePair<Collider, Collider>(a.collider, b.collider));
 				}
