@@ -64,6 +64,15 @@ namespace Example
 			Obj("Billboards", t).AddComponent<MeshRenderer>().gameObject.AddComponent<TOD_RenderAtDay>();
 		}
 
+		/// <summary>The menu's sky behind the showcase, whose hour a mission's preset sets, and the weather panel.</summary>
+		static GameObject BuildMenuWeather(Transform canvas)
+		{
+			GameObject skyDome = Obj("SkyDome");
+			skyDome.AddComponent<TOD_Sky>();
+			skyDome.AddComponent<TOD_WeatherManager>();
+			return BuildWeatherPanel(canvas, null, Obj("WeatherChange").AddComponent<HUDWeatherChange>());
+		}
+
 		/// <summary>The flight's back button: the stack of opened windows, and the menu buttons the GPS map hides.</summary>
 		static void BuildHudBack(Transform layout)
 		{

@@ -73,6 +73,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMissionsHourPresetReachesTheFlightsSky()
+		{
+			OpenMenu();
+			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
+			EngineHost.RunSeconds(2f);
+			Assert.True(Find<Toggle>("Canvas/Missions/Content/mission_cezna172_1").isOn);
+			Assert.Equal(10, PlayerPrefs.GetInt("WEATHER_HOUR"));
+			Assert.InRange(TOD_Sky.Instance.Cycle.Hour, 10f, 10.1f);
+
+			PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_PREFAB", "Aircraft/cessna172");
+			BrilaNia.LoadScene("GameScene");
+			EngineHost.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameScene", 1200);
+			EngineHost.RunSeconds(2f);
+			Assert.InRange(TOD_Sky.Instance.Cycle.Hour, 10f, 10.1f);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void WorldPiecesComeInAndGoAsTheAircraftCrossesThemAndTheOriginFollowsIt()
 		{
 			Launch();
