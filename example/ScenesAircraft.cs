@@ -133,6 +133,7 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildAircraftWeather(root, main);
+			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			return root;
 		}
 	}

@@ -259,7 +259,6 @@ public class TGAircraft : MonoBehaviour
 		if (aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.Helicopter) {
 
 			chopperController = GetComponent<ChopperController> ();
-			chopperController.FixedUpdate ();
 
 		} else if (autoPilot.autoPilotOn) {
 			Move (0, 0, 0, 1, false);
@@ -280,9 +279,6 @@ public class TGAircraft : MonoBehaviour
 
 	void Update ()
 	{
-		if (chopperController != null) {
-			chopperController.Update ();
-		}
 	}
 
 	public static TGAircraft aircraft = null;
