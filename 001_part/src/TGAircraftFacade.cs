@@ -25,7 +25,8 @@ public class TGAircraftFacade : MonoBehaviour
         Cessna,
         Fighter,
         Jato,
-        WW2
+        WW2,
+        Helicopter
     }
 
 
@@ -148,7 +149,7 @@ public class TGAircraftFacade : MonoBehaviour
         aircraftType           = (TGAircraftFacade.AircraftPadrao) TGAircraft.aircraft.aircraftInfo.aircraftType;
  
         MAX_POWER_REVERSE
-                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2) ? 0f : (-0.2f);
+                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? 0f : (-0.2f);
 
         autoPilotMinMaxAltitude
                                = new int[2];
@@ -159,17 +160,17 @@ public class TGAircraftFacade : MonoBehaviour
         autoPilotMinMaxAltitude[0]
                                = 0;
         autoPilotMinMaxAltitude[1]
-                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2) ? 1400 : 3000;
+                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? 1400 : 3000;
 
         autoPilotMinMaxSpeed[0]
                                = 0;
         autoPilotMinMaxSpeed[1]
-                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2) ? 350 : 800;
+                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? 350 : 800;
 
         autoPilotMinMaxVerticalSpeed[0]
-                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2) ? (-800) : (-2800);
+                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? (-800) : (-2800);
         autoPilotMinMaxVerticalSpeed[1]
-                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2) ? 800 : 2800;
+                               = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? 800 : 2800;
 
         flaps                  = new int[TGAircraft.aircraft.flapManager.flaps.Length];
         for (int i = 0; i < flaps.Length; i++)

@@ -23,6 +23,8 @@ namespace Game.Tests
 			Transform heli = TGAircraft.aircraftTransform;
 			ChopperController chopper = heli.GetComponent<ChopperController>();
 			Assert.True(chopper.engineRunning);
+			Assert.Equal(0f, TGAircraftFacade.MAX_POWER_REVERSE);
+			Assert.Equal(350, TGAircraftFacade.autoPilotMinMaxSpeed[1]);
 			float ground = heli.position.y;
 
 			EngineHost.SetAxis("throttle joystick", -1f);
