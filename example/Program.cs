@@ -1,6 +1,6 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+//   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -47,6 +47,15 @@ namespace Example
 					break;
 				case "click":
 					if (!EngineHost.Click(Find(arg))) Console.WriteLine("! nothing to click at " + arg);
+					break;
+				case "press":
+				case "release":
+					if (!EngineHost.Press(Find(arg), w[0] == "press")) Console.WriteLine("! nothing to " + w[0] + " at " + arg);
+					break;
+				case "button":
+					EngineHost.SetButton(arg, true);
+					EngineHost.Frame();
+					EngineHost.SetButton(arg, false);
 					break;
 				case "key":
 					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));

@@ -118,20 +118,14 @@ namespace Example
 			Obj("ShadowMesh", shadow.shadowTrasform);
 
 			CameraManager cameraManager = cameras.AddComponent<CameraManager>();
-			GameObject clear = Obj("CamClear", cameras.transform);
-			clear.AddComponent<CameraRudder>();
-			GameObject cockpit = Obj("CamCockpit", cameras.transform);
-			cockpit.AddComponent<MouseLook>();
-			cameraManager.cameraCockpit = cockpit.AddComponent<CameraCockpit>();
-			GameObject orbit = Obj("CamOrbit", cameras.transform);
-			orbit.AddComponent<CameraOrbit>();
-			cameraManager.order = new[] { clear, cockpit, orbit };
+			BuildAircraftCameras(cameraManager, cameras, t, model, hull.size, info.aircraftSize);
 			GameObject main = Obj("MainCamera", cameras.transform);
 			main.tag = "MainCamera";
 			cameraManager.mainCamera = main.AddComponent<Camera>();
 			cameraManager.gameCamera = main.AddComponent<TGGameCamera>();
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
+			BuildMainCameraParts(cameraManager.mainCamera);
 			return root;
 		}
 	}

@@ -262,7 +262,7 @@ public class TGAircraft : MonoBehaviour
 			chopperController.FixedUpdate ();
 
 		} else if (autoPilot.autoPilotOn) {
-			Move (0, 0, 0, 1, false);
+			Move (0, 0, 0, TGAircraftFacade.throttle, false);
 		} else {
 			Move (
          airplaneController.inputAileron,

@@ -99,7 +99,7 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
-		/// <summary>A tap on the object, as the event system delivers it: the click reaches the
+		/// <summary>A tap on the object, as the event system delivers it: pointer down, up and click, each reaching the
 		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
@@ -109,7 +109,20 @@ namespace UnityEngine
 					if (g.enabled && !g.blocksRaycasts) return false;
 			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
 			bool handled = false;
+			handled |= Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+			handled |= Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+			Loop.FlushActivations();
+			return handled;
+		}
+
+		/// <summary>A finger put down on the object and held (<paramref name="down"/>), or lifted from it: the
+		/// pointer-down or pointer-up reaches the nearest object up the hierarchy that handles it.</summary>
+		public static bool Press(GameObject target, bool down)
+		{
+			if (target == null || !target.activeInHierarchy) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
+			bool handled = down ? Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data)) : Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			Loop.FlushActivations();
 			return handled;
 		}
