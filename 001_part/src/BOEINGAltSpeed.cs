@@ -102,6 +102,7 @@ public class BOEINGAltSpeed : TGAircraftDependency
 			divisorSpeedometer = 0.5f;
 		}
 
+		CancelInvoke();
 		InvokeRepeating("atualizarSpeed", 0.1f, 0.1f);
 		InvokeRepeating("findAcelerations", 0.1f, 0.1f);
 

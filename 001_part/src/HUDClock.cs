@@ -16,7 +16,7 @@ public class HUDClock : MonoBehaviour {
     // Use this for initialization
     void Start() {
         skydome = TOD_Sky.Instance;
-        delay = 0;
+        delay = 60;
         timeStringBuilder = new StringBuilder(16, 16);
     }
 
@@ -28,14 +28,14 @@ public class HUDClock : MonoBehaviour {
             hora = (int)skydome.Cycle.Hour;
             minFact = (skydome.Cycle.Hour - hora);
             minuto = (int)((minFact * 100f) * 60f / 100);
-            if (hora >= 13) {
+            if (hora >= 12) {
                 amPm = " PM";
                 hora -= 12;
             } else {
                 amPm = " AM";
             }
-            if (hora == 12) {
-                hora = 0;
+            if (hora == 0) {
+                hora = 12;
             }
 
             timeStringBuilder.Clear();

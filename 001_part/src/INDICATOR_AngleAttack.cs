@@ -39,7 +39,7 @@ public class INDICATOR_AngleAttack : TGAircraftDependency
 		}
 		else if(angleAttack <= 4)
 		{
-			finalAngle = 90 + ((angleAttack / 4f)) * (45);
+			finalAngle = 90 + (((angleAttack - 2) / 2f)) * (45);
 		}
 		else if(angleAttack <= 8)
 		{
@@ -47,7 +47,7 @@ public class INDICATOR_AngleAttack : TGAircraftDependency
 		}
 		else 
 		{
-			finalAngle = 180 + ((angleAttack / 16f)) * (45); 
+			finalAngle = 180 + (((angleAttack - 8) / 8f)) * (45); 
 		}
 
 		newRotation.z = startRotation.z + finalAngle;
