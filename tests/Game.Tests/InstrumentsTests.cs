@@ -56,6 +56,8 @@ namespace Game.Tests
 			for (int i = 0; i < 300; i++) run();
 			float bank = TGAircraftFacade.aircraftTransform.eulerAngles.z;
 			Assert.True(Mathf.Abs(Signed(bank)) > 1f, "banked " + bank);
+			Assert.True(TGAircraftFacade.getAileronInput() != 0f);
+			Assert.InRange(Mathf.DeltaAngle(-TGAircraftFacade.getAileronInput() * 50f, Find<RectTransform>("Layout/Infos/Yoke").localEulerAngles.z), -0.5f, 0.5f);
 			EngineHost.RunFrames(12);
 			Assert.InRange(Mathf.DeltaAngle(-bank, Find<RectTransform>("Instruments/Bank/Scale").localEulerAngles.z), -3f, 3f);
 			Assert.InRange(Find<RectTransform>("Instruments/Bank/Square").anchoredPosition.x, Signed(bank) / 2f - 2f, Signed(bank) / 2f + 2f);
