@@ -11,29 +11,29 @@ namespace Example
 		static void BuildAircraftCameras(CameraManager cameraManager, GameObject cameras, Transform root, Transform model, Vector3 size, float aircraftSize)
 		{
 			Transform c = cameras.transform;
-			GameObject clear = Camera("CamClear", c, new Vector3(0f, size.y * 0.8f, size.z * 0.4f));
+			GameObject clear = View("CamClear", c, new Vector3(0f, size.y * 0.8f, size.z * 0.4f));
 			clear.AddComponent<MouseLook>();
 			clear.AddComponent<CameraClear>();
-			GameObject cockpit = Camera("CamCockpit", c, new Vector3(0f, size.y * 0.8f, size.z * 0.4f));
+			GameObject cockpit = View("CamCockpit", c, new Vector3(0f, size.y * 0.8f, size.z * 0.4f));
 			cockpit.AddComponent<MouseLook>();
 			cameraManager.cameraCockpit = cockpit.AddComponent<CameraCockpit>();
-			GameObject orbit = Camera("CamOrbit", c, Vector3.zero);
+			GameObject orbit = View("CamOrbit", c, Vector3.zero);
 			orbit.AddComponent<PinchZoom2>();
 			TGMouseOrbit mouseOrbit = orbit.AddComponent<TGMouseOrbit>();
 			mouseOrbit.target = root.Find("CenterOfMass");
 			mouseOrbit.distance = size.z;
 			orbit.AddComponent<CameraOrbit>();
-			GameObject rudder = Camera("CamRudder", c, new Vector3(0f, size.y * 1.5f, -size.z * 0.6f));
+			GameObject rudder = View("CamRudder", c, new Vector3(0f, size.y * 1.5f, -size.z * 0.6f));
 			rudder.AddComponent<CameraRudder>();
-			GameObject gear = Camera("CamGear", c, new Vector3(0f, 0.3f, size.z * 0.2f));
+			GameObject gear = View("CamGear", c, new Vector3(0f, 0.3f, size.z * 0.2f));
 			gear.AddComponent<CameraGear>();
-			GameObject flyBy = Camera("CamFlyBy", c, Vector3.zero);
+			GameObject flyBy = View("CamFlyBy", c, Vector3.zero);
 			flyBy.AddComponent<CameraFlyBy>().aircraftSize = aircraftSize;
-			GameObject turbine = Camera("CamTurbine", c, new Vector3(size.x * 0.8f, size.y * 0.5f, -size.z * 0.1f));
+			GameObject turbine = View("CamTurbine", c, new Vector3(size.x * 0.8f, size.y * 0.5f, -size.z * 0.1f));
 			turbine.AddComponent<CameraTurbine>();
-			GameObject wing = Camera("CamWing", c, new Vector3(size.x * 0.6f, size.y * 0.9f, -size.z * 0.05f));
+			GameObject wing = View("CamWing", c, new Vector3(size.x * 0.6f, size.y * 0.9f, -size.z * 0.05f));
 			wing.AddComponent<CameraWing>();
-			GameObject tower = Camera("CamTower", c, Vector3.zero);
+			GameObject tower = View("CamTower", c, Vector3.zero);
 			tower.AddComponent<TGSmoothLookAt>().target = root;
 			tower.AddComponent<CameraTower>();
 			cameraManager.order = new[] { clear, cockpit, orbit, rudder, gear, flyBy, turbine, wing, tower };
@@ -44,7 +44,7 @@ namespace Example
 			joystick.joystickTurn = Obj("Turn", stick).transform;
 		}
 
-		static GameObject Camera(string name, Transform parent, Vector3 at)
+		static GameObject View(string name, Transform parent, Vector3 at)
 		{
 			GameObject go = Obj(name, parent);
 			go.transform.localPosition = at;
