@@ -261,7 +261,7 @@ public class TGAircraft : MonoBehaviour
 			chopperController = GetComponent<ChopperController> ();
 
 		} else if (autoPilot.autoPilotOn) {
-			Move (0, 0, 0, 1, false);
+			Move (0, 0, 0, TGAircraftFacade.throttle, false);
 		} else {
 			Move (
          airplaneController.inputAileron,
