@@ -127,6 +127,7 @@ namespace Example
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
+			BuildAircraftLook(root, name);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			return root;
 		}

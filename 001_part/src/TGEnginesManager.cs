@@ -141,7 +141,7 @@ public class TGEnginesManager:MonoBehaviour
         float volWind = TGAircraft.aircraft.IAS / 60f;
         volWind = volWind <= 0 ? 0 : volWind >= 1 ? 1 : volWind;
         float oVolMax = oVolS1 > oVolS2 ? oVolS1 : oVolS2;
-        audioWind.volume = (1 - oVolMax) * 0.2f;
+        audioWind.volume = volWind * (1 - oVolMax) * 0.2f;
 
         if (TGAircraft.aircraft != null && TGAircraft.aircraft.destroyAircraft != null && TGAircraft.aircraft.destroyAircraft.isAirplaneDead)
         {

@@ -38,6 +38,6 @@ public class TGHidroProp : MonoBehaviour
 		// rpm divided by 9.549 gives radians per second; e.g. 955 rpm gives about 100.
 		deltaRotation = connectedEngine.rpm / 9.549f;
 		outputForce = connectedEngine.outputForce * efficiencyFactor;
-		transform.Rotate(Vector3.forward, deltaRotation * Time.deltaTime);
+		transform.Rotate(Vector3.forward, deltaRotation * Mathf.Rad2Deg * Time.deltaTime);
 	}
 }

@@ -55,6 +55,8 @@ public class TGLight : MonoBehaviour {
 	void LateUpdate()
 	{
 		
+		if(ctdLightOff==0)transform.localScale = Vector3.zero;
+		ctdLightOff--;
 		if(pivotTransform == null)return ;
 
 		
@@ -67,10 +69,6 @@ public class TGLight : MonoBehaviour {
 		pivotTransform.Rotate(ajust);
 		glowTransform.rotation = pivotTransform.rotation;
 		projectionTransform.localRotation=projectionFirstRotation;
-		
-		
-		if(ctdLightOff==0)transform.localScale = Vector3.zero;
-		ctdLightOff--;
 		
 		
 		if(lightOff)transform.localScale = Vector3.zero;

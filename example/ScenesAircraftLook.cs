@@ -1,0 +1,97 @@
+// The look and sound of an aircraft: propeller or jet exhaust, lights, wheels with their suspension and touchdown
+// smoke, the cockpit yoke and the pilot.
+using UnityEngine;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		/// <summary>Adds to a built aircraft the look and sound parts its type has: a light aircraft's propeller, a
+		/// jet's exhaust, and on every type the lights, turning wheels on their suspension, smoke and the yoke.</summary>
+		static void BuildAircraftLook(GameObject root, string name)
+		{
+			Transform t = root.transform;
+			bool light = name.StartsWith("cessna");
+			TGAircraftCreator creator = root.GetComponent<TGAircraftCreator>();
+			GameObject engine = creator.lstTurbinesVetor[0];
+			if (light)
+			{
+				MeshRenderer blade = Obj("Helice", engine.transform).AddComponent<MeshRenderer>();
+				MeshRenderer spin = Obj("Spin", engine.transform).AddComponent<MeshRenderer>();
+				Obj("graph", spin.transform).AddComponent<MeshRenderer>();
+				HeliceChangeFade fade = engine.AddComponent<HeliceChangeFade>();
+				fade.renderHelice = blade;
+				fade.renderSpin = new[] { spin };
+				engine.AddComponent<TGPropBlur>().blurProp = spin.transform;
+				engine.AddComponent<TGSimpleEngine>().rpm = 2400f;
+				blade.gameObject.AddComponent<TGHidroProp>();
+			}
+			else if (!name.StartsWith("helicopter"))
+				root.AddComponent<TGParticleTurbine>().emiter = Obj("TurbineParticles", creator.particleShuriken.transform).AddComponent<ParticleSystem>();
+
+			Transform camera = t.Find("Cameras/MainCamera");
+			Transform lights = Obj("Lights", t).transform;
+			GameObject[] lightObjects = new GameObject[4];
+			TGAircraftFacade.Lights[] groups = { TGAircraftFacade.Lights.Landing, TGAircraftFacade.Lights.Navigation, TGAircraftFacade.Lights.Strobe, TGAircraftFacade.Lights.Transponder };
+			int[] blinks = { TGLight.LIGHT_NORMAL, TGLight.LIGHT_NORMAL, TGLight.LIGHT_BLINK, TGLight.LIGHT_TRANSPONDER };
+			for (int i = 0; i < groups.Length; i++)
+			{
+				TGLight lamp = Obj(groups[i].ToString(), lights).AddComponent<TGLight>();
+				lamp.lightGroup = groups[i];
+				lamp.isBlink = blinks[i];
+				lamp.scale = Vector3.one;
+				lamp.glowTransform = Obj("Glow", lamp.transform).transform;
+				lamp.projectionTransform = Obj("Projection", lamp.transform).transform;
+				lamp.cameraTransform = camera;
+				lightObjects[i] = lamp.gameObject;
+			}
+			creator.lstLightsVetor = lightObjects;
+			TGLight landing = lightObjects[0].GetComponent<TGLight>();
+			GearManager gear = root.GetComponent<GearManager>();
+			if (gear.farolFront == null) gear.farolFront = landing;
+			TGVolumeLight volume = Obj("Volume", landing.transform).AddComponent<TGVolumeLight>();
+			volume.glowTransform = landing.glowTransform;
+			volume.projectionTransform = landing.projectionTransform;
+			volume.cameraTransform = camera;
+			volume.pivotVolume = Obj("Pivot", volume.transform).transform;
+			volume.fix = Obj("Fix", volume.transform).transform;
+
+			TGMainWheels mainWheels = root.GetComponentInChildren<TGMainWheels>();
+			TGNovaWheel[] wheels = mainWheels.GetComponentsInChildren<TGNovaWheel>();
+			TGGearSusp[] struts = new TGGearSusp[wheels.Length];
+			GameObject[] tyres = new GameObject[wheels.Length];
+			for (int i = 0; i < wheels.Length; i++)
+			{
+				wheels[i].radius = 0.25f;
+				TGSuspensionManager suspension = Obj("Suspension", wheels[i].transform).AddComponent<TGSuspensionManager>();
+				suspension.novaWheel = wheels[i];
+				suspension.layerMask = 1;
+				struts[i] = Obj("Strut", mainWheels.transform).AddComponent<TGGearSusp>();
+				struts[i].transform.position = wheels[i].transform.position;
+				struts[i].wheels = new[] { wheels[i] };
+				struts[i].isFrontWheel = i == 0;
+				struts[i].dummieMovement = Obj("Dummie", struts[i].transform).transform;
+				struts[i].gameObject.AddComponent<TGRotateWheelInc>().gearSusp = struts[i];
+				tyres[i] = Obj("Tyre", struts[i].transform);
+				tyres[i].AddComponent<RotatingWheels>();
+			}
+			mainWheels.gearSusp = struts;
+			creator.lstRotatingWheelsVetor = tyres;
+			root.GetComponent<TGWheelsManager>().smokeGroundPrefab = EngineHost.Prefab(() =>
+			{
+				GameObject smoke = Obj("GroundSmoke");
+				smoke.AddComponent<ParticleSystem>();
+				smoke.AddComponent<TrailRenderer>();
+				smoke.AddComponent<RoadSmokeManager>().audioSource = smoke.AddComponent<AudioSource>();
+				return smoke;
+			});
+
+			JoystickCockpit yoke = Obj("Yoke", creator.model).AddComponent<JoystickCockpit>();
+			yoke.joystickType = light ? JoystickCockpit.JoystickType.STICK : JoystickCockpit.JoystickType.VOLANTE;
+			yoke.joystickBase = Obj("Base", yoke.transform).transform;
+			yoke.joystickTurn = Obj("Turn", yoke.transform).transform;
+			yoke.joystickTurn.localPosition = new Vector3(0f, 0.5f, 0f);
+			Obj("Pilot", creator.model).AddComponent<TGHidePilot>();
+		}
+	}
+}
