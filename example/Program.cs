@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
 //   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+//   | pinch <pixels>
 using System;
 using System.Globalization;
 using TMPro;
@@ -66,9 +67,23 @@ namespace Example
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;
+				case "pinch":
+					Pinch(F(arg));
+					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
 			}
+		}
+
+		/// <summary>Two fingers about the screen's centre move apart (positive) or together (negative) by the pixels
+		/// in one frame, then lift.</summary>
+		static void Pinch(float pixels)
+		{
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f), step = new Vector2(pixels / 2f, 0f), finger = new Vector2(100f, 0f);
+			EngineHost.SetTouches(new Touch { position = centre - finger - step, deltaPosition = -step, phase = TouchPhase.Moved },
+				new Touch { position = centre + finger + step, deltaPosition = step, phase = TouchPhase.Moved });
+			EngineHost.Frame();
+			EngineHost.SetTouches();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

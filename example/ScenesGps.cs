@@ -50,6 +50,7 @@ namespace Example
 			gps.currentRewardHours = Tmp("RewardHours", g);
 			gps.currentRewardCash = Tmp("RewardCash", g);
 			gps.routePartsTitle = Tmp("RouteTitle", g);
+			BuildRoutePlanner(root, gps, addPart);
 			return root;
 		}
 
@@ -63,6 +64,42 @@ namespace Example
 			Tmp("ETEText", part.transform);
 			part.removeRoutePartHandler = UI<RemoveRoutePartClickHandler>("Remove", part.transform);
 			return part.gameObject;
+		}
+	
+		/// <summary>The route planner's controls: the map's tap handler, the layer filters in the legend, the save
+		/// and delete buttons and the message box with its answers.</summary>
+		static void BuildRoutePlanner(GameObject root, GPSMissionsManager gps, AddRoutePartClickHandler addPart)
+		{
+			gps.ScrollRectT.gameObject.AddComponent<MapClickHandler>().mapZoomReference = gps;
+			gps.addFixBackground.gameObject.AddComponent<EmptyClickHandler>();
+			FixTypes[] layers = { FixTypes.Fix, FixTypes.NDB, FixTypes.TACAN, FixTypes.VOR, FixTypes.VOR_DME, FixTypes.VORTAC, FixTypes.Airway };
+			gps.fixHandlers = new FeatureHideHandler[layers.Length];
+			for (int i = 0; i < layers.Length; i++)
+			{
+				gps.fixHandlers[i] = UI<FeatureHideHandler>(layers[i].ToString(), gps.legendControls.transform);
+				gps.fixHandlers[i].type = layers[i];
+				gps.fixHandlers[i].iconImage = gps.fixHandlers[i].gameObject.AddComponent<Image>();
+			}
+			gps.saveRouteButton.gameObject.AddComponent<Button>().onClick.AddListener(gps.saveRouteButton.SaveCustomRouteClick);
+			gps.deleteRouteButton.AddComponent<Button>().onClick.AddListener(gps.saveRouteButton.AskDeleteMission);
+
+			MessageBox box = UI<MessageBox>("MessageBox", root.transform);
+			box.textMessage = Tmp("Text", box.transform);
+			box.buyUnlockAll = UI("BuyUnlockAll", box.transform);
+			box.OKButton = MessageButton("OK", box, box.OKButtonClick);
+			box.YesButton = MessageButton("Yes", box, box.YesButtonClick);
+			box.NoButton = MessageButton("No", box, box.NoButtonClick);
+			box.OverwriteButton = MessageButton("Overwrite", box, box.OverwriteButtonClick);
+			box.SaveNewButton = MessageButton("SaveNew", box, box.SaveNewButtonClick);
+			box.gameObject.SetActive(false);
+			gps.messageBox = addPart.messageBox = box;
+		}
+
+		static GameObject MessageButton(string name, MessageBox box, UnityEngine.Events.UnityAction onClick)
+		{
+			Button button = UI<Button>(name, box.transform);
+			button.onClick.AddListener(onClick);
+			return button.gameObject;
 		}
 	}
 }

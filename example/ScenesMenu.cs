@@ -101,6 +101,7 @@ namespace Example
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			UI<Button>("Route", t).onClick.AddListener(button.PreviewRoute);
 			return root;
 		}
 

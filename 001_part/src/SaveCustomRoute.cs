@@ -122,9 +122,10 @@ public class SaveCustomRoute : MonoBehaviour
     {
         FlightMission newMission =  AddCustomMissionAsNewMission();
         // The selected mission's flight number is copied back, so the overwritten route keeps its
-        // number. MISSION_INDEX is still the new maximum plus one, and the replacement takes the
-        // same list slot.
+        // number, and so is the selection kept for the missions list. MISSION_INDEX is still the
+        // new maximum plus one, and the replacement takes the same list slot.
         newMission.FLIGHT_NUMBER = manager.missions[manager.missions.IndexOf(missionsManager.selectedMission)].FLIGHT_NUMBER;
+        PlayerPrefs.SetString("SELECTED_MISSION_FLIGHT_NUMBER", newMission.FLIGHT_NUMBER);
         manager.missions[manager.missions.IndexOf(missionsManager.selectedMission)] = newMission;
         WriteCustomMissionsToFile();
         messageBox.ShowRouteSavedMessage("ROUTE " + newMission.FLIGHT_NUMBER);
@@ -316,9 +317,10 @@ public class SaveCustomRoute : MonoBehaviour
         }
 
         // The straight-line total is stored as REAL_DISTANCE. The in-city total is stored as
-        // GAME_DISTANCE, which the file writes under CALCULATED_DISTANCE.
-        newMission.REAL_DISTANCE = distance.ToString();
-        newMission.GAME_DISTANCE = realDistance.ToString();
+        // GAME_DISTANCE, which the file writes under CALCULATED_DISTANCE. Both are kept in metres,
+        // as the official missions give them.
+        newMission.REAL_DISTANCE = (distance * 1000f).ToString();
+        newMission.GAME_DISTANCE = (realDistance * 1000f).ToString();
         newMission.FLIGHT_HOUR = "10:00";
         newMission.routestring = route;
         newMission.MISSION_TYPE = FlightMission.MissionTypes.Custom;
@@ -354,11 +356,9 @@ public class SaveCustomRoute : MonoBehaviour
         for (int i = 0; i < airport.runways.Count; i++)
         {
             // Runway Number × 10 is taken as the runway heading in degrees. DeltaAngle gives a
-            // signed difference from −180 to 180, and the next line folds it into 0 to 360.
-            // Example: a runway 5° clockwise of the bearing scores 5, and one 5° counterclockwise
-            // scores 355.
-            float currentDifference = Mathf.DeltaAngle(angleToNextPoint, airport.runways[i].Number * 10);
-            currentDifference = (currentDifference + 360) % 360;
+            // signed difference from −180 to 180, and its size is the score. Example: a runway 5°
+            // clockwise or counterclockwise of the bearing scores 5.
+            float currentDifference = Mathf.Abs(Mathf.DeltaAngle(angleToNextPoint, airport.runways[i].Number * 10));
 
             // The lowest score wins, and because the test is <=, a later runway with an equal
             // score replaces the earlier one. When both runways share the same Number, the one
