@@ -83,6 +83,11 @@ namespace Game.Tests
 			Click("SaveRoute");
 			Assert.Equal("The route must have at least two Airports.", Message());
 			Click("MessageBox/OK");
+			Click("FixesParent/SaintMartin/TFFG");
+			Assert.True(EngineHost.Find("AddFix").activeSelf);
+			Click("Map");
+			Assert.False(EngineHost.Find("AddFix").activeSelf);
+			Assert.False(EngineHost.Find("FixesParent/SaintMartin/PJM").activeSelf);
 			Click("Legend/VOR_DME");
 			AddPoint("SaintMartin", "PJM");
 			Assert.Equal("The first point of a Route has to be an Airport.", Message());
