@@ -21,6 +21,7 @@ namespace Example
 			EngineHost.RegisterScene(Game, 4, BuildGame);
 			EngineHost.RegisterPrefab("BrilaNia", BuildBrilaNia);
 			RegisterFlightPrefabs();
+			RegisterFlightSchoolPrefabs();
 		}
 
 		static void RegisterFlightPrefabs()

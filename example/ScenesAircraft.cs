@@ -58,7 +58,7 @@ namespace Example
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
-			GameObject cameras = Obj("Cameras", t);
+			GameObject cameras = Obj("CAMERAS", t);
 			TGEnginesManager engines = root.AddComponent<TGEnginesManager>();
 			engines.engines = new[] { engine };
 			engines.cameras = cameras;
@@ -132,6 +132,7 @@ namespace Example
 			cameraManager.gameCamera = main.AddComponent<TGGameCamera>();
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
+			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}

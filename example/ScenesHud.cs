@@ -135,6 +135,7 @@ namespace Example
 			fade.label = Tmp("Label", fade.transform);
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
+			AddFlightSchoolHud(references, l, scaler);
 			return root;
 		}
 	}

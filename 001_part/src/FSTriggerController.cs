@@ -47,8 +47,6 @@ public class FSTriggerController : MonoBehaviour
         }
         else if (other.name.IndexOf("MissionCheck") >= 0 && gameObject.name != "WayPointLast")
         {
-            PlayerPrefs.SetInt("FSMISSION_DONE_UNLOCK_NEXT_MISSION", 1);
-            PlayerPrefs.Save();
             fsMission.OnCompleteTrigger(false);
             if (fsMission.AllowHelpMessage && fsMission.CountOfObjectives == fsMission.TotalObjectives - 1)
                 FSHudTip.FSsetText("Slow down, increase flaps and prepare for landing!");

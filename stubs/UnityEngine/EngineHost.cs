@@ -100,7 +100,8 @@ namespace UnityEngine
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
 		/// <summary>A tap on the object, as the event system delivers it: the click reaches the
-		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
+		/// nearest object up the hierarchy that handles them, and what it destroyed is gone at the end of
+		/// the frame it falls in, before the next frame starts new scripts. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
 			if (target == null || !target.activeInHierarchy) return false;
@@ -111,6 +112,7 @@ namespace UnityEngine
 			bool handled = false;
 			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 			Loop.FlushActivations();
+			Loop.ProcessDestroys();
 			return handled;
 		}
 
