@@ -12,8 +12,8 @@ public class FSHudTip : MonoBehaviour {
     // Use this for initialization
     void Start () {
         label.color = new Color(label.color.r, label.color.g, label.color.b, 0);
-        imgBKG.color = new Color(label.color.r, label.color.g, label.color.b, 0);
-        Instructor.color = new Color(label.color.r, label.color.g, label.color.b, 0);
+        imgBKG.color = new Color(imgBKG.color.r, imgBKG.color.g, imgBKG.color.b, 0);
+        Instructor.color = new Color(Instructor.color.r, Instructor.color.g, Instructor.color.b, 0);
         tip = this;
         ctd = 9999;
     }
@@ -45,8 +45,8 @@ public class FSHudTip : MonoBehaviour {
             float a = ((float)ctd) / ((float)IN);
             a = ctd > IN - 2 ? 1 : a;
             label.color = new Color(label.color.r, label.color.g, label.color.b, a);
-            imgBKG.color = new Color(label.color.r, label.color.g, label.color.b, a);
-            Instructor.color = new Color(label.color.r, label.color.g, label.color.b, a);
+            imgBKG.color = new Color(imgBKG.color.r, imgBKG.color.g, imgBKG.color.b, a);
+            Instructor.color = new Color(Instructor.color.r, Instructor.color.g, Instructor.color.b, a);
 
         }
 
@@ -56,8 +56,8 @@ public class FSHudTip : MonoBehaviour {
             float a = ((float)(a1) - (float)ctd) / (float)FULL;
             a = ctd > a1 - 2 ? 0 : a;
             label.color = new Color(label.color.r, label.color.g, label.color.b, a);
-            imgBKG.color = new Color(label.color.r, label.color.g, label.color.b, a);
-            Instructor.color = new Color(label.color.r, label.color.g, label.color.b, a);
+            imgBKG.color = new Color(imgBKG.color.r, imgBKG.color.g, imgBKG.color.b, a);
+            Instructor.color = new Color(Instructor.color.r, Instructor.color.g, Instructor.color.b, a);
 
         }
     }

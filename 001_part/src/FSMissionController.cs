@@ -47,7 +47,7 @@ public class FSMissionController : MonoBehaviour {
 	[Header("Under Radar Mission")]
 	public float MaxYPos;
 	public float MaxTimeOutOfYPos = 5f;
-	bool UnderRadar;
+	bool UnderRadar = true;
 	float CountOutOfY;
 
 	//Over Clouds Mission
@@ -837,8 +837,10 @@ public class FSMissionController : MonoBehaviour {
 			break;
 		case FSMissionType.Parachuting:
 			if (JumpersCount < numberOfParachuters) {
+				ParachuteTimer += Time.deltaTime;
 				if(ParachuteTimer > IntervalOfJumps){
 					Debug.Log ("Throwed Parachuter");
+					JumpersCount++;
 					ParachuteTimer = 0;
 				}
 			} else {

@@ -116,7 +116,7 @@ public class FSWayPointFollow : MonoBehaviour {
                 if (Bus == true) {
                     CurrentWaypoint = 0;
                 }
-                else if (Airplane == true) {
+                else {
                     CurrentWaypoint = Waypoints.Count - 1;
                 }
             }
