@@ -38,14 +38,25 @@ namespace Example
 
 		// ---- menu ----
 
-		/// <summary>The menu's way into the school, and the sky and preview camera the school's reader and
-		/// lesson buttons use.</summary>
+		/// <summary>The menu's way into the school, and the sky's reflection probe, sky camera and rain manager and
+		/// the preview camera that the school's preview aircraft and its camera's fog use.</summary>
 		static void BuildMenuFlightSchool(GameObject canvas)
 		{
 			FSGoToFlightSchool school = UI<FSGoToFlightSchool>("FlightSchool", canvas.transform);
 			school.parent = canvas.GetComponent<RectTransform>();
 			school.gameObject.AddComponent<Button>().onClick.AddListener(school.LoadFlightSchool);
-			Obj("SkyDome").AddComponent<TOD_Sky>();
+			GameObject skyDome = GameObject.Find("SkyDome");
+			TOD_ReflectionProbe probe = Obj("SkyDome-ReflectionProbe", skyDome.transform).AddComponent<TOD_ReflectionProbe>();
+			probe.probe = probe.GetComponent<ReflectionProbe>();
+			TOD_RainManager rain = Obj("RainManager").AddComponent<TOD_RainManager>();
+			rain.RainEnabled = false;
+			rain.weatherManager = skyDome.GetComponent<TOD_WeatherManager>();
+			GameObject skyCamera = Obj("SkyCamera");
+			skyCamera.AddComponent<Camera>();
+			rain.weatherManager.tod_Camera = skyCamera.AddComponent<TOD_Camera>();
+			rain.ThunderWhiteOBJ = Obj("ThunderWhite", rain.transform);
+			rain.ThunderWhiteOBJ.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
 			GameObject camera = Obj("MainCamera");
 			camera.tag = "MainCamera";
 			camera.AddComponent<Camera>();

@@ -73,6 +73,7 @@ namespace Example
 			newRoute.loadingMessage = UI("Loading", c);
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
+			BuildMenuWeather(c);
 			BuildMenuFlightSchool(canvas);
 		}
 

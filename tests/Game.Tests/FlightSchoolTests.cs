@@ -163,6 +163,7 @@ namespace Game.Tests
 					lesson.MissionType = FSMissionController.FSMissionType.LandAtNight;
 					break;
 				case "HeavyRain":
+					lesson.Atmosphere = TOD_WeatherManager.AtmosphereType.Storm;
 					lesson.Rain = TOD_WeatherManager.RainType.Heavy;
 					lesson.MissionType = FSMissionController.FSMissionType.LandWithHeavyRain;
 					break;
