@@ -57,6 +57,8 @@ namespace Game.Tests
 			Assert.Equal("learjet_45", Object.FindObjectOfType<TGAircraftInfo>().prefabName);
 			Assert.Equal("learjet_45_school", Object.FindObjectOfType<TGAircraftCreator>().airplane.GetComponent<SkinnedMeshRenderer>().material.name);
 
+			Material link = Find<UnityEngine.UI.Extensions.UILineTextureRenderer>("Content/Link1-2").material;
+			Assert.NotEqual(0f, link.mainTextureOffset.x);
 			FSZoomTree zoom = Object.FindObjectOfType<FSZoomTree>();
 			zoom.ZoomSlider.value = 0.5f;
 			Assert.Equal(0.5f, zoom.Content.localScale.x);
@@ -85,6 +87,12 @@ namespace Game.Tests
 			Assert.True(TGGameManager.isFsMission);
 			Vector3 start = lesson.transform.Find("StartPoint").position;
 			Assert.True(Vector3.Distance(TGAircraft.aircraftTransform.position, start) < 1f);
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.RunFrames(2);
+			Assert.Equal("Roll through the checkpoint and stop on the runway.", Find<TMP_Text>("HUD-Pause/Lesson/Text").text);
+			EngineHost.PressKey(KeyCode.Escape);
+			EngineHost.RunFrames(2);
+			Assert.False(Shown("HUD-Pause"));
 
 			EngineHost.SetAxis("throttle joystick", 0.4f);
 			EngineHost.RunUntil(() => lesson.CountOfObjectives == 1, 3600);
