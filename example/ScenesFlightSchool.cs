@@ -175,15 +175,6 @@ namespace Example
 			}
 			creator.lstLightsVetor = lights.ToArray();
 
-			CameraManager cameras = root.GetComponentInChildren<CameraManager>();
-			List<GameObject> order = new List<GameObject>(cameras.order);
-			order.Add(Obj("CamRudder", cameras.transform).AddComponent<CameraRudder>().gameObject);
-			order.Add(Obj("CamGear", cameras.transform).AddComponent<CameraGear>().gameObject);
-			order.Add(Obj("CamCinematics", cameras.transform).AddComponent<CameraFlyBy>().gameObject);
-			order.Add(Obj("CamTurbine", cameras.transform).AddComponent<CameraTurbine>().gameObject);
-			order.Add(Obj("CamWing", cameras.transform).AddComponent<CameraWing>().gameObject);
-			order.Add(Obj("CamTower", cameras.transform).AddComponent<CameraTower>().gameObject);
-			cameras.order = order.ToArray();
 		}
 
 		/// <summary>The HUD's lesson parts: the arrow to the next checkpoint, the fixed hint, the instructor's tip,
