@@ -127,6 +127,7 @@ namespace Example
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
+			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
