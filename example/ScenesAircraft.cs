@@ -58,7 +58,7 @@ namespace Example
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
-			GameObject cameras = Obj("Cameras", t);
+			GameObject cameras = Obj("CAMERAS", t);
 			TGEnginesManager engines = root.AddComponent<TGEnginesManager>();
 			engines.engines = new[] { engine };
 			engines.cameras = cameras;
@@ -128,6 +128,7 @@ namespace Example
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
+			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}
