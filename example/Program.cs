@@ -1,6 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
 //   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+//   button <name> | press <object path> | release <object path> | slide <object path> <value> | drag <object path> <x> <y>
 using System;
 using System.Globalization;
 using TMPro;
@@ -66,12 +67,50 @@ namespace Example
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;
+				case "button": case "press": case "release": case "slide": case "drag":
+					Hold(w[0], arg);
+					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
 			}
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		/// <summary>What a finger or a held button does: a named input button held for one frame; a HUD control
+		/// pressed and held until released; a slider dragged to a value and let go; a stick dragged to a
+		/// screen position (held until released).</summary>
+		static void Hold(string how, string arg)
+		{
+			int space = arg.LastIndexOf(' ');
+			switch (how)
+			{
+				case "button":
+					EngineHost.SetButton(arg, true);
+					EngineHost.Frame();
+					EngineHost.SetButton(arg, false);
+					break;
+				case "press":
+					if (!EngineHost.PointerDown(Find(arg))) Console.WriteLine("! nothing to press at " + arg);
+					break;
+				case "release":
+					EngineHost.PointerUp(Find(arg));
+					break;
+				case "slide":
+					GameObject go = Find(arg.Substring(0, space));
+					Slider slider = go.GetComponent<Slider>();
+					if (slider == null || !go.activeInHierarchy) throw new ArgumentException("no slider to move at " + arg.Substring(0, space));
+					EngineHost.PointerDown(go);
+					slider.value = F(arg.Substring(space + 1));
+					EngineHost.PointerUp(go);
+					break;
+				case "drag":
+					string[] p = arg.Split(' ');
+					EngineHost.PointerDown(Find(p[0]));
+					EngineHost.Drag(Find(p[0]), new Vector2(F(p[1]), F(p[2])));
+					break;
+			}
+		}
 
 		static GameObject Find(string path)
 		{

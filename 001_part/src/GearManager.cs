@@ -18,8 +18,8 @@ public class GearManager : TGAircraftDependency {
     public bool animating;
     private Animation animAircraft;
     /// <summary>
-    /// False while the gear is down; LateUpdate flips it on each toggle and copies the new value to
-    /// the aircraft's gearDown.
+    /// False while the gear is down; LateUpdate flips it on each toggle and gives the aircraft's
+    /// gearDown its opposite.
     /// </summary>
     private bool gearDown = false;
     public string animationName;
@@ -37,6 +37,7 @@ public class GearManager : TGAircraftDependency {
         animAircraft = GetComponentInChildren<Animation>();
         GEAR_STATE = GEAR_DOWN;
         gearDown = false;
+        TGAircraft.aircraft.gearDown = true;
     }
 
     public bool isBlocked() {
@@ -99,7 +100,7 @@ public class GearManager : TGAircraftDependency {
             gearDown = !gearDown;
             changeState = false;
 
-            TGAircraft.aircraft.gearDown = gearDown;
+            TGAircraft.aircraft.gearDown = !gearDown;
             animAircraft.Play(animationName);
 
             // At speed 0.1 the clip plays ten times slower, so a 2-second clip keeps the gear

@@ -52,7 +52,7 @@ public class HUDRudder : MonoBehaviour {
             float incRudder = rudderValue / 15;
             incRudder *= 0.8f;
             incRudder = Mathf.Abs(incRudder) < 0.1f ? 0 : incRudder;
-            rudderValue = incRudder;
+            rudderValue = incRudder * 15;
 
             imgArrow.anchoredPosition = new Vector2(imgArrow.anchoredPosition.x, firstWidth * incRudder);
             changeValue();

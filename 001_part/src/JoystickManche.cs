@@ -3,8 +3,9 @@
  * input on every physics step once the camera animation is done. Mobile uses the accelerometer or
  * the stick. Other platforms use the stick, or the input axes when usingAccelerometer is true.
  * Values are clamped to ±1 and cut to zero inside a dead zone. Tilt mode then corrects the roll by
- * the aircraft's bank, and the result goes to TGAircraftFacade unless the autopilot is on. The
- * static axis holds the last raw roll and pitch values.
+ * the aircraft's bank, and the result goes to TGAircraftFacade unless the autopilot is on, with the
+ * axes' rudder whenever it changes (rudderButton holds its last value, so the HUD rudder keeps its
+ * own otherwise). The static axis holds the last raw roll and pitch values.
  */
 using UnityEngine;
 
@@ -93,6 +94,9 @@ public class JoystickManche : MonoBehaviour {
         if (!TGAircraft.aircraft.autoPilot.autoPilotOn) {
             TGAircraftFacade.setAileronInput(manualX);
             TGAircraftFacade.setElevatorInput(manualY);
+            if (manualZ != rudderButton)
+                TGAircraftFacade.setRudderInput(manualZ);
+            rudderButton = manualZ;
         }
 
         //Calibração via teclado

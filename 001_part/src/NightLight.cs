@@ -17,7 +17,7 @@ return;
 	float airBrightness=TGAircraft.aircraft.directionalLight.intensity;
 	if(airBrightness <=0.3f)
 	{
-	light.enabled=false;
+	light.enabled=true;
 	}
 	else
 	{

@@ -436,7 +436,7 @@ public class TGAircraft : MonoBehaviour
 		}
 
 		Throttle += Throttle < ThrottleInput ? m_ThrottleChangeSpeed * Time.deltaTime : -m_ThrottleChangeSpeed * Time.deltaTime;
-		TGStaticsAndTools.clamp (Throttle, 0f, 1f);
+		Throttle = TGStaticsAndTools.clamp (Throttle, 0f, 1f);
 		Throttle = TGStaticsAndTools.snap (Throttle, ThrottleInput, m_ThrottleChangeSpeed);
 		Throttle = IAS < 30 ? Throttle < 0f ? 0f : Throttle : Throttle;
 		float asd = engineManager.engineOnMultiplier * (Throttle * m_MaxEnginePower);
@@ -453,7 +453,7 @@ public class TGAircraft : MonoBehaviour
 
 		float localDrag = 5;
 		localDrag = AirBrakes ? localDrag + 3 : localDrag;
-		localDrag = gearDown ? localDrag : localDrag + 1.5f;
+		localDrag = gearDown ? localDrag + 1.5f : localDrag;
 		localDrag += flapManager.getFlapAngle () / 25;
 		localDrag = ThrottleInput < 0 ? localDrag + 4 : localDrag;	
 		localDrag = wheelsManager.isGrounded () ? localDrag + 0.5f : localDrag;

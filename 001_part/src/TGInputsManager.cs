@@ -76,17 +76,17 @@ public class TGInputsManager : MonoBehaviour
 
         if (checkButton(inputThrottleMax))
         {
-            TGAircraftFacade.throttle = 1;
+            FindObjectOfType<HUDThrottle>().slider.value = 1;
         }
 
         if (checkButton(inputThrottleMin))
         {
-            TGAircraftFacade.throttle = 0;
+            FindObjectOfType<HUDThrottle>().slider.value = 0;
         }
 
         if (checkButton(inputThrottleReverseMax))
         {
-            TGAircraftFacade.throttle = TGAircraftFacade.MAX_POWER_REVERSE;
+            FindObjectOfType<HUDThrottle>().slider.value = TGAircraftFacade.MAX_POWER_REVERSE;
         }
 
         if (checkButton(inputSimulationTimeIncrease))

@@ -103,13 +103,37 @@ namespace UnityEngine
 		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
+			return Pointer<IPointerClickHandler>(target, Input.mousePosition, (h, data) => h.OnPointerClick(data));
+		}
+
+		/// <summary>The pointer goes down on the object and stays there, as a finger held on it.</summary>
+		public static bool PointerDown(GameObject target)
+		{
+			return Pointer<IPointerDownHandler>(target, Input.mousePosition, (h, data) => h.OnPointerDown(data));
+		}
+
+		/// <summary>The pointer held on the object lifts.</summary>
+		public static bool PointerUp(GameObject target)
+		{
+			return Pointer<IPointerUpHandler>(target, Input.mousePosition, (h, data) => h.OnPointerUp(data));
+		}
+
+		/// <summary>The pointer held on the object moves to the screen position.</summary>
+		public static bool Drag(GameObject target, Vector2 position)
+		{
+			Vector2 delta = position - (Vector2)Input.mousePosition;
+			Input.mousePosition = position;
+			return Pointer<IDragHandler>(target, position, (h, data) => { data.delta = delta; h.OnDrag(data); });
+		}
+
+		static bool Pointer<T>(GameObject target, Vector2 position, Action<T, PointerEventData> call) where T : class
+		{
 			if (target == null || !target.activeInHierarchy) return false;
 			for (Transform t = target.transform; t != null; t = t.parent)
 				foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
 					if (g.enabled && !g.blocksRaycasts) return false;
-			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
-			bool handled = false;
-			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = position, pointerPress = target };
+			bool handled = Execute<T>(target, h => call(h, data));
 			Loop.FlushActivations();
 			return handled;
 		}
