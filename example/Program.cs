@@ -97,12 +97,7 @@ namespace Example
 					EngineHost.PointerUp(Find(arg));
 					break;
 				case "slide":
-					GameObject go = Find(arg.Substring(0, space));
-					Slider slider = go.GetComponent<Slider>();
-					if (slider == null || !go.activeInHierarchy) throw new ArgumentException("no slider to move at " + arg.Substring(0, space));
-					EngineHost.PointerDown(go);
-					slider.value = F(arg.Substring(space + 1));
-					EngineHost.PointerUp(go);
+					if (!EngineHost.Slide(Find(arg.Substring(0, space)), F(arg.Substring(space + 1)))) Console.WriteLine("! no slider to move at " + arg);
 					break;
 				case "drag":
 					string[] p = arg.Split(' ');

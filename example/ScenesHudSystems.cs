@@ -14,7 +14,7 @@ namespace Example
 		{
 			HUDGear gear = UI<HUDGear>("Gear", l);
 			gear.gearSlider = gear.gameObject.AddComponent<Slider>();
-			OnPointer(gear.gameObject, EventTriggerType.PointerUp, gear.snapGear);
+			gear.gearSlider.onValueChanged.AddListener(value => gear.snapGear());
 			gear.status0 = UI<Image>("Status0", gear.transform);
 			gear.status1 = UI<Image>("Status1", gear.transform);
 			gear.status2 = UI<Image>("Status2", gear.transform);

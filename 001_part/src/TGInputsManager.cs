@@ -76,17 +76,17 @@ public class TGInputsManager : MonoBehaviour
 
         if (checkButton(inputThrottleMax))
         {
-            FindObjectOfType<HUDThrottle>().slider.value = 1;
+            setThrottle(1);
         }
 
         if (checkButton(inputThrottleMin))
         {
-            FindObjectOfType<HUDThrottle>().slider.value = 0;
+            setThrottle(0);
         }
 
         if (checkButton(inputThrottleReverseMax))
         {
-            FindObjectOfType<HUDThrottle>().slider.value = TGAircraftFacade.MAX_POWER_REVERSE;
+            setThrottle(TGAircraftFacade.MAX_POWER_REVERSE);
         }
 
         if (checkButton(inputSimulationTimeIncrease))
@@ -107,6 +107,14 @@ public class TGInputsManager : MonoBehaviour
         {
             TGAircraftFacade.throttle = thatrottleFromJoystick;
         }
+    }
+
+    // Through the HUD's throttle, which takes it and moves its slider and the reverse with it.
+    private void setThrottle(float value)
+    {
+        HUDThrottle hudThrottle = FindObjectOfType<HUDThrottle>();
+        hudThrottle.slider.value = value;
+        hudThrottle.onValueChange();
     }
 
     private bool testInputDev(string key)

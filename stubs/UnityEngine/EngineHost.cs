@@ -126,6 +126,18 @@ namespace UnityEngine
 			return Pointer<IDragHandler>(target, position, (h, data) => { data.delta = delta; h.OnDrag(data); });
 		}
 
+		/// <summary>A finger drags the slider's handle to the value, through the values between, and lets go.</summary>
+		public static bool Slide(GameObject target, float value)
+		{
+			UI.Slider slider = target != null ? target.GetComponent<UI.Slider>() : null;
+			if (slider == null || !target.activeInHierarchy || !slider.IsInteractable()) return false;
+			PointerDown(target);
+			float from = slider.value;
+			for (int step = 1; step <= 10; step++) slider.value = Mathf.Lerp(from, value, step / 10f);
+			PointerUp(target);
+			return true;
+		}
+
 		static bool Pointer<T>(GameObject target, Vector2 position, Action<T, PointerEventData> call) where T : class
 		{
 			if (target == null || !target.activeInHierarchy) return false;

@@ -269,6 +269,7 @@ namespace UnityEngine
 			object mapped;
 			if (target == null) return null;
 			if (map.TryGetValue(target, out mapped)) return mapped;
+			if (target is Delegate d) return Rebind(d, map);
 			if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return target;
 			object closure = CloneShallow(target);
 			bool changed = false;
