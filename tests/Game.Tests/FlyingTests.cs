@@ -84,21 +84,143 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PitchBankAndRudderFromTheStickAndPedalsTurnAndClimbTheAircraft()
+		{
+			TGAircraft aircraft = Board();
+			Button("Throttle Max");
+			Assert.Equal(1f, Find<Slider>("Layout/Throttle").value);
+			Assert.Equal(1f, TGAircraftFacade.throttle);
+			EngineHost.RunFrames(900);
+			float altitude = TGAircraftFacade.altimeterAltitude;
+			EngineHost.SetAxis("elevator", 0.5f);
+			EngineHost.RunFrames(240);
+			EngineHost.SetAxis("elevator", 0f);
+			Assert.True(TGAircraftFacade.altimeterAltitude > altitude + 30f);
+
+			float heading = Heading();
+			EngineHost.SetAxis("aileron", 1f);
+			EngineHost.RunFrames(240);
+			EngineHost.SetAxis("aileron", 0f);
+			EngineHost.RunFrames(240);
+			Assert.True(Mathf.DeltaAngle(heading, Heading()) > 5f);
+			Assert.True(Object.FindObjectOfType<AirplaneController>().aileronsLeft[0].transform.localEulerAngles != Vector3.zero);
+
+			EngineHost.SetAxis("rudder", 1f);
+			EngineHost.RunFrames(30);
+			Assert.True(TGAircraftFacade.getRudderInput() > 0.9f);
+			Assert.True(aircraft.myBody.angularVelocity.y > 0f);
+			EngineHost.SetAxis("rudder", 0f);
+			EngineHost.RunFrames(2);
+			Assert.Equal(0f, TGAircraftFacade.getRudderInput());
+
+			Press("Layout/Rudder/Right");
+			EngineHost.RunSeconds(1.5f);
+			Release("Layout/Rudder/Right");
+			float pressed = TGAircraftFacade.getRudderInput();
+			Assert.True(pressed > 0.5f);
+			EngineHost.RunFrames(3);
+			Assert.InRange(TGAircraftFacade.getRudderInput(), 0.1f, pressed);
+			EngineHost.RunFrames(60);
+			Assert.Equal(0f, TGAircraftFacade.getRudderInput());
+
+			Press("Layout/Trim/Up");
+			EngineHost.RunSeconds(1f);
+			Release("Layout/Trim/Up");
+			Assert.True(aircraft.airplaneController.hudElevatorTrim > 0.2f);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void GearFlapsSpoilerAndBrakesFromTheHudChangeTheAircraft()
 		{
 			TGAircraft aircraft = Board();
+			EngineHost.SetAxis("throttle joystick", -1f);
+			EngineHost.RunFrames(300);
+			EngineHost.SetAxis("throttle joystick", 0f);
+			Slide("Layout/Throttle", -0.2f);
+			EngineHost.RunSeconds(2.5f);
+			Assert.True(TGAircraftFacade.throttle < 0f);
+			Assert.True(aircraft.EnginePower < 0f);
+			EngineHost.RunSeconds(0.3f);
+			Button("Throttle Max");
+			EngineHost.RunFrames(3);
+			Assert.True(aircraft.EnginePower >= 0f);
+			EngineHost.RunSeconds(0.3f);
+			Button("Throttle Min");
+			Click("Layout/Buttons/Brakes");
+			Assert.True(aircraft.speed > 15f);
+			EngineHost.RunSeconds(40f);
+			Assert.Equal(0f, aircraft.speed);
+			Click("Layout/Buttons/Brakes");
+			EngineHost.RunFrames(5);
+			float clean = aircraft.myBody.drag;
 			Slide("Layout/Flaps", 0.34f);
 			EngineHost.RunFrames(120);
 			Assert.Equal("15", Find<TMPro.TMP_Text>("Layout/Flaps/Angle").text);
 			Assert.Equal(15f, aircraft.flapManager.getFlapAngle());
+			Assert.True(aircraft.myBody.drag > clean);
 			TakeOff();
+
 			float gearDownDrag = aircraft.myBody.drag;
+			Transform lever = EngineHost.Find("Cockpit/LeverGear").transform;
+			Quaternion leverDown = lever.localRotation;
 			Slide("Layout/Gear", 1f);
 			EngineHost.RunFrames(600);
-			System.Console.WriteLine("gear " + aircraft.gearManager.GEAR_STATE + " " + aircraft.gearDown + " wheels " + aircraft.mainWheels.gameObject.activeSelf + " drag " + gearDownDrag + " " + aircraft.myBody.drag + " alt " + TGAircraftFacade.altimeterAltitude);
-			Assert.True(GearManager.GEAR_UP == aircraft.gearManager.GEAR_STATE, "grounded " + aircraft.wheelsManager.isGrounded() + " slider " + Find<Slider>("Layout/Gear").value + " anim " + aircraft.gearManager.animating + " alt " + TGAircraftFacade.altimeterAltitude + " gearDown " + aircraft.gearDown);
+			Assert.Equal(GearManager.GEAR_UP, aircraft.gearManager.GEAR_STATE);
 			Assert.False(aircraft.mainWheels.gameObject.activeSelf);
-			Assert.True(aircraft.myBody.drag < gearDownDrag);
+			Assert.True(gearDownDrag - aircraft.myBody.drag > 0.01f);
+			Assert.True(Quaternion.Angle(leverDown, lever.localRotation) > 80f);
+
+			float spoilerOff = aircraft.myBody.drag;
+			Slide("Layout/Spoiler", 1f);
+			EngineHost.RunFrames(60);
+			Assert.True(aircraft.spoilersOn);
+			Assert.True(aircraft.myBody.drag > spoilerOff);
+			Slide("Layout/Spoiler", 0f);
+
+			Slide("Layout/Gear", 0f);
+			EngineHost.RunFrames(600);
+			Assert.Equal(GearManager.GEAR_DOWN, aircraft.gearManager.GEAR_STATE);
+			Assert.True(aircraft.mainWheels.gameObject.activeSelf);
+			Assert.True(Quaternion.Angle(leverDown, lever.localRotation) < 1f);
+
+			Light night = Object.FindObjectOfType<NightLight>().light;
+			TOD_Sky.Instance.Cycle.Hour = 23f;
+			EngineHost.RunFrames(120);
+			Assert.True(night.enabled);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void HoldingStartWithTheSwitchOnStartsTheEngine()
+		{
+			TGAircraft aircraft = Board();
+			Click("Layout/Tabs/Engines");
+			EngineHost.RunFrames(60);
+			string engine = "Layout/Tabs/Engines/Drawer/Starter/Engine0/";
+			Click(engine + "Switch");
+			EngineHost.RunSeconds(10f);
+			Assert.False(aircraft.engineManager.engines[0].isOn);
+			Assert.Equal("0", Find<TMPro.TMP_Text>(engine + "Value").text);
+			Press(engine + "Start");
+			EngineHost.RunSeconds(2f);
+			Release(engine + "Start");
+			Assert.False(aircraft.engineManager.engines[0].isOn);
+
+			EngineHost.SetAxis("throttle joystick", -1f);
+			EngineHost.RunSeconds(5f);
+			Assert.Equal(0f, aircraft.EnginePower);
+			Assert.True(aircraft.speed < 1f);
+
+			Click(engine + "Switch");
+			Press(engine + "Start");
+			EngineHost.RunSeconds(1.5f);
+			Assert.True(int.Parse(Find<TMPro.TMP_Text>(engine + "Value").text) >= 70);
+			Assert.True(aircraft.engineManager.engines[0].isOn);
+			Release(engine + "Start");
+			EngineHost.RunSeconds(10f);
+			Assert.True(aircraft.EnginePower > 0f);
+			Assert.True(aircraft.speed > 5f);
 			AssertNoErrors();
 		}
 	}
