@@ -25,6 +25,7 @@ namespace Example
 				tutorial.TutorialObjs[i] = UI("Step" + i, canvas.transform);
 				tutorial.TutorialObjs[i].SetActive(i == 0);
 			}
+			BuildTutorialArrows(tutorial);
 		}
 
 		static void BuildGame()

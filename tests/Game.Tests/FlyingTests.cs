@@ -56,7 +56,11 @@ namespace Game.Tests
 			Assert.True(steps[1].activeSelf);
 			Click("Layout/Tabs/Engines");
 			EngineHost.RunFrames(400);
-			Assert.True(steps[2].activeSelf);
+			Assert.True(steps[2].activeInHierarchy);
+			Transform arrow = steps[2].transform.Find("Arrow");
+			Vector3 from = arrow.position;
+			EngineHost.RunFrames(20);
+			Assert.NotEqual(from, arrow.position);
 			EngineHost.RunFrames(400);
 			Button("Gear");
 			EngineHost.SetAxis("elevator", -0.2f);
