@@ -1,7 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
-//   button <name> | press <object path> | release <object path> | slide <object path> <value> | drag <object path> <x> <y>
+//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | slide <object path> <value> |
+//   show <object path> | quit | button <name> | press <object path> | release <object path> | drag <object path> <x> <y>
 using System;
 using System.Globalization;
 using TMPro;
@@ -61,13 +61,17 @@ namespace Example
 					string[] t = arg.Split(' ');
 					EngineHost.SetAcceleration(new Vector3(F(t[0]), F(t[1]), F(t[2])));
 					break;
+				case "slide":
+					int at = arg.LastIndexOf(' ');
+					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
+					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
 					break;
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;
-				case "button": case "press": case "release": case "slide": case "drag":
+				case "button": case "press": case "release": case "drag":
 					Hold(w[0], arg);
 					break;
 				default:
@@ -78,11 +82,9 @@ namespace Example
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 		/// <summary>What a finger or a held button does: a named input button held for one frame; a HUD control
-		/// pressed and held until released; a slider dragged to a value and let go; a stick dragged to a
-		/// screen position (held until released).</summary>
+		/// pressed and held until released; a stick dragged to a screen position (held until released).</summary>
 		static void Hold(string how, string arg)
 		{
-			int space = arg.LastIndexOf(' ');
 			switch (how)
 			{
 				case "button":
@@ -95,9 +97,6 @@ namespace Example
 					break;
 				case "release":
 					EngineHost.PointerUp(Find(arg));
-					break;
-				case "slide":
-					if (!EngineHost.Slide(Find(arg.Substring(0, space)), F(arg.Substring(space + 1)))) Console.WriteLine("! no slider to move at " + arg);
 					break;
 				case "drag":
 					string[] p = arg.Split(' ');

@@ -133,6 +133,7 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildAircraftSystems(root, light);
+			BuildAircraftWeather(root, main);
 			return root;
 		}
 	}
