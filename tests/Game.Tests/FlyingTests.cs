@@ -135,6 +135,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheOnScreenStickFliesTheAircraftWhenTheControlsSayStick()
+		{
+			PlayerPrefs.SetInt("CONTROLS_SET", 1);
+			Board();
+			GameObject stick = EngineHost.Find("Layout/Joystick");
+			Assert.True(stick.activeInHierarchy);
+			Button("Throttle Max");
+			EngineHost.RunFrames(900);
+			float altitude = TGAircraftFacade.altimeterAltitude;
+			EngineHost.PointerDown(stick);
+			EngineHost.Drag(stick, new Vector2(300f, 230f));
+			EngineHost.RunFrames(240);
+			EngineHost.PointerUp(stick);
+			Assert.Equal(0f, stick.GetComponent<HUDJoystick>().inputY);
+			Assert.True(TGAircraftFacade.altimeterAltitude > altitude + 30f);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void GearFlapsSpoilerAndBrakesFromTheHudChangeTheAircraft()
 		{
 			TGAircraft aircraft = Board();
