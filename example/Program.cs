@@ -1,7 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | slide <object path> <value> |
-//   show <object path> | quit | button <name> | press <object path> | release <object path> | drag <object path> <x> <y>
+//   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
+//   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -49,6 +49,15 @@ namespace Example
 				case "click":
 					if (!EngineHost.Click(Find(arg))) Console.WriteLine("! nothing to click at " + arg);
 					break;
+				case "press":
+				case "release":
+					if (!EngineHost.Press(Find(arg), w[0] == "press")) Console.WriteLine("! nothing to " + w[0] + " at " + arg);
+					break;
+				case "button":
+					EngineHost.SetButton(arg, true);
+					EngineHost.Frame();
+					EngineHost.SetButton(arg, false);
+					break;
 				case "key":
 					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 					EngineHost.Frame();
@@ -65,14 +74,16 @@ namespace Example
 					int at = arg.LastIndexOf(' ');
 					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
 					break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Press(Find(d[0]), true);
+					EngineHost.Drag(Find(d[0]), new Vector2(F(d[1]), F(d[2])));
+					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
 					break;
 				case "quit":
 					EngineHost.QuitRequested = true;
-					break;
-				case "button": case "press": case "release": case "drag":
-					Hold(w[0], arg);
 					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
@@ -80,31 +91,6 @@ namespace Example
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
-
-		/// <summary>What a finger or a held button does: a named input button held for one frame; a HUD control
-		/// pressed and held until released; a stick dragged to a screen position (held until released).</summary>
-		static void Hold(string how, string arg)
-		{
-			switch (how)
-			{
-				case "button":
-					EngineHost.SetButton(arg, true);
-					EngineHost.Frame();
-					EngineHost.SetButton(arg, false);
-					break;
-				case "press":
-					if (!EngineHost.PointerDown(Find(arg))) Console.WriteLine("! nothing to press at " + arg);
-					break;
-				case "release":
-					EngineHost.PointerUp(Find(arg));
-					break;
-				case "drag":
-					string[] p = arg.Split(' ');
-					EngineHost.PointerDown(Find(p[0]));
-					EngineHost.Drag(Find(p[0]), new Vector2(F(p[1]), F(p[2])));
-					break;
-			}
-		}
 
 		static GameObject Find(string path)
 		{

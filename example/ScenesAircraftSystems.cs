@@ -7,8 +7,9 @@ namespace Example
 {
 	public static partial class Scenes
 	{
-		/// <summary>The systems' parts, and the flight model's pitch, roll and yaw effects tuned to the body's
-		/// inertia, as the prefab's inspector holds them.</summary>
+		/// <summary>The systems' parts, and the flight model's pitch, roll, yaw and banked-turn effects tuned to the
+		/// body's inertia (no auto-levelling, which would fight the autopilot's attitude), as the prefab's inspector
+		/// holds them.</summary>
 		static void BuildAircraftSystems(GameObject root, bool light)
 		{
 			Transform t = root.transform;
@@ -17,7 +18,8 @@ namespace Example
 			aircraft.m_PitchEffect = inertia.x;
 			aircraft.m_RollEffect = inertia.z;
 			aircraft.m_YawEffect = 0.2f * inertia.y;
-			aircraft.m_BankedTurnEffect = 0.5f * inertia.y;
+			aircraft.m_BankedTurnEffect = 0.05f * inertia.y;
+			aircraft.m_AutoRollLevel = aircraft.m_AutoPitchLevel = aircraft.m_AutoTurnPitch = 0f;
 			Transform model = t.Find("Model");
 			Transform sounds = t.Find("Sounds");
 			TGAircraftCreator creator = root.GetComponent<TGAircraftCreator>();

@@ -99,31 +99,43 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
-		/// <summary>A tap on the object, as the event system delivers it: the click reaches the
+		/// <summary>A tap on the object, as the event system delivers it: pointer down, up and click, each reaching the
 		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
-			return Pointer<IPointerClickHandler>(target, Input.mousePosition, (h, data) => h.OnPointerClick(data));
+			if (target == null || !target.activeInHierarchy) return false;
+			for (Transform t = target.transform; t != null; t = t.parent)
+				foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
+					if (g.enabled && !g.blocksRaycasts) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
+			bool handled = false;
+			handled |= Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+			handled |= Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
+			Loop.FlushActivations();
+			return handled;
 		}
 
-		/// <summary>The pointer goes down on the object and stays there, as a finger held on it.</summary>
-		public static bool PointerDown(GameObject target)
+		/// <summary>A finger put down on the object and held (<paramref name="down"/>), or lifted from it: the
+		/// pointer-down or pointer-up reaches the nearest object up the hierarchy that handles it.</summary>
+		public static bool Press(GameObject target, bool down)
 		{
-			return Pointer<IPointerDownHandler>(target, Input.mousePosition, (h, data) => h.OnPointerDown(data));
+			if (target == null || !target.activeInHierarchy) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = target };
+			bool handled = down ? Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data)) : Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+			Loop.FlushActivations();
+			return handled;
 		}
 
-		/// <summary>The pointer held on the object lifts.</summary>
-		public static bool PointerUp(GameObject target)
-		{
-			return Pointer<IPointerUpHandler>(target, Input.mousePosition, (h, data) => h.OnPointerUp(data));
-		}
-
-		/// <summary>The pointer held on the object moves to the screen position.</summary>
+		/// <summary>The finger held on the object moves to the screen position.</summary>
 		public static bool Drag(GameObject target, Vector2 position)
 		{
-			Vector2 delta = position - (Vector2)Input.mousePosition;
+			if (target == null || !target.activeInHierarchy) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = position, delta = position - (Vector2)Input.mousePosition, pointerPress = target };
 			Input.mousePosition = position;
-			return Pointer<IDragHandler>(target, position, (h, data) => { data.delta = delta; h.OnDrag(data); });
+			bool handled = Execute<IDragHandler>(target, h => h.OnDrag(data));
+			Loop.FlushActivations();
+			return handled;
 		}
 
 		/// <summary>A finger drags the slider's handle to the value, through the values between, and lets go.</summary>
@@ -131,23 +143,11 @@ namespace UnityEngine
 		{
 			UI.Slider slider = target != null ? target.GetComponent<UI.Slider>() : null;
 			if (slider == null || !target.activeInHierarchy || !slider.IsInteractable()) return false;
-			PointerDown(target);
+			Press(target, true);
 			float from = slider.value;
 			for (int step = 1; step <= 10; step++) slider.value = Mathf.Lerp(from, value, step / 10f);
-			PointerUp(target);
+			Press(target, false);
 			return true;
-		}
-
-		static bool Pointer<T>(GameObject target, Vector2 position, Action<T, PointerEventData> call) where T : class
-		{
-			if (target == null || !target.activeInHierarchy) return false;
-			for (Transform t = target.transform; t != null; t = t.parent)
-				foreach (CanvasGroup g in t.gameObject.GetComponents<CanvasGroup>())
-					if (g.enabled && !g.blocksRaycasts) return false;
-			PointerEventData data = new PointerEventData(EventSystem.current) { position = position, pointerPress = target };
-			bool handled = Execute<T>(target, h => call(h, data));
-			Loop.FlushActivations();
-			return handled;
 		}
 
 		static bool Execute<T>(GameObject target, Action<T> call) where T : class

@@ -8,8 +8,8 @@ namespace Game.Tests
 	/// its engines, driven from the HUD and the input as a player does in the first launch's flight.</summary>
 	public class FlyingTests : EngineTest
 	{
-		static void Press(string path) { Assert.True(EngineHost.PointerDown(EngineHost.Find(path)), "nothing to press at " + path); }
-		static void Release(string path) { EngineHost.PointerUp(EngineHost.Find(path)); }
+		static void Press(string path) { Assert.True(EngineHost.Press(EngineHost.Find(path), true), "nothing to press at " + path); }
+		static void Release(string path) { EngineHost.Press(EngineHost.Find(path), false); }
 		static void Click(string path) { Assert.True(EngineHost.Click(EngineHost.Find(path)), "nothing to click at " + path); }
 
 		static void Slide(string path, float value) { Assert.True(EngineHost.Slide(EngineHost.Find(path), value), "no slider at " + path); }
@@ -105,8 +105,8 @@ namespace Game.Tests
 			EngineHost.SetAxis("aileron", 1f);
 			EngineHost.RunFrames(240);
 			EngineHost.SetAxis("aileron", 0f);
-			EngineHost.RunFrames(240);
-			Assert.True(Mathf.DeltaAngle(heading, Heading()) > 5f);
+			EngineHost.RunFrames(900);
+			Assert.True(Mathf.DeltaAngle(heading, Heading()) > 5f, "heading " + heading + " -> " + Heading() + " bank " + TGAircraft.aircraftTransform.eulerAngles.z + " pitch " + TGAircraft.aircraftTransform.eulerAngles.x);
 			Assert.True(Object.FindObjectOfType<AirplaneController>().aileronsLeft[0].transform.localEulerAngles != Vector3.zero);
 
 			EngineHost.SetAxis("rudder", 1f);
@@ -144,10 +144,10 @@ namespace Game.Tests
 			Button("Throttle Max");
 			EngineHost.RunFrames(900);
 			float altitude = TGAircraftFacade.altimeterAltitude;
-			EngineHost.PointerDown(stick);
+			EngineHost.Press(stick, true);
 			EngineHost.Drag(stick, new Vector2(300f, 230f));
 			EngineHost.RunFrames(240);
-			EngineHost.PointerUp(stick);
+			EngineHost.Press(stick, false);
 			Assert.Equal(0f, stick.GetComponent<HUDJoystick>().inputY);
 			Assert.True(TGAircraftFacade.altimeterAltitude > altitude + 30f);
 			AssertNoErrors();
