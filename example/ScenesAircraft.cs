@@ -128,6 +128,7 @@ namespace Example
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
+			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			return root;
 		}
 	}
