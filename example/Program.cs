@@ -1,7 +1,8 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
-//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | pinch <pixels> | quit
+//   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | pinch <pixels> |
+//   quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -72,7 +73,12 @@ namespace Example
 					break;
 				case "slide":
 					int at = arg.LastIndexOf(' ');
-					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
+					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
+					break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Press(Find(d[0]), true);
+					EngineHost.Drag(Find(d[0]), new Vector2(F(d[1]), F(d[2])));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));

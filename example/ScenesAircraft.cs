@@ -126,6 +126,7 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
+			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			AddFlightSchoolAircraftParts(root);

@@ -139,6 +139,7 @@ namespace Example
 			references.hudFadeOut = fade;
 			BuildHudInstrumentsAndCameras(l, abas);
 			AddFlightSchoolHud(references, l, scaler);
+			BuildHudSystems(l, references);
 			return root;
 		}
 	}
