@@ -55,10 +55,11 @@ namespace Example
 			creator.particleShuriken = Obj("Particles", model);
 			creator.aircraftBack = Obj("Back", t).transform;
 			creator.aircraftBack.localPosition = new Vector3(0f, 0f, -hull.size.z / 2f);
+			AircraftLooks(name, info, creator);
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
-			GameObject cameras = Obj("Cameras", t);
+			GameObject cameras = Obj("CAMERAS", t);
 			TGEnginesManager engines = root.AddComponent<TGEnginesManager>();
 			engines.engines = new[] { engine };
 			engines.cameras = cameras;

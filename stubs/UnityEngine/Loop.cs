@@ -147,11 +147,20 @@ namespace UnityEngine
 				MonoBehaviour mb = startQueue[0];
 				startQueue.RemoveAt(0);
 				mb.m_StartQueued = false;
-				if (mb.m_Destroyed || mb.m_Started || !mb.m_EnabledState) continue;
+				if (mb.m_Destroyed || mb.m_Started || !mb.m_EnabledState || PendingDestroy(mb)) continue;
 				mb.m_Started = true;
 				object r = Send(mb, "Start");
 				if (r is System.Collections.IEnumerator e && !mb.m_Destroyed) mb.StartCoroutine(e);
 			}
+		}
+
+		/// <summary>A script whose object is already marked for destruction gets no Start, as in Unity.</summary>
+		static bool PendingDestroy(MonoBehaviour mb)
+		{
+			if (pendingDestroy.Count == 0) return false;
+			if (pendingDestroy.Contains(mb)) return true;
+			for (Transform t = mb.transform; t != null; t = t.parent) if (pendingDestroy.Contains(t.gameObject)) return true;
+			return false;
 		}
 
 		static void RunPhase(string message)

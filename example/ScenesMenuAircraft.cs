@@ -1,0 +1,108 @@
+// The menu's aircraft: the family's types and the type's liveries, the showcase where the chosen type is
+// previewed, and what moves by itself on the menu's screens.
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		/// <summary>The types bar (the back button's types scroll), the liveries bar, and the showcase camera.</summary>
+		static void BuildMenuAircraft(Transform c, ButtonBackScript back)
+		{
+			AirplanesTypeManager typeManager = Obj("AirplanesTypeManager").AddComponent<AirplanesTypeManager>();
+			typeManager.airplanesTxtFile = Resources.Load<TextAsset>("AirplanesTypes");
+
+			Image fade = UI<Image>("FadeInOut", c);
+			AirplanesTypesScrollManager types = back.scrollAirplanesTypes.AddComponent<AirplanesTypesScrollManager>();
+			types.myTransform = types.GetComponent<RectTransform>();
+			types.myTransform.anchoredPosition = new Vector2(0f, -225f);
+			types.airplanesManager = typeManager;
+			types.fadeinout = fade;
+			types.content = ScrollContent(types.transform);
+			types.tgroup = types.content.gameObject.AddComponent<ToggleGroup>();
+			types.toBlockScrollCanvasGroup = new[] { types.gameObject.AddComponent<CanvasGroup>() };
+			types.hoursPromoItems = new GameObject[0];
+			types.airplaneButtonPrefab = EngineHost.Prefab(BuildAirplaneTypeButton);
+
+			LiveryScrollManager liveries = UI<LiveryScrollManager>("Liveries", c);
+			liveries.content = ScrollContent(liveries.transform);
+			liveries.tgroup = liveries.content.gameObject.AddComponent<ToggleGroup>();
+			liveries.liverySprites = new Sprite[0];
+			liveries.liveryButtonPrefab = EngineHost.Prefab(BuildLiveryButton);
+
+			GameObject showcase = Obj("Main Camera");
+			showcase.tag = "MainCamera";
+			showcase.AddComponent<Camera>();
+			DepthOfField depth = showcase.AddComponent<DepthOfField>();
+			CameraAnimationController cameras = showcase.AddComponent<CameraAnimationController>();
+			cameras.cameraAnimations = new CameraAnimation[]
+			{
+				showcase.AddComponent<CameraFront>(), showcase.AddComponent<CameraBack>(), showcase.AddComponent<CameraRotateTop>(),
+				showcase.AddComponent<CameraFoward>(), showcase.AddComponent<CameraRotateBackwards>(), showcase.AddComponent<CameraFlyLeft>(),
+			};
+			foreach (CameraAnimation animation in showcase.GetComponents<CameraAnimation>()) animation.depthOfField = depth;
+		}
+
+		/// <summary>A horizontal scroll under the bar: Scroll (ScrollRect) / Viewport / Content, as SnapTo walks it.</summary>
+		static Transform ScrollContent(Transform bar)
+		{
+			ScrollRect scroll = UI<ScrollRect>("Scroll", bar);
+			Transform viewport = UI("Viewport", scroll.transform).transform;
+			scroll.content = UI("Content", viewport).GetComponent<RectTransform>();
+			return scroll.content;
+		}
+
+		/// <summary>A row of the types bar: the type's name and its toggle.</summary>
+		static GameObject BuildAirplaneTypeButton()
+		{
+			GameObject root = UI("AirplaneTypeButton", null);
+			AirplanesTypeButton button = root.AddComponent<AirplanesTypeButton>();
+			Toggle toggle = root.AddComponent<Toggle>();
+			toggle.targetGraphic = root.AddComponent<Image>();
+			toggle.onValueChanged.AddListener(button.AirplaneSelected);
+			button.myCanvasGroup = root.AddComponent<CanvasGroup>();
+			button.TEXT_AIRPLANENAME = Tmp("Name", root.transform);
+			return root;
+		}
+
+		/// <summary>A tile of the liveries bar: the livery's picture and its toggle.</summary>
+		static GameObject BuildLiveryButton()
+		{
+			GameObject root = UI("LiveryButton", null);
+			LiveryButton button = root.AddComponent<LiveryButton>();
+			Toggle toggle = root.AddComponent<Toggle>();
+			toggle.onValueChanged.AddListener(button.LiverySelected);
+			button.myCanvasGroup = root.AddComponent<CanvasGroup>();
+			button.liveryImage = UI<Image>("Livery", root.transform);
+			toggle.targetGraphic = button.liveryImage;
+			return root;
+		}
+
+		/// <summary>What the menu shows of an aircraft type: its family and liveries (material names
+		/// Aircraft/Materials/DIF_family_livery_airplane and _opacity), cabin materials, and its lights.</summary>
+		static void AircraftLooks(string name, TGAircraftInfo info, TGAircraftCreator creator)
+		{
+			info.family = name.StartsWith("cessna") ? "CESSNA" : name.StartsWith("learjet") ? "LEARJET" : name.StartsWith("airbus_380") ? "BIG" : "A320";
+			info.liveryAirlines = name.StartsWith("cessna") ? new[] { "WHITE", "RED", "BLUE" }
+				: name.StartsWith("learjet") ? new[] { "WHITE", "GOLD" } : new[] { "WHITE", "EMIRATES", "STAR" };
+			info.liveryCargo = new[] { "CARGO" };
+			info.materialCabine = "DIF_" + info.family + "_cabine";
+			info.materialCabineOpacity = "DIF_" + info.family + "_cabine_opacity";
+
+			Transform lights = Obj("Lights", info.transform).transform;
+			creator.lstLightsVetor = new GameObject[2];
+			for (int i = 0; i < 2; i++)
+			{
+				TGLight light = Obj(i == 0 ? "LightNose" : "LightTail", lights).AddComponent<TGLight>();
+				light.transform.localPosition = new Vector3(0f, 1f, (i == 0 ? 1f : -1f) * info.aircraftSize / 1.5f);
+				light.glowTransform = Obj("Glow", light.transform).transform;
+				light.projectionTransform = Obj("Projection", light.transform).transform;
+				creator.lstLightsVetor[i] = light.gameObject;
+			}
+		}
+	}
+}
