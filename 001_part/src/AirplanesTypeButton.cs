@@ -126,7 +126,7 @@ public class AirplanesTypeButton : MonoBehaviour
 		{
 			if (airplaneInstance!=null) 
 			{
-				Destroy (airplaneInstance);
+				DestroyImmediate (airplaneInstance);
 				airplaneInstance = null;
 				AirplaneInstanceForNonStaticUse = null;
 			}

@@ -1,0 +1,83 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Jobs 4, 5, 7 and 14: a family's types and a type's liveries in the menu, then Fly now starts that flight.</summary>
+	public class FlyNowTests : EngineTest
+	{
+		const string Types = "Canvas/AirplanesTypes/Scroll/Viewport/Content", Liveries = "Canvas/Liveries/Scroll/Viewport/Content";
+
+		static string[] Names(string path)
+		{
+			Transform t = EngineHost.Find(path).transform;
+			return Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).name).ToArray();
+		}
+
+		static TGAircraftCreator Preview()
+		{
+			return AirplanesTypeButton.airplaneInstance.GetComponent<TGAircraftCreator>();
+		}
+
+		static void ClickAndWait(string path)
+		{
+			Assert.True(EngineHost.Click(EngineHost.Find(path)), "nothing to click at " + path);
+			EngineHost.RunSeconds(1f);
+		}
+
+		[Fact]
+		public void AFamilyListsItsTypesAndTheChosenTypeIsPreviewedInTheShowcase()
+		{
+			OpenMenu();
+			int purchases = 0;
+			Unibiller.onPurchaseFailed += failed => purchases++;
+			ClickAndWait("Canvas/Families/cezna172");
+			Assert.Equal(new[] { "cessna172" }, Names(Types));
+			Assert.Equal("Cessna\n172", Find<TMP_Text>(Types + "/cessna172/Name").text);
+			Assert.True(Find<Toggle>(Types + "/cessna172").isOn);
+			Assert.Equal("cessna172", PlayerPrefs.GetString("LAST_AIRPLANE_TYPE_SELECTED_cezna172"));
+			Assert.Equal("Aircraft/cessna_172", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB"));
+			GameObject cessna = AirplanesTypeButton.airplaneInstance;
+			Assert.Equal("cessna_172", cessna.GetComponent<TGAircraftInfo>().prefabName);
+			Transform target = cessna.transform.Find("target_camera");
+			Assert.Contains(Object.FindObjectOfType<CameraAnimationController>().cameraAnimations, c => c.enabled && c.target == target);
+
+			ClickAndWait("Canvas/Families/arbus320");
+			Assert.Equal(new[] { "airbusa320" }, Names(Types));
+			Assert.Equal("Aircraft/airbus_320_200", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB"));
+			Assert.True(cessna == null);
+			Assert.Equal("airbus_320_200", AirplanesTypeButton.airplaneInstance.GetComponent<TGAircraftInfo>().prefabName);
+			Assert.Equal(0, purchases);
+			AssertNoErrors();
+		}
+
+		[Fact]
+		public void ALiveryTilePaintsThePreviewAndIsKeptForTheFlight()
+		{
+			OpenMenu();
+			ClickAndWait("Canvas/Families/cezna172");
+			Assert.Equal(new[] { "BLUE", "RED", "WHITE" }, Names(Liveries));
+			Assert.True(Find<Toggle>(Liveries + "/BLUE").isOn);
+			Assert.Equal("DIF_CESSNA_BLUE_airplane", Preview().airplane.GetComponent<SkinnedMeshRenderer>().material.name);
+
+			ClickAndWait(Liveries + "/RED");
+			Assert.Equal("RED", PlayerPrefs.GetString("LAST_AIRPLANE_LIVERY_SELECTED_cessna_172"));
+			Assert.Equal("Aircraft/Materials/DIF_CESSNA_RED_airplane", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE"));
+			Assert.Equal("Aircraft/Materials/DIF_CESSNA_RED_opacity", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY"));
+			Assert.Equal("DIF_CESSNA_RED_airplane", Preview().airplane.GetComponent<SkinnedMeshRenderer>().material.name);
+			Assert.Equal("DIF_CESSNA_RED_opacity", Preview().opacity.GetComponent<SkinnedMeshRenderer>().material.name);
+
+			ClickAndWait("Canvas/Families/leerjet");
+			Assert.Equal(new[] { "GOLD", "WHITE" }, Names(Liveries));
+			Assert.Equal("DIF_LEARJET_GOLD_airplane", Preview().airplane.GetComponent<SkinnedMeshRenderer>().material.name);
+			ClickAndWait("Canvas/Families/cezna172");
+			Assert.True(Find<Toggle>(Liveries + "/RED").isOn);
+			Assert.Equal("Aircraft/Materials/DIF_CESSNA_RED_airplane", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE"));
+			AssertNoErrors();
+		}
+	}
+}
