@@ -79,5 +79,57 @@ namespace Game.Tests
 			Assert.Equal("Aircraft/Materials/DIF_CESSNA_RED_airplane", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE"));
 			AssertNoErrors();
 		}
+
+		static void FlyNow()
+		{
+			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/FlyNow")));
+			Assert.False(Object.FindObjectOfType<TGMenuBackgroundMusic>().GetComponent<AudioSource>().isPlaying);
+			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 600);
+			EngineHost.RunFrames(30);
+		}
+
+		/// <summary>The aircraft stands on the departure threshold, facing down the runway, in the chosen livery,
+		/// with the HUD, the landing helper on the destination's threshold, the minimap and the GPS map up.</summary>
+		static void AssertFlightStarted(string prefab, string livery, string from, string runway, string to)
+		{
+			Assert.Equal("GameScene", SceneManager.GetActiveScene().name);
+			Assert.Equal(prefab, TGAircraft.aircraft.GetComponent<TGAircraftInfo>().prefabName);
+			AirportData airport = GameObject.Find(from).GetComponent<AirportData>();
+			int i = System.Array.IndexOf(airport.Names, "Runway_" + from + "_" + runway + "_Threshold");
+			Assert.True(Vector3.Distance(TGAircraft.aircraftTransform.position + TGGameManager.Instance.worldOffset, airport.Positions[i]) < 5f);
+			Assert.Equal(livery, TGAircraft.aircraft.aircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material.name);
+			Assert.NotNull(Object.FindObjectOfType<HUDInfos>());
+			Assert.Equal(to, TGAircraftFacade.missionEndingAirport);
+			Assert.Equal("DESTINATIONAIRPORT", GameObject.Find(to).tag);
+			Assert.NotNull(Object.FindObjectOfType<TGMinimapController>());
+			GPSMissionsManager gps = EngineHost.Find("Layout/HUD-Pause").GetComponentInChildren<GPSMissionsManager>(true);
+			Assert.Equal(TGGameManager.selectedMission, gps.selectedMission);
+			Assert.False(gps.saveRouteButton.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void FlyNowStartsTheChosenTypeAndLiveryOnTheMissionsDepartureRunway()
+		{
+			OpenMenu();
+			int purchases = 0;
+			Unibiller.onPurchaseFailed += failed => purchases++;
+			ClickAndWait("Canvas/Families/arbus320");
+			ClickAndWait("Canvas/FlyNow");
+			Assert.Equal(1, purchases);
+			Assert.Equal("MenuScene", SceneManager.GetActiveScene().name);
+
+			ClickAndWait("Canvas/Families/cezna172");
+			ClickAndWait(Liveries + "/RED");
+			Assert.True(Find<Toggle>("Canvas/Missions/Content/mission_cezna172_1").isOn);
+			FlyNow();
+			Transform intro = TGAircraft.aircraft.cameraManager.transform;
+			float far = intro.localPosition.magnitude;
+			EngineHost.RunSeconds(3f);
+			Assert.True(far > 10f && intro.localPosition.magnitude < far * 0.8f);
+			Assert.Equal(0, PlayerPrefs.GetInt("IS_NEW_GAME", -1));
+			Assert.Equal(0, PlayerPrefs.GetInt("IsFSMission", -1));
+			AssertFlightStarted("cessna_172", "DIF_CESSNA_RED_airplane", "TNCM", "10", "TFFG");
+			AssertNoErrors();
+		}
 	}
 }
