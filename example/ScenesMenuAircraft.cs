@@ -45,6 +45,32 @@ namespace Example
 				showcase.AddComponent<CameraFoward>(), showcase.AddComponent<CameraRotateBackwards>(), showcase.AddComponent<CameraFlyLeft>(),
 			};
 			foreach (CameraAnimation animation in showcase.GetComponents<CameraAnimation>()) animation.depthOfField = depth;
+			BuildMenuShowcase(c, showcase);
+		}
+
+		/// <summary>What moves by itself on the menu: the showcase camera turning around the preview's spot with a
+		/// slight head movement, the turntable, the scrolling clouds, the Fly now sparkle, and the sort buttons.</summary>
+		static void BuildMenuShowcase(Transform c, GameObject showcase)
+		{
+			GameObject spot = Obj("Showcase");
+			showcase.AddComponent<RotateCamAround>().lookObject = spot;
+			Obj("Turntable", spot.transform).AddComponent<OnlyRotate>();
+			AnimateOffset clouds = UI<AnimateOffset>("Clouds", c);
+			clouds.image = clouds.gameObject.AddComponent<RawImage>();
+			ParticleEffectToUI sparkle = UI<ParticleEffectToUI>("Sparkle", c.Find("FlyNow"));
+			sparkle.gameObject.AddComponent<Image>();
+			sparkle.MinMax = new Vector2(0.5f, 1.5f);
+			sparkle.RotMult = 20f;
+			Transform sort = UI("Sort", c.Find("Missions")).transform;
+			foreach (SortButton.SortType type in Enum.GetValues(typeof(SortButton.SortType)))
+			{
+				SortButton button = UI<SortButton>(type.ToString(), sort);
+				button.type = type;
+				button.myImage = button.gameObject.AddComponent<Image>();
+				button.onImage = BlankSprite("SortOn");
+				button.offImage = BlankSprite("SortOff");
+				button.myImage.sprite = button.offImage;
+			}
 		}
 
 		/// <summary>A horizontal scroll under the bar: Scroll (ScrollRect) / Viewport / Content, as SnapTo walks it.</summary>

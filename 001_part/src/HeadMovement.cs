@@ -40,6 +40,7 @@ public class HeadMovement
 		}
 
 		this.indice = 0;
+		Invoke("reRandom",Random.Range(3,6));
 	}
 
 	float sp = 0.01f;

@@ -131,5 +131,29 @@ namespace Game.Tests
 			AssertFlightStarted("cessna_172", "DIF_CESSNA_RED_airplane", "TNCM", "10", "TFFG");
 			AssertNoErrors();
 		}
+
+		/// <summary>How the head movement turns the showcase camera in one frame (about x and z; the turn
+		/// around the preview is about y).</summary>
+		static Vector2 HeadTurn(Transform camera)
+		{
+			Vector3 before = camera.localEulerAngles;
+			EngineHost.Frame();
+			Vector3 after = camera.localEulerAngles;
+			return new Vector2(Mathf.DeltaAngle(before.x, after.x), Mathf.DeltaAngle(before.z, after.z));
+		}
+
+		[Fact]
+		public void TheShowcaseCameraTurnsAroundThePreviewAndItsHeadMovementChangesWay()
+		{
+			OpenMenu();
+			Transform camera = Object.FindObjectOfType<RotateCamAround>().transform;
+			float yaw = camera.eulerAngles.y;
+			Vector2 first = HeadTurn(camera);
+			EngineHost.RunSeconds(15f);
+			Assert.True(Mathf.Abs(Mathf.DeltaAngle(yaw, camera.eulerAngles.y)) > 10f);
+			Assert.True(Vector2.Distance(first, HeadTurn(camera)) > 1e-4f);
+			Assert.NotEqual(0f, Find<RawImage>("Canvas/Clouds").uvRect.x);
+			AssertNoErrors();
+		}
 	}
 }
