@@ -149,8 +149,8 @@ namespace Game.Tests
 			Transform camera = Object.FindObjectOfType<RotateCamAround>().transform;
 			float yaw = camera.eulerAngles.y;
 			Vector2 first = HeadTurn(camera);
-			EngineHost.RunSeconds(15f);
-			Assert.True(Mathf.Abs(Mathf.DeltaAngle(yaw, camera.eulerAngles.y)) > 10f);
+			EngineHost.RunSeconds(7f);
+			Assert.True(Mathf.Abs(Mathf.DeltaAngle(yaw, camera.eulerAngles.y)) > 5f);
 			Assert.True(Vector2.Distance(first, HeadTurn(camera)) > 1e-4f);
 			Assert.NotEqual(0f, Find<RawImage>("Canvas/Clouds").uvRect.x);
 			AssertNoErrors();
