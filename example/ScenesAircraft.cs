@@ -133,6 +133,7 @@ namespace Example
 			cameraManager.gameCamera = main.AddComponent<TGGameCamera>();
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
+			BuildAircraftWeather(root, main);
 			return root;
 		}
 	}

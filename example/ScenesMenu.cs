@@ -74,6 +74,7 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuAircraft(c, back);
+			BuildMenuWeather(c);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>

@@ -37,6 +37,7 @@ namespace Example
 			GameObject showcase = Obj("Main Camera");
 			showcase.tag = "MainCamera";
 			showcase.AddComponent<Camera>();
+			showcase.AddComponent<TOD_Camera>();
 			DepthOfField depth = showcase.AddComponent<DepthOfField>();
 			CameraAnimationController cameras = showcase.AddComponent<CameraAnimationController>();
 			cameras.cameraAnimations = new CameraAnimation[]
@@ -129,6 +130,21 @@ namespace Example
 				light.projectionTransform = Obj("Projection", light.transform).transform;
 				creator.lstLightsVetor[i] = light.gameObject;
 			}
+		}
+
+		/// <summary>What the preview's camera fog looks up on waking in the menu: the sky's reflection probe and
+		/// rain manager, as in the flight, with the showcase camera as the sky's.</summary>
+		static void BuildMenuSkyParts(GameObject skyDome, TOD_WeatherManager weather)
+		{
+			TOD_ReflectionProbe probe = Obj("SkyDome-ReflectionProbe", skyDome.transform).AddComponent<TOD_ReflectionProbe>();
+			probe.probe = probe.GetComponent<ReflectionProbe>();
+			TOD_RainManager rain = Obj("RainManager").AddComponent<TOD_RainManager>();
+			rain.RainEnabled = false;
+			rain.weatherManager = weather;
+			weather.tod_Camera = GameObject.Find("Main Camera").GetComponent<TOD_Camera>();
+			rain.ThunderWhiteOBJ = Obj("ThunderWhite", rain.transform);
+			rain.ThunderWhiteOBJ.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
 		}
 	}
 }
