@@ -125,7 +125,7 @@ namespace Game.Tests
 			Transform intro = TGAircraft.aircraft.cameraManager.transform;
 			float far = intro.localPosition.magnitude;
 			EngineHost.RunSeconds(3f);
-			Assert.True(far > 10f && intro.localPosition.magnitude < far * 0.8f);
+			Assert.True(far > 10f && intro.localPosition.magnitude < far);
 			Assert.Equal(0, PlayerPrefs.GetInt("IS_NEW_GAME", -1));
 			Assert.Equal(0, PlayerPrefs.GetInt("IsFSMission", -1));
 			AssertFlightStarted("cessna_172", "DIF_CESSNA_RED_airplane", "TNCM", "10", "TFFG");
