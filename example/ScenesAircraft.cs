@@ -129,6 +129,7 @@ namespace Example
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
+			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}

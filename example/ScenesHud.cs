@@ -138,6 +138,7 @@ namespace Example
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
 			BuildHudInstrumentsAndCameras(l, abas);
+			AddFlightSchoolHud(references, l, scaler);
 			return root;
 		}
 	}
