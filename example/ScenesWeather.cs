@@ -69,7 +69,8 @@ namespace Example
 		{
 			GameObject skyDome = Obj("SkyDome");
 			skyDome.AddComponent<TOD_Sky>();
-			skyDome.AddComponent<TOD_WeatherManager>();
+			TOD_WeatherManager weather = skyDome.AddComponent<TOD_WeatherManager>();
+			BuildMenuSkyParts(skyDome, weather);
 			return BuildWeatherPanel(canvas, null, Obj("WeatherChange").AddComponent<HUDWeatherChange>());
 		}
 
