@@ -1,7 +1,8 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
 // frame loop and passes on the player's input typed on standard input, one line each:
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
-//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | quit
+//   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | pinch <pixels> |
+//   quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -72,7 +73,12 @@ namespace Example
 					break;
 				case "slide":
 					int at = arg.LastIndexOf(' ');
-					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
+					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
+					break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Press(Find(d[0]), true);
+					EngineHost.Drag(Find(d[0]), new Vector2(F(d[1]), F(d[2])));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
@@ -80,9 +86,23 @@ namespace Example
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;
+				case "pinch":
+					Pinch(F(arg));
+					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
 			}
+		}
+
+		/// <summary>Two fingers about the screen's centre move apart (positive) or together (negative) by the pixels
+		/// in one frame, then lift.</summary>
+		static void Pinch(float pixels)
+		{
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f), step = new Vector2(pixels / 2f, 0f), finger = new Vector2(100f, 0f);
+			EngineHost.SetTouches(new Touch { position = centre - finger - step, deltaPosition = -step, phase = TouchPhase.Moved },
+				new Touch { position = centre + finger + step, deltaPosition = step, phase = TouchPhase.Moved });
+			EngineHost.Frame();
+			EngineHost.SetTouches();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -138,6 +138,8 @@ namespace Example
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
 			BuildHudInstrumentsAndCameras(l, abas);
+			AddFlightSchoolHud(references, l, scaler);
+			BuildHudSystems(l, references);
 			return root;
 		}
 	}

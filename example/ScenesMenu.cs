@@ -73,7 +73,9 @@ namespace Example
 			newRoute.loadingMessage = UI("Loading", c);
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
+			BuildMenuAircraft(c, back);
 			BuildMenuWeather(c);
+			BuildMenuFlightSchool(canvas);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -102,6 +104,7 @@ namespace Example
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			UI<Button>("Route", t).onClick.AddListener(button.PreviewRoute);
 			return root;
 		}
 
