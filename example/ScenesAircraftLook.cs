@@ -29,33 +29,6 @@ namespace Example
 			else if (!name.StartsWith("helicopter"))
 				root.AddComponent<TGParticleTurbine>().emiter = Obj("TurbineParticles", creator.particleShuriken.transform).AddComponent<ParticleSystem>();
 
-			Transform camera = t.Find("Cameras/MainCamera");
-			Transform lights = Obj("Lights", t).transform;
-			GameObject[] lightObjects = new GameObject[4];
-			TGAircraftFacade.Lights[] groups = { TGAircraftFacade.Lights.Landing, TGAircraftFacade.Lights.Navigation, TGAircraftFacade.Lights.Strobe, TGAircraftFacade.Lights.Transponder };
-			int[] blinks = { TGLight.LIGHT_NORMAL, TGLight.LIGHT_NORMAL, TGLight.LIGHT_BLINK, TGLight.LIGHT_TRANSPONDER };
-			for (int i = 0; i < groups.Length; i++)
-			{
-				TGLight lamp = Obj(groups[i].ToString(), lights).AddComponent<TGLight>();
-				lamp.lightGroup = groups[i];
-				lamp.isBlink = blinks[i];
-				lamp.scale = Vector3.one;
-				lamp.glowTransform = Obj("Glow", lamp.transform).transform;
-				lamp.projectionTransform = Obj("Projection", lamp.transform).transform;
-				lamp.cameraTransform = camera;
-				lightObjects[i] = lamp.gameObject;
-			}
-			creator.lstLightsVetor = lightObjects;
-			TGLight landing = lightObjects[0].GetComponent<TGLight>();
-			GearManager gear = root.GetComponent<GearManager>();
-			if (gear.farolFront == null) gear.farolFront = landing;
-			TGVolumeLight volume = Obj("Volume", landing.transform).AddComponent<TGVolumeLight>();
-			volume.glowTransform = landing.glowTransform;
-			volume.projectionTransform = landing.projectionTransform;
-			volume.cameraTransform = camera;
-			volume.pivotVolume = Obj("Pivot", volume.transform).transform;
-			volume.fix = Obj("Fix", volume.transform).transform;
-
 			TGMainWheels mainWheels = root.GetComponentInChildren<TGMainWheels>();
 			TGNovaWheel[] wheels = mainWheels.GetComponentsInChildren<TGNovaWheel>();
 			TGGearSusp[] struts = new TGGearSusp[wheels.Length];

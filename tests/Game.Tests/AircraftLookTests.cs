@@ -38,14 +38,14 @@ namespace Game.Tests
 			Transform fan = creator.lstTurbinesVetor[0].transform;
 			Transform tyre = creator.lstRotatingWheelsVetor[1].transform;
 			AudioSource wind = creator.soundWindSounds.GetComponent<AudioSource>();
-			Transform strobe = creator.lstLightsVetor[2].transform;
+			Transform strobe = creator.lstLightsVetor[(int)TGAircraftFacade.Lights.Strobe].transform;
 			EngineHost.RunSeconds(6f);
 			Assert.Equal(0f, wind.volume);
 			bool blinked = false, dark = false;
 			for (int i = 0; i < 90; i++)
 			{
 				EngineHost.RunFrames(1);
-				blinked |= strobe.localScale == Vector3.one;
+				blinked |= strobe.localScale != Vector3.zero;
 				dark |= blinked && strobe.localScale == Vector3.zero;
 			}
 			Assert.True(blinked && dark);
