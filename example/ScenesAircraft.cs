@@ -55,7 +55,7 @@ namespace Example
 			creator.particleShuriken = Obj("Particles", model);
 			creator.aircraftBack = Obj("Back", t).transform;
 			creator.aircraftBack.localPosition = new Vector3(0f, 0f, -hull.size.z / 2f);
-			AircraftLooks(name, info, creator);
+			AircraftLooks(name, info);
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };

@@ -110,8 +110,8 @@ namespace Example
 		}
 
 		/// <summary>What the menu shows of an aircraft type: its family and liveries (material names
-		/// Aircraft/Materials/DIF_family_livery_airplane and _opacity), cabin materials, and its lights.</summary>
-		static void AircraftLooks(string name, TGAircraftInfo info, TGAircraftCreator creator)
+		/// Aircraft/Materials/DIF_family_livery_airplane and _opacity) and cabin materials.</summary>
+		static void AircraftLooks(string name, TGAircraftInfo info)
 		{
 			info.family = name.StartsWith("cessna") ? "CESSNA" : name.StartsWith("learjet") ? "LEARJET" : name.StartsWith("airbus_380") ? "BIG" : "A320";
 			info.liveryAirlines = name.StartsWith("cessna") ? new[] { "WHITE", "RED", "BLUE" }
@@ -119,17 +119,6 @@ namespace Example
 			info.liveryCargo = new[] { "CARGO" };
 			info.materialCabine = "DIF_" + info.family + "_cabine";
 			info.materialCabineOpacity = "DIF_" + info.family + "_cabine_opacity";
-
-			Transform lights = Obj("Lights", info.transform).transform;
-			creator.lstLightsVetor = new GameObject[2];
-			for (int i = 0; i < 2; i++)
-			{
-				TGLight light = Obj(i == 0 ? "LightNose" : "LightTail", lights).AddComponent<TGLight>();
-				light.transform.localPosition = new Vector3(0f, 1f, (i == 0 ? 1f : -1f) * info.aircraftSize / 1.5f);
-				light.glowTransform = Obj("Glow", light.transform).transform;
-				light.projectionTransform = Obj("Projection", light.transform).transform;
-				creator.lstLightsVetor[i] = light.gameObject;
-			}
 		}
 
 		/// <summary>What the preview's camera fog looks up on waking in the menu: the sky's reflection probe and
