@@ -63,6 +63,10 @@ namespace Example
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
 					break;
+				case "focus":
+					EngineHost.SetFocus(arg == "on");
+					EngineHost.Frame();
+					break;
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;

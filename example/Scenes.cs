@@ -40,6 +40,7 @@ namespace Example
 			EngineHost.RegisterPrefabPrefix("Hud/", BuildHud);
 			EngineHost.RegisterPrefab("AirplaneSpawners", () => Obj("AirplaneSpawners"));
 			EngineHost.RegisterPrefab("CanvasGPS", BuildCanvasGps);
+			EngineHost.RegisterPrefab("CameraForScreenshot", BuildCameraForScreenshot);
 		}
 
 		// ---- helpers ----

@@ -36,6 +36,7 @@ namespace Example
 		static void BuildFlightScene()
 		{
 			Obj("GameManager").AddComponent<TGGameManager>();
+			Obj("SaveAndLoadGame").AddComponent<SaveAndLoadGame>();
 			Obj("InputsManager").AddComponent<TGInputsManager>();
 			UI("EventSystem", null).AddComponent<EventSystem>();
 

@@ -99,6 +99,9 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
+		/// <summary>The player's window gains or loses focus: OnApplicationFocus(focus) to the scripts.</summary>
+		public static void SetFocus(bool focus) { Loop.Broadcast("OnApplicationFocus", focus); }
+
 		/// <summary>A tap on the object, as the event system delivers it: the click reaches the
 		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)

@@ -154,6 +154,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A message with its argument to every enabled script, as the player sends OnApplicationFocus.</summary>
+		internal static void Broadcast(string message, object arg)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+				if (!mb.m_Destroyed && mb.m_EnabledState) Send(mb, message, arg);
+		}
+
 		static void RunPhase(string message)
 		{
 			RunStarts();
