@@ -44,6 +44,7 @@ namespace Example
 			flaps.stepsFlap = new RectTransform[4];
 			for (int i = 0; i < flaps.stepsFlap.Length; i++) flaps.stepsFlap[i] = UI("Step" + i, flaps.ImgRule).GetComponent<RectTransform>();
 			flaps.angleText = Tmp("Angle", flaps.transform);
+			flaps.sliderFlap.onValueChanged.AddListener(value => flaps.changeValue());
 			references.hudFlaps = flaps;
 
 			HUDGear gear = UI<HUDGear>("Gear", l);
@@ -55,6 +56,7 @@ namespace Example
 
 			HUDSpoiler spoiler = UI<HUDSpoiler>("Spoiler", l);
 			spoiler.slider = UI<Slider>("Slider", spoiler.transform);
+			spoiler.slider.onValueChanged.AddListener(value => spoiler.changeValue());
 			references.hudSpoiler = spoiler;
 		}
 

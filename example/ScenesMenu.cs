@@ -73,6 +73,7 @@ namespace Example
 			newRoute.loadingMessage = UI("Loading", c);
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
+			BuildMenuSavedFlights(c);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>

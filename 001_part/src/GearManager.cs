@@ -61,6 +61,7 @@ public class GearManager : TGAircraftDependency {
     }
 
     public void closeInstantly() {
+        gearDown = true;
         TGAircraft.aircraft.gearDown = true;
 
         animAircraft[animationName].normalizedTime = 1f;

@@ -3,7 +3,8 @@
  * then restores both later. save waits one second and then increments SAVE_INDICE. It writes
  * SAVE_INFOS_<index> and starts a coroutine that renders the screenshot and records its name in
  * SAVE_PHOTO_<index>. For loading, loadGame must run before loadAircraftState. loadGame reads the
- * record, puts the mission fields back into the SELECTED_MISSION_* keys and keeps the text;
+ * record, puts the mission fields back into the SELECTED_MISSION_* keys (before TGGameManager reads
+ * them to build the world), drops the waypoints of an earlier pick and keeps the text;
  * loadAircraftState then applies the aircraft state and time keys, and one second later updateHud
  * pushes flaps, gear, spoiler, throttle and camera into the cockpit controls. The static helpers
  * take city, aircraft and timestamp from a screenshot name.
@@ -31,6 +32,7 @@ public class SaveAndLoadGame : MonoBehaviour
     private bool gearDown;
     private bool spoilerUp;
     private int cameraValue;
+    private float throttleValue;
     void LateUpdate()
     {
         if (Input.GetKeyDown(KeyCode.T))
@@ -79,9 +81,8 @@ public class SaveAndLoadGame : MonoBehaviour
         HUDReferenceToDisables disables = FindObjectOfType<HUDReferenceToDisables>();
         // The slider value is scaled by 10 and truncated: 0.55 is stored as 5 and reloaded as 0.5.
         int flaps = (int)(disables.hudFlaps.sliderFlap.value * 10);
-        // Inverted encoding: 0 means gear down and 1 means gear up, which is matched in
-        // loadAircraftState.
-        int gearStatus = TGAircraft.aircraft.gearDown ? 0 : 1;
+        // 0 means gear down and 1 means gear up (or going up), which is matched in loadAircraftState.
+        int gearStatus = TGAircraft.aircraft.gearManager.GEAR_STATE == GearManager.GEAR_UP || TGAircraft.aircraft.gearManager.GEAR_STATE == GearManager.GEAR_DOWN_TO_UP ? 1 : 0;
         int spoilerValue = TGAircraft.aircraft.spoilersOn ? 1 : 0;
         int throttleValue = (int)(TGAircraft.aircraft.ThrottleInput * 10);
         int cameraIndex = (int)TGAircraftFacade.cameraSelected;
@@ -219,9 +220,9 @@ public class SaveAndLoadGame : MonoBehaviour
         int hour = int.Parse(arrayStrings[4]);
         int min = int.Parse(arrayStrings[5]);
         int sec = int.Parse(arrayStrings[6]);
-        // Hours 13 to 23 become 1 to 11 PM. Hours 0 to 12 are left unchanged and marked AM, so 12
-        // shows as "12 AM". Minutes and seconds are not zero-padded.
-        string ampm = hour > 12 ? "PM" : "AM";
+        // Hours 13 to 23 become 1 to 11 PM and 12 is "12 PM". Hours 0 to 11 are left unchanged and
+        // marked AM. Minutes and seconds are not zero-padded.
+        string ampm = hour >= 12 ? "PM" : "AM";
         hour = hour > 12 ? hour - 12 : hour;
         return hour + ":" + min + ":" + sec + " "+ ampm + " " + month + "/" + day + "/" + year;
     }
@@ -255,6 +256,7 @@ public class SaveAndLoadGame : MonoBehaviour
         PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_PREFAB", aircraftPrefab);
         PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE", aircraftLiveryAirplane);
         PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY", aircraftLiveryOpacity);
+        TGGameManager.selectedMission = null;
 
     }
 
@@ -275,9 +277,10 @@ public class SaveAndLoadGame : MonoBehaviour
         string spoilerValue = saveByBarra[6];
         spoilerUp = int.Parse(spoilerValue) == 1 ? true : false;
         string throttleValue = saveByBarra[7];
-        // Throttle goes straight into TGAircraftFacade; updateHud later copies
-        // TGAircraftFacade.throttle onto the HUD slider.
+        // Throttle goes straight into TGAircraftFacade and is kept for updateHud, which puts it on
+        // the HUD slider once the facade has started (its Start sets the throttle to 0).
         float throttle = int.Parse(throttleValue) / 10.0f;
+        this.throttleValue = throttle;
         TGAircraftFacade.changeThrottle(throttle);
         aircraft.transform.position = positionString;
         aircraft.transform.eulerAngles = rotationString;
@@ -298,7 +301,8 @@ public class SaveAndLoadGame : MonoBehaviour
         // 9 or 12 gives AMPM 1.
         PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather+"HOUR", hour>12 ? hour-12 : hour);
         PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "MINUTE", min);
-        PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "MONTH", month);        
+        // The sky's month is 1-based and the key is 0-based.
+        PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "MONTH", month - 1);
         PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "DAY", day);
         PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "YEAR", year);
         PlayerPrefs.SetInt(HUDWeaterTime.prefixWeather + "AMPM", hour > 12 ? 0 : 1);
@@ -315,7 +319,7 @@ public class SaveAndLoadGame : MonoBehaviour
         HUDThrottle throtlleHUD = hudDisable.hudThrottle;
         // Each control first gets its slider value and then its own change handler, so the HUD
         // applies the value as if the player had moved it.
-        throtlleHUD.slider.value = TGAircraftFacade.throttle;
+        throtlleHUD.slider.value = throttleValue;
         throtlleHUD.onValueChange();
 
         // Update HUD flaps
@@ -324,10 +328,10 @@ public class SaveAndLoadGame : MonoBehaviour
         hudFlaps.changeValue();
 
         // Update HUD gear
-        if (gearDown)
+        if (!gearDown)
         {
             HUDGear hudGear = hudDisable.hudGear;
-            // The gear control is touched only when the saved gear was down; otherwise it keeps
+            // The gear control is touched only when the saved gear was up; otherwise it keeps
             // its current state.
             hudGear.closeInstantly();
         }

@@ -115,6 +115,17 @@ public class TGGameManager : MonoBehaviour
 		}
 		InitializeCityPositions();
 		worldOffset = Vector3.zero;
+		int @int = PlayerPrefs.GetInt("IS_NEW_GAME");
+		int num3 = -1;
+		if (@int != 0)
+		{
+			saveAndLoad = UnityEngine.Object.FindObjectOfType<SaveAndLoadGame>();
+			num3 = @int;
+			if (num3 >= 0)
+			{
+				saveAndLoad.loadGame(num3);
+			}
+		}
 		cityName = PlayerPrefs.GetString("SELECTED_MISSION_CITY").ToLower().Replace(" ", string.Empty);
 		string text = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
 		string text2 = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
@@ -224,17 +235,6 @@ public class TGGameManager : MonoBehaviour
 		if (component6 != null)
 		{
 			component6.enabled = false;
-		}
-		int @int = PlayerPrefs.GetInt("IS_NEW_GAME");
-		int num3 = -1;
-		if (@int != 0)
-		{
-			saveAndLoad = UnityEngine.Object.FindObjectOfType<SaveAndLoadGame>();
-			num3 = @int;
-			if (num3 >= 0)
-			{
-				saveAndLoad.loadGame(num3);
-			}
 		}
 		if (@int != 0)
 		{

@@ -41,7 +41,7 @@ public class TGInputsManager : MonoBehaviour
         if (checkButton(inputCamera))
         {
             indiceCamera = (indiceCamera + 1 >= cameraManager.order.Length) ? 0 : indiceCamera + 1;
-            cameraManager.setMainCameraToCameraIndex(indiceCamera);
+            TGAircraftFacade.changeCamera((TGAircraftFacade.Cameras)indiceCamera);
         }
 
         if (checkButton(inputSpoiler))
