@@ -35,7 +35,7 @@ namespace Example
 			pause.hudMenu = menu;
 			pause.controls = UI("Controls", pause.transform);
 			pause.calibrateObj = UI("Calibrate", pause.transform);
-			pause.hudControl = UI("HudControl", pause.transform);
+			pause.hudControl = UI("HUD-Controls", pause.transform);
 			pause.hudWeather = UI("HudWeather", pause.transform);
 			pause.gameObject.SetActive(false);
 

@@ -28,7 +28,9 @@ namespace Example
 			controls.sliderHorizontal.onValueChanged.AddListener(value => controls.onChangeHorizontalTilt());
 			controls.sliderVertical.onValueChanged.AddListener(value => controls.onChangeVerticalTilt());
 			controls.sliderSensivity.onValueChanged.AddListener(value => controls.onChangeSensivity());
+			pause.hudControl.AddComponent<DeviceBackButton>();
 			pause.hudControl.SetActive(false);
+			UI<ButtonBackScript>("Back", l);
 
 			HUDSimulationRate rate = UI<HUDSimulationRate>("SimulationRate", l);
 			rate.texto = Tmp("Text", rate.transform);
