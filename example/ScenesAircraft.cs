@@ -133,6 +133,7 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			gear.farolFront = FrontLight(t);
+			BuildAircraftWeather(root, main);
 			return root;
 		}
 	}

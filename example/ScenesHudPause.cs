@@ -1,5 +1,5 @@
 // The in-flight HUD's pause menu (resume, quit, save, controls and calibration), the simulation rate, and the
-// HUD parts a saved flight is read from and restored to (flaps, gear, spoiler, the weather and time).
+// HUD parts a saved flight is read from and restored to (flaps, gear, spoiler).
 using System;
 using TMPro;
 using UnityEngine;
@@ -30,14 +30,11 @@ namespace Example
 			controls.sliderSensivity.onValueChanged.AddListener(value => controls.onChangeSensivity());
 			pause.hudControl.AddComponent<DeviceBackButton>();
 			pause.hudControl.SetActive(false);
-			UI<ButtonBackScript>("Back", l);
 
 			HUDSimulationRate rate = UI<HUDSimulationRate>("SimulationRate", l);
 			rate.texto = Tmp("Text", rate.transform);
 			rate.gameObject.AddComponent<Button>().onClick.AddListener(rate.onClick);
 			controls.simulationTime = rate.gameObject;
-
-			UI<HUDWeatherChange>("WeatherChange", l);
 
 			HUDFlaps flaps = UI<HUDFlaps>("Flaps", l);
 			flaps.sliderFlap = UI<Slider>("Slider", flaps.transform);

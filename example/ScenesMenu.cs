@@ -74,6 +74,7 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuSavedFlights(c);
+			BuildMenuWeather(c);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
