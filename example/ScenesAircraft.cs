@@ -58,7 +58,7 @@ namespace Example
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
-			GameObject cameras = Obj("Cameras", t);
+			GameObject cameras = Obj("CAMERAS", t);
 			TGEnginesManager engines = root.AddComponent<TGEnginesManager>();
 			engines.engines = new[] { engine };
 			engines.cameras = cameras;
@@ -118,14 +118,7 @@ namespace Example
 			Obj("ShadowMesh", shadow.shadowTrasform);
 
 			CameraManager cameraManager = cameras.AddComponent<CameraManager>();
-			GameObject clear = Obj("CamClear", cameras.transform);
-			clear.AddComponent<CameraRudder>();
-			GameObject cockpit = Obj("CamCockpit", cameras.transform);
-			cockpit.AddComponent<MouseLook>();
-			cameraManager.cameraCockpit = cockpit.AddComponent<CameraCockpit>();
-			GameObject orbit = Obj("CamOrbit", cameras.transform);
-			orbit.AddComponent<CameraOrbit>();
-			cameraManager.order = new[] { clear, cockpit, orbit };
+			BuildAircraftCameras(cameraManager, cameras, t, model, hull.size, info.aircraftSize);
 			GameObject main = Obj("MainCamera", cameras.transform);
 			main.tag = "MainCamera";
 			cameraManager.mainCamera = main.AddComponent<Camera>();
@@ -133,7 +126,10 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			gear.farolFront = FrontLight(t);
+			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
+			if (name.StartsWith("helicopter")) BuildHelicopter(root);
+			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}

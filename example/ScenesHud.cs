@@ -138,6 +138,8 @@ namespace Example
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
 			BuildHudPause(references, menu, pause, controls);
+			BuildHudInstrumentsAndCameras(l, abas);
+			AddFlightSchoolHud(references, l, scaler);
 			return root;
 		}
 	}

@@ -75,6 +75,7 @@ namespace Example
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuSavedFlights(c);
 			BuildMenuWeather(c);
+			BuildMenuFlightSchool(canvas);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -103,6 +104,7 @@ namespace Example
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			UI<Button>("Route", t).onClick.AddListener(button.PreviewRoute);
 			return root;
 		}
 
