@@ -41,6 +41,7 @@ namespace Example
 			EngineHost.RegisterPrefabPrefix("Hud/", BuildHud);
 			RegisterWorldPrefabs();
 			EngineHost.RegisterPrefab("CanvasGPS", BuildCanvasGps);
+			EngineHost.RegisterPrefab("CameraForScreenshot", BuildCameraForScreenshot);
 		}
 
 		// ---- helpers ----

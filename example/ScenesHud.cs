@@ -35,7 +35,7 @@ namespace Example
 			pause.hudMenu = menu;
 			pause.controls = UI("Controls", pause.transform);
 			pause.calibrateObj = UI("Calibrate", pause.transform);
-			pause.hudControl = UI("HudControl", pause.transform);
+			pause.hudControl = UI("HUD-Controls", pause.transform);
 			BuildHudBack(l);
 			pause.hudWeather = BuildWeatherPanel(l, pause, UI<HUDWeatherChange>("WeatherChange", l));
 			Button("Weather", pause.transform, pause.onWeatherTime);
@@ -137,6 +137,7 @@ namespace Example
 			fade.label = Tmp("Label", fade.transform);
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
+			BuildHudPause(references, menu, pause, controls);
 			BuildHudInstrumentsAndCameras(l, abas);
 			AddFlightSchoolHud(references, l, scaler);
 			BuildHudSystems(l, references);

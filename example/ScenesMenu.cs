@@ -74,6 +74,7 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuAircraft(c, back);
+			BuildMenuSavedFlights(c);
 			BuildMenuWeather(c);
 			BuildMenuFlightSchool(canvas);
 		}

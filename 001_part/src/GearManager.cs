@@ -62,7 +62,8 @@ public class GearManager : TGAircraftDependency {
     }
 
     public void closeInstantly() {
-        TGAircraft.aircraft.gearDown = true;
+        gearDown = true;
+        TGAircraft.aircraft.gearDown = false;
 
         animAircraft[animationName].normalizedTime = 1f;
         animAircraft[animationName].speed = -speed;
