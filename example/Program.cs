@@ -1,5 +1,6 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
-// frame loop and passes on the player's input typed on standard input, one line each:
+// frame loop and passes on the player's input typed on standard input, one line each (an argument names the
+// edition the build is made for, a TGBuildType such as OUT_OF_HOURS; Paid when none):
 //   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
 using System;
 using System.Globalization;
@@ -14,6 +15,7 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
+			if (args.Length > 0) TGBuildConfig.BUILD_TYPE = (TGBuildType)Enum.Parse(typeof(TGBuildType), args[0], true);
 			Scenes.Register();
 			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
 			SceneManager.LoadScene(0);
@@ -96,6 +98,7 @@ namespace Example
 			if (slider != null) return slider.value.ToString(CultureInfo.InvariantCulture) + state;
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.type == Image.Type.Filled) return image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + state;
+			if (image != null && image.sprite != null) return image.sprite.name + state;
 			return go.activeInHierarchy ? "shown" : "hidden";
 		}
 	}

@@ -50,6 +50,7 @@ namespace Example
 			gps.currentRewardHours = Tmp("RewardHours", g);
 			gps.currentRewardCash = Tmp("RewardCash", g);
 			gps.routePartsTitle = Tmp("RouteTitle", g);
+			BuildGpsUnlockMissions(gps);
 			return root;
 		}
 

@@ -73,6 +73,7 @@ namespace Example
 			newRoute.loadingMessage = UI("Loading", c);
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
+			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -98,6 +99,7 @@ namespace Example
 			button.expandedInfoObject = UI("Expanded", t);
 			button.selected = UI("Selected", t);
 			button.lockedImage = UI("Locked", t);
+			button.lockedImage.SetActive(false);
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);

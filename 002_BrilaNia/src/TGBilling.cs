@@ -2,8 +2,8 @@
  * The game's purchase and currency ledger, on the persistent BrilaNia object. Purchases of non-consumable
  * items are kept in PlayerPrefs; an item also counts as bought when a pack named in its includeOn is.
  * Purchases go to the store through TGUnibill, which reports the store's prices back (UpdateInAppPrice,
- * then ReceivedInApps) and completed purchases (SetPurchasedInApp). Currencies start at the catalogue's
- * currencyStartAmount and are kept in PlayerPrefs.
+ * then ReceivedInApps, heard also by a screen that opens later) and completed purchases (SetPurchasedInApp).
+ * Currencies start at the catalogue's currencyStartAmount and are kept in PlayerPrefs.
  */
 using System;
 using UnityEngine;
@@ -11,7 +11,18 @@ using UnityEngine;
 public class TGBilling : MonoBehaviour {
 
 	public event Action<string> onPurchasedInApp;
-	public event Action onReceivedInApps;
+	/// <summary>Raised when the store's prices are in; a listener that comes after that hears it at once.</summary>
+	public event Action onReceivedInApps {
+		add {
+			receivedInApps += value;
+			if (pricesReceived) {
+				value();
+			}
+		}
+		remove { receivedInApps -= value; }
+	}
+	Action receivedInApps;
+	bool pricesReceived;
 	public event Action<TGInAppsCurrencyName, float> onUpdateCurrency;
 
 	const string PURCHASED_KEY = "TGBILLING_PURCHASED_";
@@ -140,8 +151,9 @@ public class TGBilling : MonoBehaviour {
 			pack.packDiscountText = Mathf.RoundToInt(pack.packDiscount * 100f) + "% OFF";
 		}
 
-		if (onReceivedInApps != null) {
-			onReceivedInApps();
+		pricesReceived = true;
+		if (receivedInApps != null) {
+			receivedInApps();
 		}
 	}
 
