@@ -1,7 +1,9 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
-// frame loop and passes on the player's input typed on standard input, one line each (an argument names the
-// edition the build is made for, a TGBuildType such as OUT_OF_HOURS; Paid when none):
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | show <object path> | quit
+// frame loop and passes on the player's input typed on standard input, one line each (the arguments name the
+// edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
+// Android_GooglePlay; Paid and the desktop when none):
+//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | slide <object path> <value>
+//   | show <object path> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -15,7 +17,9 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
-			if (args.Length > 0) TGBuildConfig.BUILD_TYPE = (TGBuildType)Enum.Parse(typeof(TGBuildType), args[0], true);
+			foreach (string arg in args)
+				if (Enum.IsDefined(typeof(TGPlatformTarget), arg)) TGBuildConfig.BUILD_PLATFORM = (TGPlatformTarget)Enum.Parse(typeof(TGPlatformTarget), arg);
+				else TGBuildConfig.BUILD_TYPE = (TGBuildType)Enum.Parse(typeof(TGBuildType), arg, true);
 			Scenes.Register();
 			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
 			SceneManager.LoadScene(0);
@@ -57,6 +61,12 @@ namespace Example
 				case "axis":
 					int space = arg.LastIndexOf(' ');
 					EngineHost.SetAxis(arg.Substring(0, space), F(arg.Substring(space + 1)));
+					break;
+				case "slide":
+					int at = arg.LastIndexOf(' ');
+					Slider slider = Find(arg.Substring(0, at)).GetComponent<Slider>();
+					if (slider == null || !slider.IsInteractable() || !slider.isActiveAndEnabled) Console.WriteLine("! no slider to move at " + arg.Substring(0, at));
+					else slider.value = F(arg.Substring(at + 1));
 					break;
 				case "tilt":
 					string[] t = arg.Split(' ');

@@ -74,6 +74,7 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
+			BuildMenuOptions(c, back);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>

@@ -1,5 +1,5 @@
 // The menu scene, its store outcomes: hours balance and buy-hours window, aircraft unlocked by flight hours, fuel
-// bars and buy-fuel window, offers window, purchase messages, restore purchases, edition marks.
+// bars and buy-fuel window, offers window, purchase messages, edition marks.
 using System;
 using TMPro;
 using UnityEngine;
@@ -20,7 +20,7 @@ namespace Example
 			hours.HoursTxt = Tmp("Text", hours.transform);
 			hours.gameObject.AddComponent<Button>().onClick.AddListener(hours.ShowHoursObj);
 			hours.gameObject.AddComponent<DisableIfPremium>();
-			hours.buyHoursObject = Window("WINDOW_BUY_HOURS", c, hours.CloseHoursObj);
+			hours.buyHoursObject = Window("WINDOW_BUY_HOURS", c, hours.CloseHoursObj, back);
 			foreach (TGInAppPurchase inapp in TGInApps.INAPPS)
 				if (inapp.currencyName == TGInAppsCurrencyName.HOURS) store.Find(inapp.bundle).SetParent(hours.buyHoursObject.transform, false);
 			hours.buyHoursObject.SetActive(false);
@@ -49,9 +49,10 @@ namespace Example
 			Button("WatchVideo", fuel.fuelPurchaseOptions.transform, fuel.ShowRewarded);
 			fuel.fuelPurchaseOptions.SetActive(false);
 
+			Obj("UIBitmapFontController").AddComponent<UIBitmapFontController>();
 			OffersManager offers = back.buttonOffers.AddComponent<OffersManager>();
 			offers.gameObject.AddComponent<HideIfPremium>();
-			offers.windowOffers = Window("WINDOW_OFFERS", c, offers.OnCloseOffers);
+			offers.windowOffers = Window("WINDOW_OFFERS", c, offers.OnCloseOffers, back);
 			offers.gameObject.AddComponent<Button>().onClick.AddListener(() => { offers.windowOffers.SetActive(true); offers.OnOpenOffers(); });
 			var texts = new System.Collections.Generic.List<UIBitmapFont>();
 			foreach (TGInAppPurchase pack in TGInApps.INAPPS)
@@ -62,11 +63,12 @@ namespace Example
 				texts.Add(UI<UIBitmapFont>("Text", UI("Discount", item).transform));
 			}
 			offers.offersText = texts.ToArray();
+			offers.windowOffers.SetActive(false);
 			store.Find("premiumclub").gameObject.AddComponent<HideIfPremium>();
 
 			Transform messages = UI("PurchaseMessages", c).transform;
 			AirplaneBoughtCallBack bought = messages.gameObject.AddComponent<AirplaneBoughtCallBack>();
-			bought.MessageScreen = Window("WINDOW_AIRPLANE_BOUGHT", c, null);
+			bought.MessageScreen = Window("WINDOW_AIRPLANE_BOUGHT", c, null, back);
 			bought.txt = Tmp("Text", bought.MessageScreen.transform);
 			bought.MessageScreen.SetActive(false);
 			messages.gameObject.AddComponent<HoursCallBackScreen>().MessageScreen = pilotMessage;
@@ -75,21 +77,19 @@ namespace Example
 			UnlockAllMissions unlockAll = list.unlockMisionsButton.AddComponent<UnlockAllMissions>();
 			unlockAll.missionScrollManager = list;
 			unlockAll.familyScrollContent = families;
-
-			ConfigManager config = Window("WINDOW_OPTIONS", c, null).AddComponent<ConfigManager>();
-			config.btnBack = back;
-			config.recordGamePlayButton = UI("RecordGameplay", config.transform);
-			config.controlsButton = UI("Controls", config.transform);
-			Button("Restore", config.transform, config.RestorePurchases);
-			Button("Options", c, () => config.gameObject.SetActive(true));
-			config.gameObject.SetActive(false);
 		}
 
-		/// <summary>A window of the menu with its close button (which also calls onClose, if any).</summary>
-		static GameObject Window(string name, Transform parent, Action onClose)
+		/// <summary>A window of the menu with its close button (which also calls onClose, if any); with the back
+		/// button given, the window goes on its stack of opened windows and its close button closes the top one.</summary>
+		static GameObject Window(string name, Transform parent, Action onClose, ButtonBackScript back = null)
 		{
 			GameObject window = UI(name, parent);
-			Button("Close", window.transform, () => { window.SetActive(false); if (onClose != null) onClose(); });
+			if (back != null) window.AddComponent<DeviceBackButton>();
+			Button("Close", window.transform, () =>
+			{
+				if (back != null) back.CloseClick(); else window.SetActive(false);
+				if (onClose != null) onClose();
+			});
 			return window;
 		}
 

@@ -85,6 +85,7 @@ public class MenuControls : MonoBehaviour {
 	
 	public void onBack()
 	{
+		FindObjectOfType<ButtonBackScript> ().OpenedObject.Remove (painelControl);
 		painelControl.SetActive (false);	
 	}
 	public void onResume()

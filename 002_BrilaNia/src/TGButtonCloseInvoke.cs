@@ -6,7 +6,7 @@ using static BrilaNia;
 public class TGButtonCloseInvoke : MonoBehaviour {
 
     void Update() {
-        if (Input.GetKey(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
             GetComponent<Button>().onClick.Invoke();
         }
     }

@@ -10,7 +10,7 @@ public class TGLocalNotification : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		if (PlayerPrefs.GetInt("WEEKLY_NOTIFICATION") == 3) {
+		if (PlayerPrefs.GetInt("WEEKLY_NOTIFICATION") == 1) {
 			CancelNotification(WEEKLY_NOTIFICATION);
 			SendNotification(WEEKLY_NOTIFICATION, 604800, "Are you ready to FUN? Come back and play NOW!");
 

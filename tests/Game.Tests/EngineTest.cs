@@ -32,6 +32,7 @@ namespace Game.Tests
 			Unibiller.onPurchaseCompleteEvent = null;
 			Unibiller.onPurchaseDeferred = null;
 			TGBuildConfig.BUILD_TYPE = TGBuildType.Paid;
+			TGGameManager.isTutorial = false;
 			if (catalogue == null) catalogue = Array.ConvertAll(TGInApps.INAPPS, inapp => inapp.purchased);
 			for (int i = 0; i < catalogue.Length; i++) TGInApps.INAPPS[i].purchased = catalogue[i];
 			Example.Scenes.Register();
