@@ -50,7 +50,7 @@ namespace Example
 			gps.currentRewardHours = Tmp("RewardHours", g);
 			gps.currentRewardCash = Tmp("RewardCash", g);
 			gps.routePartsTitle = Tmp("RouteTitle", g);
-			BuildGpsUnlockMissions(gps);
+			BuildGpsMenuParts(root, gps);
 			return root;
 		}
 

@@ -93,9 +93,11 @@ namespace Example
 			return window;
 		}
 
-		/// <summary>The GPS map's button that buys every flight (named after its store item) and the edit button it gives way to.</summary>
-		static void BuildGpsUnlockMissions(GPSMissionsManager gps)
+		/// <summary>The GPS map's button that buys every flight (named after its store item) and the edit button it gives
+		/// way to; in the menu, the map goes on the back stack, and closing it goes back to the main screen.</summary>
+		static void BuildGpsMenuParts(GameObject root, GPSMissionsManager gps)
 		{
+			root.AddComponent<DeviceBackButton>().SpecialExit = true;
 			gps.buyMissionsButton.name = "unlockmissions";
 			TGMenuItemButton item = gps.buyMissionsButton.AddComponent<TGMenuItemButton>();
 			gps.buyMissionsButton.AddComponent<Button>().onClick.AddListener(item.OnButtonPressed);

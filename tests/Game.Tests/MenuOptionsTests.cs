@@ -101,6 +101,14 @@ namespace Game.Tests
 
 			Assert.True(Click("Canvas/Offers"));
 			Assert.True(Click("Canvas/WINDOW_OFFERS/Close"));
+			Assert.True(Click("Canvas/Families/cezna172"));
+			EngineHost.RunFrames(5);
+			Assert.True(Click("Canvas/NewRoute"));
+			EngineHost.RunFrames(5);
+			Assert.False(Shown("Canvas/Families"));
+			Escape();
+			Assert.False(Shown("CanvasGPS(Clone)"));
+			Assert.True(Shown("Canvas/Families"));
 			Escape();
 			Assert.True(Shown("Canvas/WINDOW_QUIT"));
 			Escape();

@@ -55,6 +55,7 @@ namespace Game.Tests
 			Assert.True(Shown("Canvas/WINDOW_AIRPLANE_BOUGHT"));
 			Assert.False(Shown("Canvas/FlyNow/PriceHeader"));
 			Assert.True(Find<FlyNowPressed>("Canvas/FlyNow").isAirplanePurchased);
+			Assert.Equal(new Color(0.49f, 0.968f, 0.325f), Find<RawImage>("Canvas/FlyNow/Glow").color);
 			Assert.True(Shown("Canvas/Families/b747/Owned"));
 			Assert.True(Click("Canvas/WINDOW_AIRPLANE_BOUGHT/Close"));
 
