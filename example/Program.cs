@@ -62,15 +62,13 @@ namespace Example
 					int space = arg.LastIndexOf(' ');
 					EngineHost.SetAxis(arg.Substring(0, space), F(arg.Substring(space + 1)));
 					break;
-				case "slide":
-					int at = arg.LastIndexOf(' ');
-					Slider slider = Find(arg.Substring(0, at)).GetComponent<Slider>();
-					if (slider == null || !slider.IsInteractable() || !slider.isActiveAndEnabled) Console.WriteLine("! no slider to move at " + arg.Substring(0, at));
-					else slider.value = F(arg.Substring(at + 1));
-					break;
 				case "tilt":
 					string[] t = arg.Split(' ');
 					EngineHost.SetAcceleration(new Vector3(F(t[0]), F(t[1]), F(t[2])));
+					break;
+				case "slide":
+					int at = arg.LastIndexOf(' ');
+					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
