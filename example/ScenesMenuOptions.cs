@@ -1,4 +1,4 @@
-// The menu scene, its options and back navigation: the options window (rate, feedback, more games, restore, quality,
+// The menu scene, its options and back navigation: the options window (rate, feedback, more games, restore, quality, weather,
 // controls), the quit question, the leaderboard button, the click sounds, and the stack of windows Escape closes.
 using System;
 using TMPro;
@@ -19,6 +19,8 @@ namespace Example
 			Button("MoreGames", config.transform, config.MoreGames);
 			Button("Restore", config.transform, config.RestorePurchases);
 			Button("Quality", config.transform, config.OpenQuality);
+			config.hudWeather = c.Find("HUD-Weather").gameObject;
+			Button("Weather", config.transform, config.onWeatherClick);
 			TGRecGamePlayButton rec = Button("RecordGameplay", config.transform, null).gameObject.AddComponent<TGRecGamePlayButton>();
 			rec.ifRecodingNotSupported = TGRecGamePlayButton.ButtonStyle.DISABLE_BUTTON;
 			config.recordGamePlayButton = rec.gameObject;
