@@ -1,6 +1,7 @@
 // The menu scene, its store outcomes: hours balance and buy-hours window, aircraft unlocked by flight hours, fuel
 // bars and buy-fuel window, offers window, purchase messages, edition marks.
 using System;
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -54,7 +55,7 @@ namespace Example
 			offers.gameObject.AddComponent<HideIfPremium>();
 			offers.windowOffers = Window("WINDOW_OFFERS", c, offers.OnCloseOffers, back);
 			offers.gameObject.AddComponent<Button>().onClick.AddListener(() => { offers.windowOffers.SetActive(true); offers.OnOpenOffers(); });
-			var texts = new System.Collections.Generic.List<UIBitmapFont>();
+			List<UIBitmapFont> texts = new List<UIBitmapFont>();
 			foreach (TGInAppPurchase pack in TGInApps.INAPPS)
 			{
 				if (Array.Find(TGInApps.INAPPS, item => item.includeOn != null && Array.IndexOf(item.includeOn, pack.bundle) >= 0) == null) continue;
