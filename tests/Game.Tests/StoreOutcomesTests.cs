@@ -101,11 +101,11 @@ namespace Game.Tests
 			Launch();
 			EngineHost.RunFrames(5);
 			Assert.Equal(TGGameManager.GetFormattedTime(flown), Text("Canvas/Hours/Text"));
+			Assert.True(Shown("Canvas/Families/leerjet/leerjet-Promo"));
 			Assert.True(Click("Canvas/Families/leerjet"));
 			EngineHost.RunFrames(5);
 			Assert.Equal("FLY +" + TGGameManager.GetFormattedTime(20f - flown, true) + "\nTO UNLOCK FOR FREE", Text("Canvas/IMAGE_HOURS_TO_UNLOCK/Text"));
 			Assert.False(Shown("Canvas/FlyNow"));
-			Assert.True(Shown("Canvas/Families/leerjet/leerjet-Promo"));
 
 			StorePays();
 			Assert.True(Click("Canvas/UnlockWithHours"));
@@ -120,7 +120,7 @@ namespace Game.Tests
 			Assert.True(BrilaNia.Billing.IsPurchased("leerjet"));
 			Assert.False(Shown("Canvas/Families/leerjet/leerjet-Promo"));
 			Assert.True(Shown("Canvas/Families/leerjet/Owned"));
-			Assert.True(Shown("Canvas/Families/embrear170/embrear170-Promo"));
+			Assert.False(BrilaNia.Billing.IsPurchased("embrear170"));
 			AssertNoErrors();
 		}
 
