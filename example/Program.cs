@@ -2,8 +2,8 @@
 // frame loop and passes on the player's input typed on standard input, one line each (the arguments name the
 // edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
 // Android_GooglePlay; Paid and the desktop when none):
-//   frames N | click <object path> | key <KeyCode> | axis <name> <value> | tilt <x> <y> <z> | slide <object path> <value>
-//   | show <object path> | quit
+//   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
+//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -53,6 +53,15 @@ namespace Example
 					break;
 				case "click":
 					if (!EngineHost.Click(Find(arg))) Console.WriteLine("! nothing to click at " + arg);
+					break;
+				case "press":
+				case "release":
+					if (!EngineHost.Press(Find(arg), w[0] == "press")) Console.WriteLine("! nothing to " + w[0] + " at " + arg);
+					break;
+				case "button":
+					EngineHost.SetButton(arg, true);
+					EngineHost.Frame();
+					EngineHost.SetButton(arg, false);
 					break;
 				case "key":
 					EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
