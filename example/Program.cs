@@ -3,7 +3,7 @@
 // edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
 // Android_GooglePlay; Paid and the desktop when none):
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
-//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | quit
+//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | pinch <pixels> | quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -85,9 +85,23 @@ namespace Example
 				case "quit":
 					EngineHost.QuitRequested = true;
 					break;
+				case "pinch":
+					Pinch(F(arg));
+					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
 			}
+		}
+
+		/// <summary>Two fingers about the screen's centre move apart (positive) or together (negative) by the pixels
+		/// in one frame, then lift.</summary>
+		static void Pinch(float pixels)
+		{
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f), step = new Vector2(pixels / 2f, 0f), finger = new Vector2(100f, 0f);
+			EngineHost.SetTouches(new Touch { position = centre - finger - step, deltaPosition = -step, phase = TouchPhase.Moved },
+				new Touch { position = centre + finger + step, deltaPosition = step, phase = TouchPhase.Moved });
+			EngineHost.Frame();
+			EngineHost.SetTouches();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -58,7 +58,7 @@ namespace Example
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
-			GameObject cameras = Obj("Cameras", t);
+			GameObject cameras = Obj("CAMERAS", t);
 			TGEnginesManager engines = root.AddComponent<TGEnginesManager>();
 			engines.engines = new[] { engine };
 			engines.cameras = cameras;
@@ -127,6 +127,8 @@ namespace Example
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
 			BuildAircraftWeather(root, main);
+			if (name.StartsWith("helicopter")) BuildHelicopter(root);
+			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}

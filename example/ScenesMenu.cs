@@ -74,6 +74,7 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuWeather(c);
+			BuildMenuFlightSchool(canvas);
 			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
 			BuildMenuOptions(c, back);
 		}
@@ -105,6 +106,7 @@ namespace Example
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			UI<Button>("Route", t).onClick.AddListener(button.PreviewRoute);
 			return root;
 		}
 
