@@ -3,7 +3,8 @@
 // edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
 // Android_GooglePlay; Paid and the desktop when none):
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
-//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | pinch <pixels> | quit
+//   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | pinch <pixels> |
+//   quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -77,7 +78,12 @@ namespace Example
 					break;
 				case "slide":
 					int at = arg.LastIndexOf(' ');
-					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
+					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
+					break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Press(Find(d[0]), true);
+					EngineHost.Drag(Find(d[0]), new Vector2(F(d[1]), F(d[2])));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));

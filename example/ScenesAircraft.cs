@@ -55,6 +55,7 @@ namespace Example
 			creator.particleShuriken = Obj("Particles", model);
 			creator.aircraftBack = Obj("Back", t).transform;
 			creator.aircraftBack.localPosition = new Vector3(0f, 0f, -hull.size.z / 2f);
+			AircraftLooks(name, info, creator);
 
 			TGTurbineManager engine = Obj("Engine", t).AddComponent<TGTurbineManager>();
 			creator.lstTurbinesVetor = new[] { engine.gameObject };
@@ -126,6 +127,7 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
+			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			AddFlightSchoolAircraftParts(root);

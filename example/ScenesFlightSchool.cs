@@ -152,8 +152,7 @@ namespace Example
 
 		// ---- the aircraft and the HUD: what the lessons and the school's preview look up ----
 
-		/// <summary>The aircraft's mission check trigger (the lessons' checkpoints and the landing meet it) and
-		/// its lights (the school's preview turns the rearmost off).</summary>
+		/// <summary>The aircraft's mission check trigger (the lessons' checkpoints and the landing meet it).</summary>
 		static void AddFlightSchoolAircraftParts(GameObject root)
 		{
 			GameObject check = Obj("MissionCheck", root.transform);
@@ -162,18 +161,6 @@ namespace Example
 			trigger.size = root.GetComponent<BoxCollider>().size;
 			trigger.center = root.GetComponent<BoxCollider>().center;
 			check.AddComponent<TGMissionCompleteCheck>();
-
-			TGAircraftCreator creator = root.GetComponent<TGAircraftCreator>();
-			List<GameObject> lights = new List<GameObject>();
-			foreach (string name in new[] { "LightNose", "LightTail" })
-			{
-				TGLight light = Obj(name, root.transform).AddComponent<TGLight>();
-				light.transform.localPosition = new Vector3(0f, 1f, (name == "LightNose" ? 1f : -1f) * trigger.size.z / 2f);
-				light.glowTransform = Obj("Glow", light.transform).transform;
-				light.projectionTransform = Obj("Projection", light.transform).transform;
-				lights.Add(light.gameObject);
-			}
-			creator.lstLightsVetor = lights.ToArray();
 
 		}
 

@@ -129,6 +129,29 @@ namespace UnityEngine
 			return handled;
 		}
 
+		/// <summary>The finger held on the object moves to the screen position.</summary>
+		public static bool Drag(GameObject target, Vector2 position)
+		{
+			if (target == null || !target.activeInHierarchy) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = position, delta = position - (Vector2)Input.mousePosition, pointerPress = target };
+			Input.mousePosition = position;
+			bool handled = Execute<IDragHandler>(target, h => h.OnDrag(data));
+			Loop.FlushActivations();
+			return handled;
+		}
+
+		/// <summary>A finger drags the slider's handle to the value, through the values between, and lets go.</summary>
+		public static bool Slide(GameObject target, float value)
+		{
+			UI.Slider slider = target != null ? target.GetComponent<UI.Slider>() : null;
+			if (slider == null || !target.activeInHierarchy || !slider.IsInteractable()) return false;
+			Press(target, true);
+			float from = slider.value;
+			for (int step = 1; step <= 10; step++) slider.value = Mathf.Lerp(from, value, step / 10f);
+			Press(target, false);
+			return true;
+		}
+
 		static bool Execute<T>(GameObject target, Action<T> call) where T : class
 		{
 			for (Transform t = target.transform; t != null; t = t.parent)

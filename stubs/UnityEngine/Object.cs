@@ -269,12 +269,13 @@ namespace UnityEngine
 			object mapped;
 			if (target == null) return null;
 			if (map.TryGetValue(target, out mapped)) return mapped;
+			if (target is Delegate d) return Rebind(d, map);
 			if (!target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return target;
 			object closure = CloneShallow(target);
 			bool changed = false;
 			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				object v = f.GetValue(target), nv = v is Delegate inner ? Rebind(inner, map) : RebindTarget(v, map);
+				object v = f.GetValue(target), nv = RebindTarget(v, map);
 				if (nv != v) { f.SetValue(closure, nv); changed = true; }
 			}
 			return changed ? closure : target;

@@ -140,5 +140,22 @@ namespace Game.Tests
 			Assert.Contains(EngineHost.Log, line => line.Contains("UnityNotificationManager.SetNotification"));
 			AssertNoErrors();
 		}
+
+		[Fact]
+		public void TheMenuShowsAnInterstitialFromTheFourthVisitAndATouchAsideHidesTheTypesBar()
+		{
+			OpenMenu();
+			for (int visit = 2; visit <= 3; visit++) Relaunch();
+			Assert.DoesNotContain("Log: TGAds: interstitial ad shown.", EngineHost.Log);
+			Relaunch();
+			Assert.Contains("Log: TGAds: interstitial ad shown.", EngineHost.Log);
+			EngineHost.RunFrames(5);
+			Assert.True(Click("Canvas/Families/cezna172"));
+			EngineHost.RunFrames(20);
+			Assert.Equal(179f, Find<RectTransform>("Canvas/AirplanesTypes").anchoredPosition.y);
+			Assert.True(Click("Canvas/ClearTouches"));
+			EngineHost.RunFrames(20);
+			Assert.Equal(-225f, Find<RectTransform>("Canvas/AirplanesTypes").anchoredPosition.y);
+		}
 	}
 }
