@@ -1,5 +1,7 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
-// frame loop and passes on the player's input typed on standard input, one line each:
+// frame loop and passes on the player's input typed on standard input, one line each (the arguments name the
+// edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
+// Android_GooglePlay; Paid and the desktop when none):
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
 //   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | pinch <pixels> |
 //   quit
@@ -16,6 +18,9 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
+			foreach (string arg in args)
+				if (Enum.IsDefined(typeof(TGPlatformTarget), arg)) TGBuildConfig.BUILD_PLATFORM = (TGPlatformTarget)Enum.Parse(typeof(TGPlatformTarget), arg);
+				else TGBuildConfig.BUILD_TYPE = (TGBuildType)Enum.Parse(typeof(TGBuildType), arg, true);
 			Scenes.Register();
 			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
 			SceneManager.LoadScene(0);
@@ -134,6 +139,7 @@ namespace Example
 			if (slider != null) return slider.value.ToString(CultureInfo.InvariantCulture) + state;
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.type == Image.Type.Filled) return image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + state;
+			if (image != null && image.sprite != null) return image.sprite.name + state;
 			return go.activeInHierarchy ? "shown" : "hidden";
 		}
 	}

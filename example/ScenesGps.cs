@@ -51,6 +51,7 @@ namespace Example
 			gps.currentRewardCash = Tmp("RewardCash", g);
 			gps.routePartsTitle = Tmp("RouteTitle", g);
 			BuildRoutePlanner(root, gps, addPart);
+			BuildGpsMenuParts(root, gps);
 			return root;
 		}
 

@@ -77,6 +77,8 @@ namespace Example
 			BuildMenuSavedFlights(c);
 			BuildMenuWeather(c);
 			BuildMenuFlightSchool(canvas);
+			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
+			BuildMenuOptions(c, back);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -102,6 +104,7 @@ namespace Example
 			button.expandedInfoObject = UI("Expanded", t);
 			button.selected = UI("Selected", t);
 			button.lockedImage = UI("Locked", t);
+			button.lockedImage.SetActive(false);
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
