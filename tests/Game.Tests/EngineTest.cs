@@ -33,6 +33,7 @@ namespace Game.Tests
 			Unibiller.onPurchaseDeferred = null;
 			TGBuildConfig.BUILD_TYPE = TGBuildType.Paid;
 			TGGameManager.isTutorial = false;
+			TGGameManager.selectedMission = null;
 			if (catalogue == null) catalogue = Array.ConvertAll(TGInApps.INAPPS, inapp => inapp.purchased);
 			for (int i = 0; i < catalogue.Length; i++) TGInApps.INAPPS[i].purchased = catalogue[i];
 			Example.Scenes.Register();
