@@ -137,7 +137,7 @@ namespace Example
 			fade.label = Tmp("Label", fade.transform);
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
-			BuildHudPause(references, menu, pause, controls);
+			BuildHudPause(menu, pause, controls);
 			BuildHudInstrumentsAndCameras(l, abas);
 			AddFlightSchoolHud(references, l, scaler);
 			BuildHudSystems(l, references);

@@ -9,7 +9,7 @@ namespace Example
 {
 	public static partial class Scenes
 	{
-		static void BuildHudPause(HUDReferenceToDisables references, HUDMenu menu, HUDPause pause, HUDControls controls)
+		static void BuildHudPause(HUDMenu menu, HUDPause pause, HUDControls controls)
 		{
 			Transform l = menu.transform.parent, p = pause.transform;
 			Button("Resume", p, pause.onResume);
