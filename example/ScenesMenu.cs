@@ -74,8 +74,11 @@ namespace Example
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
 			BuildMenuAircraft(c, back);
+			BuildMenuSavedFlights(c);
 			BuildMenuWeather(c);
 			BuildMenuFlightSchool(canvas);
+			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
+			BuildMenuOptions(c, back);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -101,6 +104,7 @@ namespace Example
 			button.expandedInfoObject = UI("Expanded", t);
 			button.selected = UI("Selected", t);
 			button.lockedImage = UI("Locked", t);
+			button.lockedImage.SetActive(false);
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);

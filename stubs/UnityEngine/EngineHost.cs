@@ -99,6 +99,9 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
+		/// <summary>The player's window gains or loses focus: OnApplicationFocus(focus) to the scripts.</summary>
+		public static void SetFocus(bool focus) { Loop.Broadcast("OnApplicationFocus", focus); }
+
 		/// <summary>A tap on the object, as the event system delivers it: pointer down, up and click, each reaching the
 		/// nearest object up the hierarchy that handles them; what the tap destroyed is gone at the end of the frame
 		/// it falls in, before the next frame starts new scripts. False when nothing could take the tap.</summary>
