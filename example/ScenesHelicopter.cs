@@ -23,6 +23,8 @@ namespace Example
 			info.haveGear = false;
 			info.haveSpoiler = false;
 			info.aircraftSize = info.aircraftSizeWings = 12f;
+			info.family = "HELICOPTER";
+			info.liveryAirlines = new[] { "WHITE", "RED" };
 			AircraftInfoHelicopter heliInfo = root.AddComponent<AircraftInfoHelicopter>();
 			heliInfo.aircraftName = info.aircraftName;
 

@@ -36,7 +36,7 @@ namespace Game.Tests
 			int purchases = 0;
 			Unibiller.onPurchaseFailed += failed => purchases++;
 			ClickAndWait("Canvas/Families/cezna172");
-			Assert.Equal(new[] { "cessna172" }, Names(Types));
+			Assert.Equal(new[] { "cessna172", "utilityhelicopter" }, Names(Types));
 			Assert.Equal("Cessna\n172", Find<TMP_Text>(Types + "/cessna172/Name").text);
 			Assert.True(Find<Toggle>(Types + "/cessna172").isOn);
 			Assert.Equal("cessna172", PlayerPrefs.GetString("LAST_AIRPLANE_TYPE_SELECTED_cezna172"));

@@ -9,16 +9,14 @@ namespace Game.Tests
 		[Fact]
 		public void TheHelicopterLiftsOffHoversMovesForwardAndLands()
 		{
-			PlayerPrefs.SetInt("LOAD_TUTORIAL", 69);
-			PlayerPrefs.SetString("SELECTED_MISSION_CITY", "Saint Martin");
-			PlayerPrefs.SetString("SELECTED_MISSION_FROM_ICAO", "TNCM");
-			PlayerPrefs.SetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER", "10");
-			PlayerPrefs.SetString("SELECTED_MISSION_TO_ICAO", "TFFG");
-			PlayerPrefs.SetString("SELECTED_MISSION_TO_RUNWAY_NUMBER", "12");
-			PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_PREFAB", "Aircraft/helicopter_utility");
-			Launch();
-			BrilaNia.LoadScene("GameScene");
+			OpenMenu();
+			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
+			EngineHost.RunSeconds(1f);
+			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/AirplanesTypes/Scroll/Viewport/Content/utilityhelicopter")));
+			EngineHost.RunSeconds(1f);
+			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/FlyNow")));
 			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 1200);
+			Assert.Equal("helicopter_utility", TGAircraft.aircraft.GetComponent<TGAircraftInfo>().prefabName);
 			EngineHost.RunSeconds(5f);
 			Transform heli = TGAircraft.aircraftTransform;
 			ChopperController chopper = heli.GetComponent<ChopperController>();
