@@ -1,5 +1,5 @@
 // The look and sound of an aircraft: propeller or jet exhaust, lights, wheels with their suspension and touchdown
-// smoke, the cockpit yoke and the pilot.
+// smoke, the cockpit yoke and the pilot, an airliner's wings bending.
 using UnityEngine;
 
 namespace Example
@@ -7,7 +7,7 @@ namespace Example
 	public static partial class Scenes
 	{
 		/// <summary>Adds to a built aircraft the look and sound parts its type has: a light aircraft's propeller, a
-		/// jet's exhaust, and on every type the lights, turning wheels on their suspension, smoke and the yoke.</summary>
+		/// jet's exhaust, and on every type the lights, turning wheels on their suspension, smoke and the yoke; an airliner's wings bend as its stick pulls.</summary>
 		static void BuildAircraftLook(GameObject root, string name)
 		{
 			Transform t = root.transform;
@@ -59,11 +59,12 @@ namespace Example
 				return smoke;
 			});
 
-			JoystickCockpit yoke = Obj("Yoke", creator.model).AddComponent<JoystickCockpit>();
+			foreach (AudioSource callout in t.Find("Sounds").GetComponentsInChildren<AudioSource>())
+				if (callout.name.StartsWith("Altitude")) callout.clip = new AudioClip { name = callout.name };
+			JoystickCockpit yoke = creator.model.GetComponentInChildren<JoystickCockpit>();
 			yoke.joystickType = light ? JoystickCockpit.JoystickType.STICK : JoystickCockpit.JoystickType.VOLANTE;
-			yoke.joystickBase = Obj("Base", yoke.transform).transform;
-			yoke.joystickTurn = Obj("Turn", yoke.transform).transform;
 			yoke.joystickTurn.localPosition = new Vector3(0f, 0.5f, 0f);
+			if (name.StartsWith("airbus")) root.AddComponent<WingManager>().animationName = "Wing";
 			Obj("Pilot", creator.model).AddComponent<TGHidePilot>();
 		}
 	}

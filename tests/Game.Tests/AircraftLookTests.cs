@@ -64,6 +64,16 @@ namespace Game.Tests
 			EngineHost.RunSeconds(25f);
 			Assert.Equal(0f, Turn(tyre, 1f));
 
+			AudioSource callout = TGAircraft.aircraft.GetComponent<TGPlaneSoundControl>().altitude100;
+			Assert.False(callout.isPlaying);
+			EngineHost.SetButton("Gear", true);
+			EngineHost.RunFrames(1);
+			EngineHost.SetButton("Gear", false);
+			EngineHost.SetAxis("throttle joystick", 1f);
+			EngineHost.SetAxis("elevator", -0.2f);
+			Assert.True(EngineHost.RunUntil(() => callout.isPlaying, 3600));
+			Assert.True(TGAircraftFacade.altimeterAltitude <= 101f);
+
 			AssertNoErrors();
 		}
 
