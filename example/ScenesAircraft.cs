@@ -132,6 +132,7 @@ namespace Example
 			cameraManager.gameCamera = main.AddComponent<TGGameCamera>();
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
+			AddCrashParts(root, hull);
 			return root;
 		}
 	}

@@ -30,6 +30,7 @@ namespace Example
 		static void BuildGame()
 		{
 			BuildFlightScene();
+			AddWaypointMarker();
 		}
 
 		/// <summary>The scene roots of a flight: the game manager, input, the sky and its weather.</summary>
@@ -116,6 +117,7 @@ namespace Example
 				airport.Rotations = rotations.ToArray();
 				if (positions.Count > 1) airport.transform.position = (positions[0] + positions[1]) / 2f;
 			}
+			AddAirportTriggers(root);
 			return root;
 		}
 

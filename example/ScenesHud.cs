@@ -135,6 +135,7 @@ namespace Example
 			fade.label = Tmp("Label", fade.transform);
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
+			AddNavigationHud(l, scaler, controls);
 			return root;
 		}
 	}

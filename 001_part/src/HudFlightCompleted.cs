@@ -137,7 +137,6 @@ public class HudFlightCompleted : MonoBehaviour
             TopBorder.SetActive(false);
             TopBorderFailed.SetActive(true);
         }
-        AfterVideo = true;
         Time.timeScale = 1;
         BrilaNia.PauseGame(true);
     }
@@ -156,6 +155,8 @@ public class HudFlightCompleted : MonoBehaviour
     private void RewardedCompletedHours()
     {
         BrilaNia.Ads.onRewardedCompleted -= RewardedCompletedHours;
+        AfterVideo = true;
+        BrilaNia.Billing.ExpendCurrencyAmount(TGInAppsCurrencyName.FlightHours, TGGameManager.Instance.FlightHours);
         FillTexts();
         WatchVideoHoursBtn.SetActive(false);
         BrilaNia.PauseGame(true);

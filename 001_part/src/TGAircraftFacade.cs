@@ -612,7 +612,7 @@ public static void setAutoSpeed(float value)
             return String.Empty;
 
         float speed             = TGAircraft.aircraft.IAS;
-        float speedKm           = TGStaticsAndTools.clamp(speed * 0.53f, 0.1f, 9999);
+        float speedKm           = TGStaticsAndTools.clamp(speed, 0.1f, 9999);
         float distance          = getDistanceToAirport(); //kilometers
         float time              = distance / speedKm;            // hours
         time = TGStaticsAndTools.clamp(time, 0, 999);

@@ -263,7 +263,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A listener's target inside the copy: the copied object, or a copy of a lambda's captured
-		/// variables pointing at the copied objects.</summary>
+		/// variables (and delegates) pointing at the copied objects.</summary>
 		static object RebindTarget(object target, Dictionary<object, object> map)
 		{
 			object mapped;
@@ -274,7 +274,7 @@ namespace UnityEngine
 			bool changed = false;
 			foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
-				object v = f.GetValue(target), nv = RebindTarget(v, map);
+				object v = f.GetValue(target), nv = v is Delegate inner ? Rebind(inner, map) : RebindTarget(v, map);
 				if (nv != v) { f.SetValue(closure, nv); changed = true; }
 			}
 			return changed ? closure : target;

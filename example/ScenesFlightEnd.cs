@@ -1,0 +1,107 @@
+// Navigation and the end of a flight: the airports' landing triggers, the aircraft's crash parts, the HUD's
+// arrow, waypoint marker and simulation rate.
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+	public static partial class Scenes
+	{
+		/// <summary>Each airport's ground trigger over its runways; TGGameManager tags the destination's, and
+		/// the aircraft that rolls on it there completes the mission.</summary>
+		static void AddAirportTriggers(GameObject city)
+		{
+			foreach (AirportData airport in city.GetComponentsInChildren<AirportData>())
+			{
+				if (airport.Positions.Length == 0) continue;
+				Bounds area = new Bounds(airport.Positions[0], Vector3.zero);
+				foreach (Vector3 position in airport.Positions) area.Encapsulate(position);
+				BoxCollider trigger = airport.gameObject.AddComponent<BoxCollider>();
+				trigger.isTrigger = true;
+				trigger.center = area.center - airport.transform.position + new Vector3(0f, -0.4f, 0f);
+				trigger.size = new Vector3(area.size.x + 600f, 1.2f, area.size.z + 600f);
+			}
+		}
+
+		/// <summary>The landing check, and what a crash shows: a nose collider (its name holds COLLIDER, so
+		/// TGAircraft tags it) that meets the ground only when the nose digs in (more than about 17 degrees down), sparks, flame and explosions.</summary>
+		static void AddCrashParts(GameObject root, BoxCollider hull)
+		{
+			root.AddComponent<TGMissionCompleteCheck>();
+			TGDestroyAircraft destroy = root.GetComponent<TGDestroyAircraft>();
+			GameObject nose = Obj("NOSE_COLLIDER", root.transform);
+			float front = hull.size.z / 2f, ahead = hull.size.z / 16f, lift = ahead * 0.3f;
+			Mesh mesh = new Mesh { name = "NoseCollider" };
+			mesh.vertices = new[] { new Vector3(-hull.size.x / 3f, lift, front - hull.size.z / 8f), new Vector3(hull.size.x / 3f, hull.size.y, front + ahead) };
+			nose.AddComponent<MeshFilter>().sharedMesh = mesh;
+			nose.AddComponent<MeshCollider>().sharedMesh = mesh;
+			destroy.colliders = new[] { nose.transform };
+			// The crash view is the cinematic one: until the aircraft holds every view, a plain one stands there.
+			CameraManager cameraManager = root.GetComponentInChildren<CameraManager>();
+			System.Collections.Generic.List<GameObject> views = new System.Collections.Generic.List<GameObject>(cameraManager.order);
+			while (views.Count <= (int)TGAircraftFacade.Cameras.cinematics)
+				views.Add(Obj("CamView" + views.Count, cameraManager.transform).AddComponent<CameraRudder>().gameObject);
+			cameraManager.order = views.ToArray();
+			// Stick authority for the body's inertia, so the elevator pitches it and the ailerons bank and turn it.
+			TGAircraft aircraft = root.GetComponent<TGAircraft>();
+			Vector3 inertia = root.GetComponent<Rigidbody>().inertiaTensor;
+			aircraft.m_PitchEffect = inertia.x * 0.015f;
+			aircraft.m_RollEffect = inertia.z * 0.025f;
+			aircraft.m_BankedTurnEffect = inertia.y * 0.005f;
+			destroy.explosionPrefab = EngineHost.Prefab(() =>
+			{
+				TGExplosion explosion = Obj("Explosion").AddComponent<TGExplosion>();
+				explosion.fireSmoke = Obj("FireSmoke", explosion.transform).AddComponent<ParticleSystem>();
+				explosion.ring = Obj("Ring", explosion.transform).AddComponent<ParticleSystem>();
+				explosion.ring.gameObject.AddComponent<DestroyAfterX>();
+				return explosion.gameObject;
+			});
+			destroy.flamePrefab = EngineHost.Prefab(() =>
+			{
+				TGFlame flame = Obj("Flame").AddComponent<TGFlame>();
+				flame.flameParticle = flame.gameObject.AddComponent<ParticleSystem>();
+				return flame.gameObject;
+			});
+			destroy.sparclePrefab = EngineHost.Prefab(() =>
+			{
+				TGSparkle sparkle = Obj("Sparkle").AddComponent<TGSparkle>();
+				sparkle.sparklePoint = Obj("Point", sparkle.transform).AddComponent<ParticleSystem>();
+				sparkle.sparkleTail = Obj("Tail", sparkle.transform).AddComponent<ParticleSystem>();
+				sparkle.colisionQuad = Obj("CollisionQuad", sparkle.transform).transform;
+				sparkle.audioSource = sparkle.gameObject.AddComponent<AudioSource>();
+				return sparkle.gameObject;
+			});
+		}
+
+		/// <summary>The HUD's arrow to the next waypoint or the destination, and the simulation rate.</summary>
+		static void AddNavigationHud(Transform layout, CanvasScaler scaler, HUDControls controls)
+		{
+			SetaPointToMission arrow = UI<SetaPointToMission>("Arrow", layout);
+			arrow.rectArrow = UI<Image>("Pointer", arrow.transform).GetComponent<RectTransform>();
+			arrow.rectArrow.anchoredPosition = new Vector2(0f, 400f);
+			arrow.canvasScaler = scaler;
+
+			HUDSimulationRate rate = UI<HUDSimulationRate>("SimulationRate", layout);
+			rate.texto = Tmp("Text", rate.transform);
+			rate.gameObject.AddComponent<Button>().onClick.AddListener(rate.onClick);
+			controls.simulationTime = rate.gameObject;
+		}
+
+		/// <summary>The game manager's inspector references: a custom route's waypoint marker (a ring and its
+		/// label) and the aircraft's icon on the GPS map.</summary>
+		static void AddWaypointMarker()
+		{
+			TGGameManager manager = GameObject.Find("GameManager").GetComponent<TGGameManager>();
+			manager.waypointObject = EngineHost.Prefab(() =>
+			{
+				GameObject waypoint = UI("Waypoint", null);
+				UI<Image>("Ring", waypoint.transform);
+				Tmp("Label", waypoint.transform);
+				return waypoint;
+			});
+			manager.planeIconSprite = BlankSprite("PlaneIcon");
+		}
+	}
+}
