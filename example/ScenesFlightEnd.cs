@@ -75,7 +75,8 @@ namespace Example
 			});
 		}
 
-		/// <summary>The HUD's arrow to the next waypoint or the destination, and the simulation rate.</summary>
+		/// <summary>The HUD's arrow to the next waypoint or the destination, the simulation rate, and the
+		/// completed flight's way back to the menu.</summary>
 		static void AddNavigationHud(Transform layout, CanvasScaler scaler, HUDControls controls)
 		{
 			SetaPointToMission arrow = UI<SetaPointToMission>("Arrow", layout);
@@ -87,6 +88,9 @@ namespace Example
 			rate.texto = Tmp("Text", rate.transform);
 			rate.gameObject.AddComponent<Button>().onClick.AddListener(rate.onClick);
 			controls.simulationTime = rate.gameObject;
+
+			HudFlightCompleted completed = controls.HudCompletedMission.GetComponent<HudFlightCompleted>();
+			Button("Menu", completed.AllInCaseOfFail.transform, completed.GoToMenu);
 		}
 
 		/// <summary>The game manager's inspector references: a custom route's waypoint marker (a ring and its

@@ -29,8 +29,8 @@ namespace Game.Tests
 			EngineHost.SetAxis("throttle joystick", -1f);
 		}
 
-		/// <summary>Once a second, banks toward the target and holds about 120 m; within `descent` metres
-		/// of it, cuts the throttle, glides down and flares. Stops when `done` or after `seconds`.</summary>
+		/// <summary>Once a second, banks toward the target and pitches to hold about 120 m; within `descent` metres
+		/// of it, cuts the throttle, levels the wings, glides down and flares. Stops when `done` or after `seconds`.</summary>
 		protected static void FlyTo(Func<Vector3> target, float descent, Func<bool> done, float seconds)
 		{
 			bool landing = false;
@@ -40,16 +40,18 @@ namespace Game.Tests
 				Vector3 to = target() - aircraft.position;
 				float altitude = aircraft.position.y;
 				float error = Mathf.DeltaAngle(aircraft.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
-				if (altitude > 20f) EngineHost.SetAxis("aileron", Mathf.Clamp(error / 30f, -0.5f, 0.5f));
-				if (!landing) EngineHost.SetAxis("elevator", Mathf.Clamp((120f - altitude) / 400f, -0.1f, 0f));
+				EngineHost.SetAxis("aileron", altitude > 20f && !landing ? Mathf.Clamp(error / 30f, -0.5f, 0.5f) : 0f);
+				float pitch = -Mathf.DeltaAngle(0f, aircraft.eulerAngles.x), climb = Mathf.Clamp((120f - altitude) / 20f, -8f, 3f);
+				if (!landing) EngineHost.SetAxis("elevator", Mathf.Clamp((climb - pitch) / 10f, -0.3f, 0.3f));
 				if (!landing && new Vector2(to.x, to.z).magnitude < descent)
 				{
 					landing = true;
 					EngineHost.SetAxis("throttle joystick", 0.99f);
 					EngineHost.SetAxis("elevator", 0f);
 				}
-				if (landing && altitude < 15f) EngineHost.SetAxis("elevator", 0.2f);
+				if (landing) EngineHost.SetAxis("elevator", altitude < 15f && altitude > 3f ? 0.2f : 0f);
 				EngineHost.RunFrames(60);
+				if (i % 10 == 0) System.IO.File.AppendAllText("/tmp/i18fly.txt", $"d={new Vector2(to.x, to.z).magnitude:0} alt={altitude:0} ias={TGAircraft.aircraft.IAS} land={landing} err={error:0}\n");
 			}
 		}
 
@@ -102,7 +104,7 @@ namespace Game.Tests
 			Assert.Equal(flown * 1.1f, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.HOURS), 5);
 			Assert.True(UnityEngine.Object.FindObjectOfType<HudFlightCompleted>().video10.activeSelf);
 
-			Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Menu")));
+			Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Completed/Menu")));
 			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 600);
 			EngineHost.RunFrames(5);
 			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
@@ -112,28 +114,32 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ACrashShowsTheFailedPanelAndARevivedAircraftFliesOnToLandAndEarnItsHours()
+		public void CrashesShowTheFailedPanelAndARevivedAircraftFliesOnToLandAndEarnItsHours()
 		{
 			StartMission(1);
 			EngineHost.RunSeconds(30f);
-			EngineHost.SetAxis("elevator", -1f);
-			EngineHost.RunUntil(() => TGAircraft.aircraft.destroyAircraft.isAirplaneDead, 3000);
-			Assert.True(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
-			Assert.NotNull(GameObject.Find("Flame(Clone)"));
-			Assert.NotNull(GameObject.Find("Sparkle(Clone)") ?? GameObject.Find("Explosion(Clone)"));
-			Assert.Equal("MISSION FAILED", Text("MissionStatus/Title"));
-			EngineHost.RunSeconds(11f);
-			Assert.True(Shown("Layout/FlightCompleted/MissionFailed"));
-			Assert.Equal(0f, Time.timeScale);
+			for (int crash = 0; crash < 2; crash++)
+			{
+				EngineHost.SetAxis("elevator", -1f);
+				EngineHost.RunUntil(() => TGAircraft.aircraft.destroyAircraft.isAirplaneDead, 3000);
+				Assert.True(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
+				Assert.NotNull(GameObject.Find("Flame(Clone)"));
+				Assert.NotNull(GameObject.Find("Sparkle(Clone)"));
+				Assert.Equal("MISSION FAILED", Text("MissionStatus/Title"));
+				EngineHost.RunSeconds(11f);
+				Assert.True(Shown("Layout/FlightCompleted/MissionFailed"));
+				Assert.NotNull(GameObject.Find("Explosion(Clone)"));
+				Assert.Equal(0f, Time.timeScale);
 
-			EngineHost.SetAxis("elevator", 0f);
-			Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Revive")));
-			Assert.False(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
-			Assert.False(Shown("Layout/FlightCompleted"));
-			Assert.Equal(1f, Time.timeScale);
-			EngineHost.RunSeconds(5f);
-			Assert.True(TGAircraft.aircraftTransform.position.y > 300f);
-			Assert.Null(GameObject.Find("Flame(Clone)"));
+				EngineHost.SetAxis("elevator", 0f);
+				Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Revive")));
+				Assert.False(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
+				Assert.False(Shown("Layout/FlightCompleted"));
+				Assert.Equal(1f, Time.timeScale);
+				EngineHost.RunSeconds(5f);
+				Assert.True(TGAircraft.aircraftTransform.position.y > 300f);
+				Assert.Null(GameObject.Find("Flame(Clone)"));
+			}
 
 			float before = TGGameManager.Instance.FlightHours;
 			FlyToTFFG();
