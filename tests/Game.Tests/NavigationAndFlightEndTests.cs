@@ -66,7 +66,7 @@ namespace Game.Tests
 			FlyTo(() => Airport("TFFG"), 1600f, () => HUDMissionStatus.MissionCompleted, 300f);
 		}
 
-		protected static bool Shown(string path)
+		protected static bool Visible(string path)
 		{
 			return EngineHost.Find(path).activeInHierarchy;
 		}
@@ -92,8 +92,8 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("MISSION_UNLOCKED_cezna172_2"));
 
 			EngineHost.RunSeconds(11f);
-			Assert.True(Shown("Layout/FlightCompleted/Completed"));
-			Assert.False(Shown("Layout/FlightCompleted/MissionFailed"));
+			Assert.True(Visible("Layout/FlightCompleted/Completed"));
+			Assert.False(Visible("Layout/FlightCompleted/MissionFailed"));
 			Assert.Equal("Flight 1", Text("FlightCompleted/FlightNumber"));
 			float flown = TGGameManager.Instance.FlightHours;
 			Assert.True(flown > 0f);
@@ -127,14 +127,14 @@ namespace Game.Tests
 				Assert.NotNull(GameObject.Find("Sparkle(Clone)"));
 				Assert.Equal("MISSION FAILED", Text("MissionStatus/Title"));
 				EngineHost.RunSeconds(11f);
-				Assert.True(Shown("Layout/FlightCompleted/MissionFailed"));
+				Assert.True(Visible("Layout/FlightCompleted/MissionFailed"));
 				Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 				Assert.Equal(0f, Time.timeScale);
 
 				EngineHost.SetAxis("elevator", 0f);
 				Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Revive")));
 				Assert.False(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
-				Assert.False(Shown("Layout/FlightCompleted"));
+				Assert.False(Visible("Layout/FlightCompleted"));
 				Assert.Equal(1f, Time.timeScale);
 				EngineHost.RunSeconds(5f);
 				Assert.True(TGAircraft.aircraftTransform.position.y > 300f);
@@ -145,13 +145,13 @@ namespace Game.Tests
 			FlyToTFFG();
 			Assert.True(HUDMissionStatus.MissionCompleted);
 			EngineHost.RunSeconds(11f);
-			Assert.True(Shown("Layout/FlightCompleted/Completed"));
+			Assert.True(Visible("Layout/FlightCompleted/Completed"));
 			Assert.True(TGGameManager.Instance.FlightHours > before);
 			Assert.Equal(TGGameManager.Instance.FlightHours, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.HOURS), 5);
 		}
 
 		[Fact]
-		public void ARoutesWaypointIsPassedWithTheArrowAndDistanceFollowingAndTheEtaFromTheSpeed()
+		public void ARoutesWaypointIsPassedWithTheArrowDistanceMinimapAndGpsMapFollowing()
 		{
 			StartMission(2);
 			TGGameManager manager = TGGameManager.Instance;
@@ -170,6 +170,18 @@ namespace Game.Tests
 			Assert.True(eta.Success);
 			float minutes = TGAircraftFacade.getDistanceToAirport() / (float)TGAircraft.aircraft.IAS * 60f;
 			Assert.InRange(int.Parse(eta.Groups[1].Value) * 60 + int.Parse(eta.Groups[2].Value), minutes - 1f, minutes + 1f);
+
+			Vector3 world = TGAircraft.aircraftTransform.position + manager.worldOffset;
+			TGMinimapController minimap = UnityEngine.Object.FindObjectOfType<TGMinimapController>();
+			Rect uv = minimap.minimapImage.uvRect;
+			Assert.Equal(world.x / 50574.5f + 0.5f - uv.width / 2f, uv.x, 3);
+			Assert.Equal(world.z / 50574.375f + 0.5f - uv.height / 2f, uv.y, 3);
+			Vector3 toDestination = Airport("TFFJ") - TGAircraft.aircraftTransform.position;
+			Assert.True(Vector2.Angle(minimap.PlayerDestination.anchoredPosition, new Vector2(toDestination.x, toDestination.z)) < 2f);
+			Vector2 icon = EngineHost.Find("planeIcon").GetComponent<RectTransform>().anchoredPosition;
+			Assert.Equal(world.x / 50574.5f * 2048f, icon.x, 0);
+			Assert.Equal(world.z / 50574.375f * 2048f, icon.y, 0);
+			Assert.Equal(3, EngineHost.Find("RouteLine").GetComponent<UnityEngine.UI.Extensions.UILineRenderer>().Points.Length);
 
 			FlyTo(() => waypoint ? waypoint.transform.position : Airport("TFFJ"), 0f, () => manager.waypointsToPass.Count == 0, 300f);
 			Assert.Empty(manager.waypointsToPass);

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	public class StoreTests : EngineTest
+	public class StoreTests : FlightTest
 	{
 		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
 
@@ -110,11 +110,9 @@ namespace Game.Tests
 		[Fact]
 		public void HoursFlownAndBoughtMeetInOneBalanceThatUnlocksAnAircraft()
 		{
-			Launch();
-			EngineHost.SetAxis("throttle joystick", -1f);
-			EngineHost.RunSeconds(40f);
+			StartMission(1);
+			FlyToTFFG();
 			Assert.True(TGGameManager.Instance.FlightHours > 0f);
-			TGAircraftFacade.hudControls.setMissionStatus(true);
 			EngineHost.RunSeconds(11f);
 			Assert.True(EngineHost.Find("Layout/FlightCompleted").activeInHierarchy);
 			float flown = TGGameManager.Instance.FlightHours;
