@@ -1,5 +1,5 @@
-// Navigation and the end of a flight: the airports' landing triggers, the aircraft's crash parts, the HUD's
-// arrow, waypoint marker and simulation rate.
+// Navigation and the end of a flight: the aircraft's landing check and crash parts, the HUD's arrow, waypoint
+// marker, simulation rate and the completed flight's Menu button.
 using System;
 using TMPro;
 using UnityEngine;
@@ -9,27 +9,16 @@ namespace Example
 {
 	public static partial class Scenes
 	{
-		/// <summary>Each airport's ground trigger over its runways; TGGameManager tags the destination's, and
-		/// the aircraft that rolls on it there completes the mission.</summary>
-		static void AddAirportTriggers(GameObject city)
-		{
-			foreach (AirportData airport in city.GetComponentsInChildren<AirportData>())
-			{
-				if (airport.Positions.Length == 0) continue;
-				Bounds area = new Bounds(airport.Positions[0], Vector3.zero);
-				foreach (Vector3 position in airport.Positions) area.Encapsulate(position);
-				BoxCollider trigger = airport.gameObject.AddComponent<BoxCollider>();
-				trigger.isTrigger = true;
-				trigger.center = area.center - airport.transform.position + new Vector3(0f, -0.4f, 0f);
-				trigger.size = new Vector3(area.size.x + 600f, 1.2f, area.size.z + 600f);
-			}
-		}
-
 		/// <summary>The landing check, and what a crash shows: a nose collider (its name holds COLLIDER, so
 		/// TGAircraft tags it) that meets the ground only when the nose digs in (more than about 17 degrees down), sparks, flame and explosions.</summary>
 		static void AddCrashParts(GameObject root, BoxCollider hull)
 		{
-			root.AddComponent<TGMissionCompleteCheck>();
+			// The landing check has its own trigger under the body, so the spawners' spheres reaching the
+			// destination's volume don't count as a landing.
+			BoxCollider check = Obj("MissionCheck", root.transform).AddComponent<BoxCollider>();
+			check.isTrigger = true;
+			check.size = new Vector3(hull.size.x, 1f, hull.size.z);
+			check.gameObject.AddComponent<TGMissionCompleteCheck>();
 			TGDestroyAircraft destroy = root.GetComponent<TGDestroyAircraft>();
 			GameObject nose = Obj("NOSE_COLLIDER", root.transform);
 			float front = hull.size.z / 2f, ahead = hull.size.z / 16f, lift = ahead * 0.3f;

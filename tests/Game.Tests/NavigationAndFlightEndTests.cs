@@ -63,7 +63,7 @@ namespace Game.Tests
 		/// <summary>Flies the mission from its departure to a landing at TFFG.</summary>
 		protected static void FlyToTFFG()
 		{
-			FlyTo(() => Airport("TFFG"), 1600f, () => HUDMissionStatus.MissionCompleted, 300f);
+			FlyTo(() => Airport("TFFG"), 1600f, () => Visible("MissionStatus"), 300f);
 		}
 
 		protected static bool Visible(string path)
