@@ -30,7 +30,6 @@ namespace Example
 		static void BuildGame()
 		{
 			BuildFlightScene();
-			AddWaypointMarker();
 		}
 
 		/// <summary>The scene roots of a flight: the game manager, input, the sky and its weather.</summary>
@@ -58,6 +57,7 @@ namespace Example
 			rain.ThunderWhiteOBJ.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
 			BuildSkyEffects(skyDome, skyCamera, rain);
+			AddWaypointMarker();
 		}
 
 		class City
