@@ -27,12 +27,6 @@ namespace Example
 			nose.AddComponent<MeshFilter>().sharedMesh = mesh;
 			nose.AddComponent<MeshCollider>().sharedMesh = mesh;
 			destroy.colliders = new[] { nose.transform };
-			// The crash view is the cinematic one: until the aircraft holds every view, a plain one stands there.
-			CameraManager cameraManager = root.GetComponentInChildren<CameraManager>();
-			System.Collections.Generic.List<GameObject> views = new System.Collections.Generic.List<GameObject>(cameraManager.order);
-			while (views.Count <= (int)TGAircraftFacade.Cameras.cinematics)
-				views.Add(Obj("CamView" + views.Count, cameraManager.transform).AddComponent<CameraRudder>().gameObject);
-			cameraManager.order = views.ToArray();
 			// Stick authority for the body's inertia, so the elevator pitches it and the ailerons bank and turn it.
 			TGAircraft aircraft = root.GetComponent<TGAircraft>();
 			Vector3 inertia = root.GetComponent<Rigidbody>().inertiaTensor;

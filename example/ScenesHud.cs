@@ -137,6 +137,7 @@ namespace Example
 			fade.label = Tmp("Label", fade.transform);
 			fade.gameObject.SetActive(false);
 			references.hudFadeOut = fade;
+			BuildHudInstrumentsAndCameras(l, abas);
 			AddNavigationHud(l, scaler, controls);
 			return root;
 		}
