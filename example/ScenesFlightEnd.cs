@@ -31,7 +31,7 @@ namespace Example
 			TGAircraft aircraft = root.GetComponent<TGAircraft>();
 			Vector3 inertia = root.GetComponent<Rigidbody>().inertiaTensor;
 			aircraft.m_PitchEffect = inertia.x * 0.015f;
-			aircraft.m_RollEffect = inertia.z * 0.025f;
+			aircraft.m_RollEffect = inertia.z * 0.01f;
 			aircraft.m_BankedTurnEffect = inertia.y * 0.005f;
 			destroy.explosionPrefab = EngineHost.Prefab(() =>
 			{
