@@ -1,7 +1,10 @@
 // The start: does Unity's part and no more. Registers the scenes and prefabs, loads the boot scene, runs the
-// frame loop and passes on the player's input typed on standard input, one line each:
+// frame loop and passes on the player's input typed on standard input, one line each (the arguments name the
+// edition and platform the build is made for, a TGBuildType such as OUT_OF_HOURS and a TGPlatformTarget such as
+// Android_GooglePlay; Paid and the desktop when none):
 //   frames N | click <object path> | press/release <object path> | button <name> | key <KeyCode> | axis <name> <value> |
-//   tilt <x> <y> <z> | slide <object path> <value> | show <object path> | quit
+//   tilt <x> <y> <z> | slide <object path> <value> | drag <object path> <x> <y> | show <object path> | pinch <pixels> |
+//   quit
 using System;
 using System.Globalization;
 using TMPro;
@@ -15,6 +18,9 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
+			foreach (string arg in args)
+				if (Enum.IsDefined(typeof(TGPlatformTarget), arg)) TGBuildConfig.BUILD_PLATFORM = (TGPlatformTarget)Enum.Parse(typeof(TGPlatformTarget), arg);
+				else TGBuildConfig.BUILD_TYPE = (TGBuildType)Enum.Parse(typeof(TGBuildType), arg, true);
 			Scenes.Register();
 			SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[scene] " + scene.name);
 			SceneManager.LoadScene(0);
@@ -72,17 +78,40 @@ namespace Example
 					break;
 				case "slide":
 					int at = arg.LastIndexOf(' ');
-					Find(arg.Substring(0, at)).GetComponent<Slider>().value = F(arg.Substring(at + 1));
+					if (!EngineHost.Slide(Find(arg.Substring(0, at)), F(arg.Substring(at + 1)))) Console.WriteLine("! no slider to move at " + arg);
+					break;
+				case "drag":
+					string[] d = arg.Split(' ');
+					EngineHost.Press(Find(d[0]), true);
+					EngineHost.Drag(Find(d[0]), new Vector2(F(d[1]), F(d[2])));
 					break;
 				case "show":
 					Console.WriteLine(arg + ": " + Show(Find(arg)));
 					break;
+				case "focus":
+					EngineHost.SetFocus(arg == "on");
+					EngineHost.Frame();
+					break;
 				case "quit":
 					EngineHost.QuitRequested = true;
+					break;
+				case "pinch":
+					Pinch(F(arg));
 					break;
 				default:
 					throw new ArgumentException("unknown command '" + w[0] + "'");
 			}
+		}
+
+		/// <summary>Two fingers about the screen's centre move apart (positive) or together (negative) by the pixels
+		/// in one frame, then lift.</summary>
+		static void Pinch(float pixels)
+		{
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f), step = new Vector2(pixels / 2f, 0f), finger = new Vector2(100f, 0f);
+			EngineHost.SetTouches(new Touch { position = centre - finger - step, deltaPosition = -step, phase = TouchPhase.Moved },
+				new Touch { position = centre + finger + step, deltaPosition = step, phase = TouchPhase.Moved });
+			EngineHost.Frame();
+			EngineHost.SetTouches();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -110,6 +139,7 @@ namespace Example
 			if (slider != null) return slider.value.ToString(CultureInfo.InvariantCulture) + state;
 			Image image = go.GetComponent<Image>();
 			if (image != null && image.type == Image.Type.Filled) return image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + state;
+			if (image != null && image.sprite != null) return image.sprite.name + state;
 			return go.activeInHierarchy ? "shown" : "hidden";
 		}
 	}

@@ -21,6 +21,7 @@ namespace Example
 			EngineHost.RegisterScene(Game, 4, BuildGame);
 			EngineHost.RegisterPrefab("BrilaNia", BuildBrilaNia);
 			RegisterFlightPrefabs();
+			RegisterFlightSchoolPrefabs();
 		}
 
 		static void RegisterFlightPrefabs()
@@ -40,6 +41,7 @@ namespace Example
 			EngineHost.RegisterPrefabPrefix("Hud/", BuildHud);
 			RegisterWorldPrefabs();
 			EngineHost.RegisterPrefab("CanvasGPS", BuildCanvasGps);
+			EngineHost.RegisterPrefab("CameraForScreenshot", BuildCameraForScreenshot);
 		}
 
 		// ---- helpers ----

@@ -25,6 +25,7 @@ namespace Example
 				tutorial.TutorialObjs[i] = UI("Step" + i, canvas.transform);
 				tutorial.TutorialObjs[i].SetActive(i == 0);
 			}
+			BuildTutorialArrows(tutorial);
 		}
 
 		static void BuildGame()
@@ -36,6 +37,7 @@ namespace Example
 		static void BuildFlightScene()
 		{
 			Obj("GameManager").AddComponent<TGGameManager>();
+			Obj("SaveAndLoadGame").AddComponent<SaveAndLoadGame>();
 			Obj("InputsManager").AddComponent<TGInputsManager>();
 			UI("EventSystem", null).AddComponent<EventSystem>();
 

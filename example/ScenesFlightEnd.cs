@@ -27,12 +27,6 @@ namespace Example
 			nose.AddComponent<MeshFilter>().sharedMesh = mesh;
 			nose.AddComponent<MeshCollider>().sharedMesh = mesh;
 			destroy.colliders = new[] { nose.transform };
-			// Stick authority for the body's inertia, so the elevator pitches it and the ailerons bank and turn it.
-			TGAircraft aircraft = root.GetComponent<TGAircraft>();
-			Vector3 inertia = root.GetComponent<Rigidbody>().inertiaTensor;
-			aircraft.m_PitchEffect = inertia.x * 0.015f;
-			aircraft.m_RollEffect = inertia.z * 0.01f;
-			aircraft.m_BankedTurnEffect = inertia.y * 0.005f;
 			destroy.explosionPrefab = EngineHost.Prefab(() =>
 			{
 				TGExplosion explosion = Obj("Explosion").AddComponent<TGExplosion>();
@@ -62,18 +56,10 @@ namespace Example
 		/// completed flight's way back to the menu.</summary>
 		static void AddNavigationHud(Transform layout, CanvasScaler scaler, HUDControls controls)
 		{
-			SetaPointToMission arrow = UI<SetaPointToMission>("Arrow", layout);
-			arrow.rectArrow = UI<Image>("Pointer", arrow.transform).GetComponent<RectTransform>();
-			arrow.rectArrow.anchoredPosition = new Vector2(0f, 400f);
-			arrow.canvasScaler = scaler;
-
 			HUDSimulationRate rate = UI<HUDSimulationRate>("SimulationRate", layout);
 			rate.texto = Tmp("Text", rate.transform);
 			rate.gameObject.AddComponent<Button>().onClick.AddListener(rate.onClick);
 			controls.simulationTime = rate.gameObject;
-
-			HudFlightCompleted completed = controls.HudCompletedMission.GetComponent<HudFlightCompleted>();
-			Button("Menu", completed.AllInCaseOfFail.transform, completed.GoToMenu);
 		}
 
 		/// <summary>The game manager's inspector references: a custom route's waypoint marker (a ring and its

@@ -73,7 +73,12 @@ namespace Example
 			newRoute.loadingMessage = UI("Loading", c);
 			newRoute.loadingMessage.SetActive(false);
 			back.flightMissionNewRouteButton = newRoute.gameObject;
+			BuildMenuAircraft(c, back);
+			BuildMenuSavedFlights(c);
 			BuildMenuWeather(c);
+			BuildMenuFlightSchool(canvas);
+			BuildMenuStoreOutcomes(c, list, flyNow, pilotMessage, back);
+			BuildMenuOptions(c, back);
 		}
 
 		/// <summary>A row of the missions list: flight, route, rewards, lock state, and its toggle.</summary>
@@ -99,9 +104,11 @@ namespace Example
 			button.expandedInfoObject = UI("Expanded", t);
 			button.selected = UI("Selected", t);
 			button.lockedImage = UI("Locked", t);
+			button.lockedImage.SetActive(false);
 			button.playImage = UI("Play", t);
 			button.cityImage = UI<Image>("CityImage", t);
 			button.playerAvatar = UI<RawImage>("PlayerAvatar", t);
+			UI<Button>("Route", t).onClick.AddListener(button.PreviewRoute);
 			return root;
 		}
 

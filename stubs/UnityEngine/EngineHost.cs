@@ -99,8 +99,12 @@ namespace UnityEngine
 		public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
 		public static void SetAcceleration(Vector3 acceleration) { Input.acceleration = acceleration; }
 
+		/// <summary>The player's window gains or loses focus: OnApplicationFocus(focus) to the scripts.</summary>
+		public static void SetFocus(bool focus) { Loop.Broadcast("OnApplicationFocus", focus); }
+
 		/// <summary>A tap on the object, as the event system delivers it: pointer down, up and click, each reaching the
-		/// nearest object up the hierarchy that handles them. False when nothing could take the tap.</summary>
+		/// nearest object up the hierarchy that handles them; what the tap destroyed is gone at the end of the frame
+		/// it falls in, before the next frame starts new scripts. False when nothing could take the tap.</summary>
 		public static bool Click(GameObject target)
 		{
 			if (target == null || !target.activeInHierarchy) return false;
@@ -113,6 +117,7 @@ namespace UnityEngine
 			handled |= Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			handled |= Execute<IPointerClickHandler>(target, h => h.OnPointerClick(data));
 			Loop.FlushActivations();
+			Loop.ProcessDestroys();
 			return handled;
 		}
 
@@ -125,6 +130,29 @@ namespace UnityEngine
 			bool handled = down ? Execute<IPointerDownHandler>(target, h => h.OnPointerDown(data)) : Execute<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			Loop.FlushActivations();
 			return handled;
+		}
+
+		/// <summary>The finger held on the object moves to the screen position.</summary>
+		public static bool Drag(GameObject target, Vector2 position)
+		{
+			if (target == null || !target.activeInHierarchy) return false;
+			PointerEventData data = new PointerEventData(EventSystem.current) { position = position, delta = position - (Vector2)Input.mousePosition, pointerPress = target };
+			Input.mousePosition = position;
+			bool handled = Execute<IDragHandler>(target, h => h.OnDrag(data));
+			Loop.FlushActivations();
+			return handled;
+		}
+
+		/// <summary>A finger drags the slider's handle to the value, through the values between, and lets go.</summary>
+		public static bool Slide(GameObject target, float value)
+		{
+			UI.Slider slider = target != null ? target.GetComponent<UI.Slider>() : null;
+			if (slider == null || !target.activeInHierarchy || !slider.IsInteractable()) return false;
+			Press(target, true);
+			float from = slider.value;
+			for (int step = 1; step <= 10; step++) slider.value = Mathf.Lerp(from, value, step / 10f);
+			Press(target, false);
+			return true;
 		}
 
 		static bool Execute<T>(GameObject target, Action<T> call) where T : class

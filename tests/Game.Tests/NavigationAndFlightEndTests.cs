@@ -51,7 +51,6 @@ namespace Game.Tests
 				}
 				if (landing) EngineHost.SetAxis("elevator", altitude < 15f && altitude > 3f ? 0.2f : 0f);
 				EngineHost.RunFrames(60);
-				if (i % 10 == 0) System.IO.File.AppendAllText("/tmp/i18fly.txt", $"d={new Vector2(to.x, to.z).magnitude:0} alt={altitude:0} ias={TGAircraft.aircraft.IAS} land={landing} err={error:0}\n");
 			}
 		}
 
@@ -104,7 +103,7 @@ namespace Game.Tests
 			Assert.Equal(flown * 1.1f, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.HOURS), 5);
 			Assert.True(UnityEngine.Object.FindObjectOfType<HudFlightCompleted>().video10.activeSelf);
 
-			Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Completed/Menu")));
+			Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Completed/Continue")));
 			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "MenuScene", 600);
 			EngineHost.RunFrames(5);
 			Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
