@@ -29,7 +29,7 @@ namespace Game.Tests
 			EngineHost.SetAxis("throttle joystick", -1f);
 		}
 
-		/// <summary>Once a second, banks toward the target and pitches to hold about 120 m; within `descent` metres
+		/// <summary>Once a second, banks and yaws toward the target and pitches to hold about 120 m; within `descent` metres
 		/// of it, cuts the throttle, levels the wings, glides down and flares. Stops when `done` or after `seconds`.</summary>
 		protected static void FlyTo(Func<Vector3> target, float descent, Func<bool> done, float seconds)
 		{
@@ -41,6 +41,7 @@ namespace Game.Tests
 				float altitude = aircraft.position.y;
 				float error = Mathf.DeltaAngle(aircraft.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
 				EngineHost.SetAxis("aileron", altitude > 20f && !landing ? Mathf.Clamp(error / 30f, -0.5f, 0.5f) : 0f);
+				EngineHost.SetAxis("rudder", altitude > 20f && !landing ? Mathf.Clamp(error / 30f, -0.5f, 0.5f) : 0f);
 				float pitch = -Mathf.DeltaAngle(0f, aircraft.eulerAngles.x), climb = Mathf.Clamp((120f - altitude) / 20f, -8f, 3f);
 				if (!landing) EngineHost.SetAxis("elevator", Mathf.Clamp((climb - pitch) / 10f, -0.3f, 0.3f));
 				if (!landing && new Vector2(to.x, to.z).magnitude < descent)
@@ -62,7 +63,7 @@ namespace Game.Tests
 		/// <summary>Flies the mission from its departure to a landing at TFFG.</summary>
 		protected static void FlyToTFFG()
 		{
-			FlyTo(() => Airport("TFFG"), 1600f, () => Visible("MissionStatus"), 300f);
+			FlyTo(() => Airport("TFFG"), 2100f, () => Visible("MissionStatus"), 300f);
 		}
 
 		protected static bool Visible(string path)
