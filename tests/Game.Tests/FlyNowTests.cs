@@ -130,6 +130,15 @@ namespace Game.Tests
 			Assert.Equal(0, PlayerPrefs.GetInt("IsFSMission", -1));
 			AssertFlightStarted("cessna_172", "DIF_CESSNA_RED_airplane", "TNCM", "10", "TFFG");
 			AssertNoErrors();
+
+			PlayerPrefs.SetInt("MISSION_UNLOCKED_leerjet_2", 1);
+			Relaunch();
+			EngineHost.RunFrames(5);
+			ClickAndWait("Canvas/Families/leerjet");
+			ClickAndWait("Canvas/Missions/Content/mission_leerjet_2");
+			FlyNow();
+			AssertFlightStarted("learjet_45", "DIF_LEARJET_GOLD_airplane", "KLAS", "01R", "KHND");
+			Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
 		}
 
 		/// <summary>How the head movement turns the showcase camera in one frame (about x and z; the turn
