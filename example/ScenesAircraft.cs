@@ -127,10 +127,10 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
+			AddCrashParts(root, hull);
 			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
-			AddCrashParts(root, hull);
 			return root;
 		}
 	}

@@ -30,7 +30,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>Once a second, banks and yaws toward the target and pitches to hold about 120 m; within `descent` metres
-		/// of it, cuts the throttle, levels the wings, glides down and flares. Stops when `done` or after `seconds`.</summary>
+		/// of it, cuts the throttle, levels the wings, glides down, flares and holds the nose up on the roll-out. Stops when `done` or after `seconds`.</summary>
 		protected static void FlyTo(Func<Vector3> target, float descent, Func<bool> done, float seconds)
 		{
 			bool landing = false;
@@ -50,7 +50,7 @@ namespace Game.Tests
 					EngineHost.SetAxis("throttle joystick", 0.99f);
 					EngineHost.SetAxis("elevator", 0f);
 				}
-				if (landing) EngineHost.SetAxis("elevator", altitude < 15f && altitude > 3f ? 0.2f : 0f);
+				if (landing) EngineHost.SetAxis("elevator", altitude < 15f ? 0.2f : 0f);
 				EngineHost.RunFrames(60);
 			}
 		}
