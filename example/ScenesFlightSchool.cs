@@ -21,18 +21,20 @@ namespace Example
 
 		static readonly Lesson[] Lessons =
 		{
-			new Lesson { title = "Taxi", aircraft = "cessna_172", aircraftName = "Cessna 172", from = "tncm", fromRunway = "10", to = "tncm", toRunway = "28", path = "Taxi", description = "Roll through the checkpoint and stop on the runway.", children = new[] { 1, 2 } },
+			new Lesson { title = "Taxi", aircraft = "cessna_172", aircraftName = "Cessna 172", from = "tncm", fromRunway = "10", to = "tncm", toRunway = "28", path = "Taxi", description = "Roll through the checkpoint and stop on the runway.", children = new[] { 1, 2, 6 } },
 			new Lesson { title = "Landing permission", aircraft = "learjet_45", aircraftName = "Learjet 45", from = "inair", fromRunway = "10", to = "tncm", toRunway = "10", path = "LandingPermission", description = "Fly around the airport until the runway is clear, then land." },
 			new Lesson { title = "Escort", aircraft = "learjet_45", aircraftName = "Learjet 45", from = "inair", fromRunway = "10", to = "tncm", toRunway = "10", path = "Escort", description = "Keep close to the helicopter down to the airport." },
 			new Lesson { title = "Follow the UFO", aircraft = "learjet_45", aircraftName = "Learjet 45", from = "inair", fromRunway = "10", to = "tncm", toRunway = "10", path = "Ufo", description = "Catch up with the UFO and follow it." },
 			new Lesson { title = "Take down the target", aircraft = "learjet_45", aircraftName = "Learjet 45", from = "inair", fromRunway = "10", to = "tncm", toRunway = "10", path = "Target", description = "Fire at the flying target, then land." },
 			new Lesson { title = "Land on the bus", aircraft = "cessna_172", aircraftName = "Cessna 172", from = "inair", fromRunway = "10", to = "tncm", toRunway = "10", path = "Bus", description = "Land on the roof of the moving bus." },
+			new Lesson { title = "Start the engine", aircraft = "cessna_172", aircraftName = "Cessna 172", from = "tncm", fromRunway = "10", to = "tncm", toRunway = "28", path = "StartEngine", description = "Start the engine, roll down the runway and take off." },
 		};
 
 		static void RegisterFlightSchoolPrefabs()
 		{
 			EngineHost.RegisterPrefab("FSCanvas", BuildFsCanvas);
 			EngineHost.RegisterPrefabPrefix("MissionPrefabs/", BuildLessonPrefab);
+			EngineHost.RegisterPrefab("TutorialFSMission", BuildStartEngineSteps);
 		}
 
 		// ---- menu ----
@@ -214,6 +216,17 @@ namespace Example
 			return explosion;
 		}
 
+		/// <summary>The start-the-engine lesson's steps on the HUD (TutorialFSMission): open the engines' tab, turn the
+		/// switch on, hold start, open the control tab, move the rudder; each shown in its turn.</summary>
+		static GameObject BuildStartEngineSteps()
+		{
+			GameObject root = UI("TutorialFSMission", null);
+			FSStartEngineTutorial steps = root.AddComponent<FSStartEngineTutorial>();
+			steps.Sequences = Array.ConvertAll(new[] { "EnginesTab", "Switch", "Start", "ControlTab", "Rudder" }, name => UI(name, root.transform));
+			foreach (GameObject step in steps.Sequences) step.SetActive(false);
+			return root;
+		}
+
 		// ---- lessons ----
 
 		/// <summary>A runway's two thresholds in the city's world, from the shipped runway data.</summary>
@@ -269,6 +282,14 @@ namespace Example
 					Point("StartPoint", t, a + along * 50f, along);
 					Checkpoint("WayPoint1", t, a + along * 350f, along, Vector3.zero);
 					Checkpoint("WayPointLast", t, a + along * (b - a).magnitude * 0.6f, along, landing);
+					return root;
+				case "StartEngine":
+					lesson.MissionType = FSMissionController.FSMissionType.StartEngineAndTakeOff;
+					lesson.TotalObjectives = 2;
+					Point("StartPoint", t, a + along * 50f, along);
+					Checkpoint("WayPoint1", t, a + along * 350f, along, Vector3.zero);
+					Checkpoint("WayPoint2", t, a + along * 900f, along, Vector3.zero);
+					Checkpoint("WayPointLast", t, a + along * 1400f + Vector3.up * 150f, along, Vector3.zero).GetComponent<SphereCollider>().radius = 200f;
 					return root;
 			}
 			// the lessons that start in the air, on the approach to runway 10

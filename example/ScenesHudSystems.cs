@@ -84,7 +84,8 @@ namespace Example
 
 			HUDAbasController abas = l.Find("Tabs").GetComponent<HUDAbasController>();
 			Transform engines = HudTab(abas, "Engines");
-			TGEngineStarter starter = UI<TGEngineStarter>("Starter", engines);
+			TGEngineStarter starter = engines.gameObject.AddComponent<TGEngineStarter>();
+			Transform starterSlots = UI("Starter", engines).transform;
 			int slots = 4;
 			starter.imgRPM = new Image[slots];
 			starter.rpmValues = new TextMeshProUGUI[slots];
@@ -93,7 +94,7 @@ namespace Example
 			for (int i = 0; i < slots; i++)
 			{
 				int engine = i;
-				Transform slot = UI("Engine" + i, starter.transform).transform;
+				Transform slot = UI("Engine" + i, starterSlots).transform;
 				starter.imgRPM[i] = UI<Image>("Rpm", slot);
 				starter.imgRPM[i].type = Image.Type.Filled;
 				starter.rpmValues[i] = Tmp("Value", slot);
@@ -142,15 +143,17 @@ namespace Example
 				com.gameObject.AddComponent<Button>().onClick.AddListener(com.onClick);
 			}
 			Toggle<HUDGPS>("GPS", radios);
+			HudTab(abas, "Control", rudder.GetComponent<RectTransform>());
 		}
 
-		/// <summary>A HUD tab with its drawer: clicking it opens the drawer, as the tabs' controller slides them.</summary>
-		static Transform HudTab(HUDAbasController abas, string name)
+		/// <summary>A HUD tab with its drawer (a new one, or a panel of the HUD such as the rudder): clicking it opens
+		/// the drawer, as the tabs' controller slides them.</summary>
+		static Transform HudTab(HUDAbasController abas, string name, RectTransform drawer = null)
 		{
 			HUDButtonAba tab = UI<HUDButtonAba>(name, abas.transform);
 			tab.normal = UI<Image>("Normal", tab.transform);
 			tab.pressed = UI<Image>("Pressed", tab.transform);
-			tab.gaveta = UI("Drawer", tab.transform).GetComponent<RectTransform>();
+			tab.gaveta = drawer ?? UI("Drawer", tab.transform).GetComponent<RectTransform>();
 			tab.gameObject.AddComponent<Button>().onClick.AddListener(() => abas.onClickCamera(tab));
 			return tab.gaveta;
 		}

@@ -87,6 +87,8 @@ public class FSTriggerController : MonoBehaviour
             }
             else if (Sphere != null)
             {
+                PlayerPrefs.SetInt("FSMISSION_DONE_UNLOCK_NEXT_MISSION", 1);
+                PlayerPrefs.Save();
                 Transform Cam = TGAircraft.aircraft.cameraManager.mainCamera.transform;
                 TGAircraft.aircraft.cameraManager.setMainCameraToCameraIndex((int)CameraManager.CameraType.GROUND, false);
 
