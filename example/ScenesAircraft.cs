@@ -127,11 +127,11 @@ namespace Example
 			cameraManager.gameCamera.gameCamera = cameraManager.mainCamera;
 			cameraManager.gameCamera.cameraCabine = Obj("CabinCamera", main.transform).AddComponent<Camera>();
 			BuildMainCameraParts(cameraManager.mainCamera);
+			AddCrashParts(root, hull);
 			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
 			BuildAircraftLook(root, name);
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
-			AddFlightSchoolAircraftParts(root);
 			return root;
 		}
 	}

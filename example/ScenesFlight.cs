@@ -59,6 +59,7 @@ namespace Example
 			rain.ThunderWhiteOBJ.AddComponent<MeshRenderer>().sharedMaterial = new Material();
 			rain.tod_rain = Obj("Rain", rain.transform).AddComponent<TOD_Rain>();
 			BuildSkyEffects(skyDome, skyCamera, rain);
+			AddWaypointMarker();
 		}
 
 		class City

@@ -139,6 +139,7 @@ namespace Example
 			references.hudFadeOut = fade;
 			BuildHudPause(menu, pause, controls);
 			BuildHudInstrumentsAndCameras(l, abas);
+			AddNavigationHud(l, scaler, controls);
 			AddFlightSchoolHud(references, l, scaler);
 			BuildHudSystems(l, references);
 			return root;

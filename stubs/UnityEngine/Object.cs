@@ -263,7 +263,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A listener's target inside the copy: the copied object, or a copy of a lambda's captured
-		/// variables pointing at the copied objects.</summary>
+		/// variables (and delegates) pointing at the copied objects.</summary>
 		static object RebindTarget(object target, Dictionary<object, object> map)
 		{
 			object mapped;

@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>What the menu shows of the store: restore, purchases' listeners, hours, fuel, offers, editions (jobs 8, 9).</summary>
-	public class StoreOutcomesTests : EngineTest
+	public class StoreOutcomesTests : FlightTest
 	{
 		/// <summary>The build is made for this edition: the catalogue is loaded again, reading it as a build's does.</summary>
 		static void Edition(TGBuildType edition)
@@ -24,7 +24,6 @@ namespace Game.Tests
 
 		static bool Click(string path) { return EngineHost.Click(EngineHost.Find(path)); }
 		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
-		static string Text(string path) { return Find<TMP_Text>(path).text; }
 		static float Currency(TGInAppsCurrencyName currency) { return BrilaNia.Billing.GetCurrencyAmount(currency); }
 
 		[Fact]
@@ -87,10 +86,8 @@ namespace Game.Tests
 		public void HoursFlownAndBoughtMeetInOneBalanceThatUnlocksTheHoursAircraft()
 		{
 			Edition(TGBuildType.OUT_OF_HOURS);
-			Launch();
-			EngineHost.SetAxis("throttle joystick", -1f);
-			EngineHost.RunSeconds(40f);
-			TGAircraftFacade.hudControls.setMissionStatus(true);
+			StartMission(1);
+			FlyToTFFG();
 			EngineHost.RunSeconds(11f);
 			float flown = TGGameManager.Instance.FlightHours;
 			Assert.True(flown > 0f);
