@@ -87,8 +87,7 @@ namespace Example
 			AirplaneController controller = root.AddComponent<AirplaneController>();
 			controller.animationNames = new[] { "Flaps", "Gear", "Reverse", "Wing" };
 			controller.animationTimes = new float[] { 1f, 1f, 1f, 1f };
-			TGWheelsManager wheels = root.AddComponent<TGWheelsManager>();
-			wheels.smokeGroundPrefab = EngineHost.Prefab(() => Obj("GroundSmoke").AddComponent<ParticleSystem>().gameObject);
+			root.AddComponent<TGWheelsManager>();
 			root.AddComponent<TGAutoPilot>();
 			root.AddComponent<TGDestroyAircraft>();
 			root.AddComponent<JoystickManche>();

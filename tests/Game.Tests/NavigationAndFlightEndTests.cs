@@ -84,6 +84,8 @@ namespace Game.Tests
 		{
 			StartMission(1);
 			Assert.Equal("DESTINATIONAIRPORT", GameObject.Find("TFFG").tag);
+			FlyTo(() => Airport("TFFG"), 2100f, () => UnityEngine.Object.FindObjectOfType<RoadSmokeManager>() != null, 300f);
+			Assert.True(TGAircraft.aircraftTransform.position.y < 3f, "touchdown smoke in the air");
 			FlyToTFFG();
 			Assert.True(HUDMissionStatus.MissionCompleted);
 			Assert.True(TGAircraft.aircraft.wheelsManager.isGrounded());
