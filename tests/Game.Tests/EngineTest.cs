@@ -73,6 +73,11 @@ namespace Game.Tests
 			Launch();
 		}
 
+		protected static bool Shown(string path)
+		{
+			return EngineHost.Find(path).activeInHierarchy;
+		}
+
 		protected static T Find<T>(string path) where T : Component
 		{
 			GameObject go = EngineHost.Find(path);

@@ -18,7 +18,6 @@ namespace Game.Tests
 
 		static FSButtonSelect Lesson(int number) { return Find<FSButtonSelect>("Content/Lesson" + number); }
 
-		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
 
 		/// <summary>Picks the lesson, presses Fly and runs until the lesson's prefab has placed the aircraft.</summary>
 		static FSMissionController Fly(int number)

@@ -10,7 +10,6 @@ namespace Game.Tests
 	public class MenuOptionsTests : EngineTest
 	{
 		static bool Click(string path) { return EngineHost.Click(EngineHost.Find(path)); }
-		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
 
 		static void Escape()
 		{

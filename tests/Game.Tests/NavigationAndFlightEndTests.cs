@@ -63,12 +63,7 @@ namespace Game.Tests
 		/// <summary>Flies the mission from its departure to a landing at TFFG.</summary>
 		protected static void FlyToTFFG()
 		{
-			FlyTo(() => Airport("TFFG"), 2100f, () => Visible("MissionStatus"), 300f);
-		}
-
-		protected static bool Visible(string path)
-		{
-			return EngineHost.Find(path).activeInHierarchy;
+			FlyTo(() => Airport("TFFG"), 2100f, () => Shown("MissionStatus"), 300f);
 		}
 
 		protected static string Text(string path)
@@ -94,8 +89,8 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("MISSION_UNLOCKED_cezna172_2"));
 
 			EngineHost.RunSeconds(11f);
-			Assert.True(Visible("Layout/FlightCompleted/Completed"));
-			Assert.False(Visible("Layout/FlightCompleted/MissionFailed"));
+			Assert.True(Shown("Layout/FlightCompleted/Completed"));
+			Assert.False(Shown("Layout/FlightCompleted/MissionFailed"));
 			Assert.Equal("Flight 1", Text("FlightCompleted/FlightNumber"));
 			float flown = TGGameManager.Instance.FlightHours;
 			Assert.True(flown > 0f);
@@ -129,14 +124,14 @@ namespace Game.Tests
 				Assert.NotNull(GameObject.Find("Sparkle(Clone)"));
 				Assert.Equal("MISSION FAILED", Text("MissionStatus/Title"));
 				EngineHost.RunSeconds(11f);
-				Assert.True(Visible("Layout/FlightCompleted/MissionFailed"));
+				Assert.True(Shown("Layout/FlightCompleted/MissionFailed"));
 				Assert.NotNull(GameObject.Find("Explosion(Clone)"));
 				Assert.Equal(0f, Time.timeScale);
 
 				EngineHost.SetAxis("elevator", 0f);
 				Assert.True(EngineHost.Click(EngineHost.Find("FlightCompleted/Revive")));
 				Assert.False(TGAircraft.aircraft.destroyAircraft.isAirplaneDead);
-				Assert.False(Visible("Layout/FlightCompleted"));
+				Assert.False(Shown("Layout/FlightCompleted"));
 				Assert.Equal(1f, Time.timeScale);
 				EngineHost.RunSeconds(5f);
 				Assert.True(TGAircraft.aircraftTransform.position.y > 300f);
@@ -147,7 +142,7 @@ namespace Game.Tests
 			FlyToTFFG();
 			Assert.True(HUDMissionStatus.MissionCompleted);
 			EngineHost.RunSeconds(11f);
-			Assert.True(Visible("Layout/FlightCompleted/Completed"));
+			Assert.True(Shown("Layout/FlightCompleted/Completed"));
 			Assert.True(TGGameManager.Instance.FlightHours > before);
 			Assert.Equal(TGGameManager.Instance.FlightHours, BrilaNia.Billing.GetCurrencyAmount(TGInAppsCurrencyName.HOURS), 5);
 		}

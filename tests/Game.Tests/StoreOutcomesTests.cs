@@ -23,7 +23,6 @@ namespace Game.Tests
 		}
 
 		static bool Click(string path) { return EngineHost.Click(EngineHost.Find(path)); }
-		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
 		static float Currency(TGInAppsCurrencyName currency) { return BrilaNia.Billing.GetCurrencyAmount(currency); }
 
 		[Fact]

@@ -8,7 +8,6 @@ namespace Game.Tests
 {
 	public class StoreTests : EngineTest
 	{
-		static bool Shown(string path) { return EngineHost.Find(path).activeInHierarchy; }
 
 		[Fact]
 		public void StoreItemsShowTheCatalogueTitlesTheStorePricesAndOwnership()
