@@ -34,6 +34,10 @@ namespace Game.Tests
 			TGBuildConfig.BUILD_TYPE = TGBuildType.Paid;
 			TGGameManager.isTutorial = false;
 			TGGameManager.selectedMission = null;
+			FSGoToFlightSchool.backFromFS = false;
+			FSGoToFlightSchool.LastSelectedTypeByn = null;
+			FSGoToFlightSchool.LastSelectedLiveryBtn = null;
+			AirplanesTypeButton.airplaneInstance = null;
 			if (catalogue == null) catalogue = Array.ConvertAll(TGInApps.INAPPS, inapp => inapp.purchased);
 			for (int i = 0; i < catalogue.Length; i++) TGInApps.INAPPS[i].purchased = catalogue[i];
 			Example.Scenes.Register();
