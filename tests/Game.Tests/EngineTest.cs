@@ -26,6 +26,7 @@ namespace Game.Tests
 		protected static void StartEngine()
 		{
 			EngineHost.Reset();
+			UnityEngine.Random.InitState(0);
 			Unibiller.onBillerReady = null;
 			Unibiller.onTransactionsRestored = null;
 			Unibiller.onPurchaseFailed = null;
