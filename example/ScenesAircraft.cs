@@ -15,7 +15,8 @@ namespace Example
 		{
 			if (path.Contains("/Materials/")) return null;
 			string name = path.Substring(path.LastIndexOf('/') + 1);
-			bool light = name.StartsWith("cessna");
+			TGAircraftBuilder.AircraftPadrao kind = Kind(name);
+			bool light = kind == TGAircraftBuilder.AircraftPadrao.Cessna || kind == TGAircraftBuilder.AircraftPadrao.WW2;
 			GameObject root = Obj(name);
 			Transform t = root.transform;
 
@@ -31,7 +32,7 @@ namespace Example
 			TGAircraftInfo info = root.AddComponent<TGAircraftInfo>();
 			info.aircraftName = name;
 			info.prefabName = name;
-			info.aircraftType = light ? TGAircraftBuilder.AircraftPadrao.Cessna : TGAircraftBuilder.AircraftPadrao.Jato;
+			info.aircraftType = kind;
 			info.aircraftSize = hull.size.z * 0.75f;
 			info.aircraftSizeWings = hull.size.z * 0.75f;
 			info.haveGear = true;
@@ -129,9 +130,23 @@ namespace Example
 			AddCrashParts(root, hull);
 			BuildAircraftSystems(root, light);
 			BuildAircraftWeather(root, main);
-			BuildAircraftLook(root, name);
+			BuildAircraftLook(root, name, light);
+			if (name.StartsWith("ww1")) root.AddComponent<TGWW1ChangeFlight>();
+			else if (kind == TGAircraftBuilder.AircraftPadrao.WW2) root.AddComponent<TGWW2ChangeFlight>();
+			else if (kind == TGAircraftBuilder.AircraftPadrao.Fighter) root.AddComponent<TGWarFighterChangeFlight>();
 			if (name.StartsWith("helicopter")) BuildHelicopter(root);
 			return root;
+		}
+
+		/// <summary>The kind of a built aircraft, by its prefab's name: propeller aircraft and drones as the Cessna,
+		/// WWI and WWII fighters as WW2, modern fighters as Fighter, the airliners, business jets and the shuttle as
+		/// the jets (the helicopter is made one by its own builder).</summary>
+		static TGAircraftBuilder.AircraftPadrao Kind(string name)
+		{
+			if (name.StartsWith("cessna") || name.StartsWith("baron") || name.StartsWith("uav")) return TGAircraftBuilder.AircraftPadrao.Cessna;
+			if (name.StartsWith("ww1") || name.StartsWith("ww2")) return TGAircraftBuilder.AircraftPadrao.WW2;
+			if (name.StartsWith("modern")) return TGAircraftBuilder.AircraftPadrao.Fighter;
+			return TGAircraftBuilder.AircraftPadrao.Jato;
 		}
 	}
 }

@@ -8,10 +8,9 @@ namespace Example
 	{
 		/// <summary>Adds to a built aircraft the look and sound parts its type has: a light aircraft's propeller, a
 		/// jet's exhaust, and on every type the lights, turning wheels on their suspension, smoke and the yoke; an airliner's wings bend as its stick pulls.</summary>
-		static void BuildAircraftLook(GameObject root, string name)
+		static void BuildAircraftLook(GameObject root, string name, bool light)
 		{
 			Transform t = root.transform;
-			bool light = name.StartsWith("cessna");
 			TGAircraftCreator creator = root.GetComponent<TGAircraftCreator>();
 			GameObject engine = creator.lstTurbinesVetor[0];
 			if (light)

@@ -113,9 +113,10 @@ namespace Example
 		/// Aircraft/Materials/DIF_family_livery_airplane and _opacity) and cabin materials.</summary>
 		static void AircraftLooks(string name, TGAircraftInfo info)
 		{
-			info.family = name.StartsWith("cessna") ? "CESSNA" : name.StartsWith("learjet") ? "LEARJET" : name.StartsWith("airbus_380") ? "BIG" : "A320";
+			info.family = name.StartsWith("cessna") ? "CESSNA" : name.StartsWith("learjet") ? "LEARJET" : name.StartsWith("airbus_380") ? "BIG"
+				: name.StartsWith("airbus") ? "A320" : name.Substring(0, name.IndexOf('_')).ToUpperInvariant();
 			info.liveryAirlines = name.StartsWith("cessna") ? new[] { "WHITE", "RED", "BLUE" }
-				: name.StartsWith("learjet") ? new[] { "WHITE", "GOLD" } : new[] { "WHITE", "EMIRATES", "STAR" };
+				: name.StartsWith("learjet") ? new[] { "WHITE", "GOLD" } : name.StartsWith("airbus") ? new[] { "WHITE", "EMIRATES", "STAR" } : new[] { "WHITE" };
 			info.liveryCargo = new[] { "CARGO" };
 			info.materialCabine = "DIF_" + info.family + "_cabine";
 			info.materialCabineOpacity = "DIF_" + info.family + "_cabine_opacity";

@@ -92,6 +92,8 @@ public class HUDControls : TGAircraftDependency {
         float horizontal = PlayerPrefs.GetFloat("CONTROLS_HORIZONTAL_TILT");
         float sensivity = PlayerPrefs.GetFloat("CONTROLS_SENSIVITY_JOYSTICK");
 
+        sliderVertical.value = vertical;
+        sliderHorizontal.value = horizontal;
         TGAircraftFacade.setVerticalTilt(vertical);
         TGAircraftFacade.setHorizontalTilt(horizontal);
         TGAircraftFacade.setSensivityJoystick(sensivity);
@@ -99,8 +101,8 @@ public class HUDControls : TGAircraftDependency {
 
     private void saveValues() {
         PlayerPrefs.SetInt("CONTROLS_SET", (isAcelerometer ? 0 : 1));
-        PlayerPrefs.SetFloat("CONTROLS_VERTICAL_TILT", TGAircraftFacade.getVerticalTilt());
-        PlayerPrefs.SetFloat("CONTROLS_HORIZONTAL_TILT", TGAircraftFacade.getHorizontalTilt());
+        PlayerPrefs.SetFloat("CONTROLS_VERTICAL_TILT", sliderVertical.value);
+        PlayerPrefs.SetFloat("CONTROLS_HORIZONTAL_TILT", sliderHorizontal.value);
         PlayerPrefs.SetFloat("CONTROLS_SENSIVITY_JOYSTICK", TGAircraftFacade.getSensivityJoystick());
     }
 
@@ -162,8 +164,6 @@ public class HUDControls : TGAircraftDependency {
         horizontalTilt.SetActive(acelerometer);
         sensivity.SetActive(!acelerometer);
 
-        sliderHorizontal.value = TGAircraftFacade.getHorizontalTilt();
-        sliderVertical.value = TGAircraftFacade.getVerticalTilt();
         sliderSensivity.value = TGAircraftFacade.getSensivityJoystick();
 
         onChangeVerticalTilt();

@@ -50,6 +50,8 @@ public class MenuControls : MonoBehaviour {
 		float v = PlayerPrefs.GetFloat ("CONTROLS_VERTICAL_TILT");
 		float h = PlayerPrefs.GetFloat ("CONTROLS_HORIZONTAL_TILT");
 		float s = PlayerPrefs.GetFloat ("CONTROLS_SENSIVITY_JOYSTICK");
+		sliderVertical.value = v;
+		sliderHorizontal.value = h;
 		TGAircraftFacade.setVerticalTilt (v);
 		TGAircraftFacade.setHorizontalTilt (h);
 		TGAircraftFacade.setSensivityJoystick (s);
@@ -57,8 +59,8 @@ public class MenuControls : MonoBehaviour {
 	void saveValues()
 	{
 		PlayerPrefs.SetInt ("CONTROLS_SET", isAcelerometer ? 0 : 1);
-		PlayerPrefs.SetFloat ("CONTROLS_VERTICAL_TILT", TGAircraftFacade.getVerticalTilt ());
-		PlayerPrefs.SetFloat ("CONTROLS_HORIZONTAL_TILT", TGAircraftFacade.getHorizontalTilt ());
+		PlayerPrefs.SetFloat ("CONTROLS_VERTICAL_TILT", sliderVertical.value);
+		PlayerPrefs.SetFloat ("CONTROLS_HORIZONTAL_TILT", sliderHorizontal.value);
 		PlayerPrefs.SetFloat ("CONTROLS_SENSIVITY_JOYSTICK", TGAircraftFacade.getSensivityJoystick ());
 	}
 
@@ -111,8 +113,6 @@ public class MenuControls : MonoBehaviour {
 		horizontalTilt.SetActive (acelerometer);
 		sensivity.SetActive (!acelerometer);
 
-		sliderHorizontal.value = TGAircraftFacade.getHorizontalTilt ();
-		sliderVertical.value = TGAircraftFacade.getVerticalTilt ();
 		sliderSensivity.value = TGAircraftFacade.getSensivityJoystick ();
 
 		onChangeVerticalTilt ();
