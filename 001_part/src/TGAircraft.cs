@@ -128,6 +128,9 @@ public class TGAircraft : MonoBehaviour
 
 	public void init ()
 	{
+		if (inited) {
+			return;
+		}
 		inited = true;
 		aircraft = this;
 		aircraftTransform =  GetComponent<Transform>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -49,6 +50,17 @@ namespace Game.Tests
 		protected static void StorePays()
 		{
 			Unibiller.onPurchaseFailed = failed => Unibiller.onPurchaseCompleteEvent(new PurchaseEvent(failed.PurchasedItem));
+		}
+
+		/// <summary>The build is made for this edition: the catalogue is loaded again, reading it as a build's does.</summary>
+		protected static void Edition(TGBuildType edition)
+		{
+			TGBuildConfig.BUILD_TYPE = edition;
+			DynamicMethod load = new DynamicMethod("LoadCatalogue", null, Type.EmptyTypes, typeof(TGInApps).Module, true);
+			ILGenerator il = load.GetILGenerator();
+			il.Emit(OpCodes.Call, typeof(TGInApps).TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			((Action)load.CreateDelegate(typeof(Action)))();
 		}
 
 		protected static TGInAppPurchase InApp(string bundle)

@@ -141,6 +141,32 @@ namespace Game.Tests
 			Assert.True(EngineHost.Errors.Count == 0, string.Join("\n", EngineHost.Errors));
 		}
 
+		[Fact]
+		public void InThePremiumEditionEveryFamilyHasATypeAndAMissionAndTheWWIIFighterFliesWithItsKindsHandling()
+		{
+			Edition(TGBuildType.Premium);
+			OpenMenu();
+			foreach (TGInAppPurchase family in TGInApps.INAPPS.Where(inapp => inapp.customData != null && inapp.customData.airplane))
+			{
+				ClickAndWait("Canvas/Families/" + family.bundle);
+				Assert.NotEmpty(Names(Types));
+				Assert.Contains("mission_" + family.bundle + "_1", Names("Canvas/Missions/Content"));
+			}
+			ClickAndWait("Canvas/Families/ww2fighters");
+			Assert.Equal(new[] { "wwiifighter" }, Names(Types));
+			TGAircraft prefab = Resources.Load<GameObject>("Aircraft/ww2_fighter").GetComponent<TGAircraft>();
+			FlyNow();
+			AssertFlightStarted("ww2_fighter", "DIF_WW2_WHITE_airplane", "TNCM", "10", "TQPF");
+			TGAircraft aircraft = TGAircraft.aircraft;
+			Assert.Equal(TGAircraftFacade.AircraftPadrao.WW2, TGAircraftFacade.aircraftType);
+			Assert.Equal(prefab.m_MaxEnginePower * 1.5f, aircraft.m_MaxEnginePower, 3);
+			Assert.Equal(prefab.m_PitchEffect * 2.5f, aircraft.m_PitchEffect, 3);
+			Assert.Equal(prefab.m_RollEffect * 2f, aircraft.m_RollEffect, 3);
+			Assert.Equal(1f / 2.5f, TGInputsManager.verticalTilt, 5);
+			Assert.Equal(1f / 1.7f, TGInputsManager.horizontalTilt, 5);
+			AssertNoErrors();
+		}
+
 		/// <summary>How the head movement turns the showcase camera in one frame (about x and z; the turn
 		/// around the preview is about y).</summary>
 		static Vector2 HeadTurn(Transform camera)

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection.Emit;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,17 +10,6 @@ namespace Game.Tests
 	/// <summary>What the menu shows of the store: restore, purchases' listeners, hours, fuel, offers, editions (jobs 8, 9).</summary>
 	public class StoreOutcomesTests : FlightTest
 	{
-		/// <summary>The build is made for this edition: the catalogue is loaded again, reading it as a build's does.</summary>
-		static void Edition(TGBuildType edition)
-		{
-			TGBuildConfig.BUILD_TYPE = edition;
-			DynamicMethod load = new DynamicMethod("LoadCatalogue", null, Type.EmptyTypes, typeof(TGInApps).Module, true);
-			ILGenerator il = load.GetILGenerator();
-			il.Emit(OpCodes.Call, typeof(TGInApps).TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			((Action)load.CreateDelegate(typeof(Action)))();
-		}
-
 		static bool Click(string path) { return EngineHost.Click(EngineHost.Find(path)); }
 		static float Currency(TGInAppsCurrencyName currency) { return BrilaNia.Billing.GetCurrencyAmount(currency); }
 
@@ -98,6 +86,10 @@ namespace Game.Tests
 			EngineHost.RunFrames(5);
 			Assert.Equal(TGGameManager.GetFormattedTime(flown), Text("Canvas/Hours/Text"));
 			Assert.True(Shown("Canvas/Families/leerjet/leerjet-Promo"));
+			Assert.True(Click("Canvas/Families/baron"));
+			EngineHost.RunFrames(5);
+			Assert.True(Find<UnityEngine.UI.Toggle>("Canvas/Missions/Content/mission_baron_1").isOn);
+			Assert.Equal("FLY +" + TGGameManager.GetFormattedTime(10f - flown, true) + "\nTO UNLOCK FOR FREE", Text("Canvas/IMAGE_HOURS_TO_UNLOCK/Text"));
 			Assert.True(Click("Canvas/Families/leerjet"));
 			EngineHost.RunFrames(5);
 			Assert.Equal("FLY +" + TGGameManager.GetFormattedTime(20f - flown, true) + "\nTO UNLOCK FOR FREE", Text("Canvas/IMAGE_HOURS_TO_UNLOCK/Text"));
@@ -110,6 +102,12 @@ namespace Game.Tests
 			Assert.True(BrilaNia.Billing.IsPurchased("baron"));
 			Assert.False(Shown("Canvas/Families/baron/baron-Promo"));
 			Assert.Contains("Congratulations !\nYou have unlocked \nAll Baron G58 !", Find<PilotMessageBox>("Canvas/PilotMessage").messagesToShow);
+			Assert.True(Click("Canvas/Families/baron"));
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("Baron\nG58", Text("Canvas/AirplanesTypes/Scroll/Viewport/Content/barong58/Name"));
+			Assert.Equal("Aircraft/baron_g58", PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB"));
+			Assert.Equal("baron", PlayerPrefs.GetString("SELECTED_MISSION_BUNDLE"));
+			Assert.True(Shown("Canvas/FlyNow"));
 			Assert.False(BrilaNia.Billing.IsPurchased("leerjet"));
 
 			Assert.True(Click("Canvas/WINDOW_BUY_HOURS/packhourstwo"));
