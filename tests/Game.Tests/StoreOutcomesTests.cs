@@ -88,7 +88,7 @@ namespace Game.Tests
 			Assert.True(Shown("Canvas/Families/leerjet/leerjet-Promo"));
 			Assert.True(Click("Canvas/Families/baron"));
 			EngineHost.RunFrames(5);
-			Assert.True(Find<UnityEngine.UI.Toggle>("Canvas/Missions/Content/mission_baron_1").isOn);
+			Assert.True(Find<Toggle>("Canvas/Missions/Content/mission_baron_1").isOn);
 			Assert.Equal("FLY +" + TGGameManager.GetFormattedTime(10f - flown, true) + "\nTO UNLOCK FOR FREE", Text("Canvas/IMAGE_HOURS_TO_UNLOCK/Text"));
 			Assert.True(Click("Canvas/Families/leerjet"));
 			EngineHost.RunFrames(5);
