@@ -76,7 +76,7 @@ public class TGLoadingScene : MonoBehaviour {
     }
 
     private IEnumerator StartLoad(string _sceneName) {        
-        if (SceneManager.sceneCount > 1) {
+        if (SceneManager.sceneCountInBuildSettings <= 1) {
             Debug.LogError("[BRILANIA ERROR] Cena (1) não encontrada... só existe uma cena ativa no Build Settings!!");
             yield return null;
             yield break;

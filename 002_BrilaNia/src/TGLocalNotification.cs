@@ -27,14 +27,14 @@ public class TGLocalNotification : MonoBehaviour {
 		bool lights = true;
 		string bigIcon = "app_icon";
 
-		AndroidJavaClass UnityNoti = new AndroidJavaClass(fullClassName);
+		using AndroidJavaClass UnityNoti = new AndroidJavaClass(fullClassName);
 		if (UnityNoti != null) {
 			UnityNoti.CallStatic("SetNotification", id, unityClass, seconds * 1000, Application.productName , message, message, sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, bigIcon, "notify_icon_small", (color.r * 65536 + color.g * 256 + color.b));
 		}
 	}
 
 	public void CancelNotification(int id) {
-		AndroidJavaClass UnityNoti = new AndroidJavaClass(fullClassName);
+		using AndroidJavaClass UnityNoti = new AndroidJavaClass(fullClassName);
 		if (UnityNoti != null) {
 			UnityNoti.CallStatic("CancelNotification", id);
 		}

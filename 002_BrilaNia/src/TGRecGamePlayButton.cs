@@ -1,6 +1,6 @@
 /*
  * Wires a UI Button to gameplay recording. While enabled, it listens for social information
- * updates from BrilaNia, and when one arrives it asks BrilaNia.RecordGameplay whether recording is
+ * updates from BrilaNia, and when enabled and when one arrives it asks BrilaNia.RecordGameplay whether recording is
  * available. If it is, clicking opens the recorder at cameraPosition. If not, the button is made
  * non-interactable or hidden according to ifRecodingNotSupported, and this component disables
  * itself. OnDisable drops the event subscription and every click listener on the Button.
@@ -28,8 +28,8 @@ public class TGRecGamePlayButton : MonoBehaviour
 	{
 		if(BrilaNia.Social != null)
 		{
-			UpdateButtonState(false);
 			BrilaNia.Social.onUpdatedSocialInformation += this.onUpdatedSocialInformation;
+			UpdateButtonState(BrilaNia.RecordGameplay.RecordingAvailable());
 		}
 
 	}
@@ -52,6 +52,7 @@ public class TGRecGamePlayButton : MonoBehaviour
 		//Changing button behavior if recording is available.
 		if(recordingAvailable)
 		{	//Delegate button function that will open the recorder.
+			recordingButton.onClick.RemoveAllListeners();
 			recordingButton.onClick.AddListener(() => {StartRecording();});
 		}
 		else

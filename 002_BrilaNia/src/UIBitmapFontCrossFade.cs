@@ -25,6 +25,7 @@ public class UIBitmapFontCrossFade : MonoBehaviour
 		ignoreTimeScale = _ignoreTimeScale;
 		endAlpha = _alpha;
 		startAlpha = _canvasGroup.alpha;
+		StopAllCoroutines ();
 		StartCoroutine (ProcessFade ());
 
 	}
@@ -39,7 +40,7 @@ public class UIBitmapFontCrossFade : MonoBehaviour
 				count += Time.unscaledDeltaTime;
 				yield return null;
 			} else {
-				count += step;
+				count += Time.deltaTime;
 				yield return new WaitForEndOfFrame ();
 			}
 		} while (count <= duration);

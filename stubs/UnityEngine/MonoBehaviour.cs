@@ -54,6 +54,11 @@ namespace UnityEngine
 			foreach (Coroutine c in Loop.coroutines)
 				if (c.m_Owner == this && c.m_MethodName == methodName) c.m_Done = true;
 		}
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Loop.coroutines)
+				if (c.m_Owner == this) c.m_Done = true;
+		}
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -36,7 +36,7 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-		public static int sceneCount { get { return s_Active.m_Name == null ? 0 : 1; } }
+		public static int sceneCountInBuildSettings { get { return registered.Count; } }
 		public static Scene GetActiveScene() { return s_Active; }
 
 		static Entry Find(string name)
