@@ -68,6 +68,10 @@ public class HUDWeatherChange : MonoBehaviour
         TGAircraftFacade.windDirection = PlayerPrefs.GetInt(HUDWeaterTime.prefixWeather + "WIND_DIRECTION");
         TGAircraftFacade.turbulence = PlayerPrefs.GetInt(HUDWeaterTime.prefixWeather + "WIND_TURBULENCE");
 
+        if (sky == null)
+        {
+            return;
+        }
         weather = weatherHasToBe;
         weatherManager.Atmosphere = TOD_WeatherManager.AtmosphereType.Clear;
         switch (weather)

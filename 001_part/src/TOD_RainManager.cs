@@ -146,14 +146,14 @@ public class TOD_RainManager : MonoBehaviour
         {
             ThunderWhiteMat.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, AlphaValue));
             // With bounds (-30, 30) this tests RandomX > -5 and < 55, so a bolt at X 10 gets an
-            // angle within ±10 or -170 to 190 at even odds, while X -20 falls to 0–180; if no test
+            // angle within ±10 or 170 to 190 at even odds, while X -20 falls to 0–180; if no test
             // passes, the previous angle stays.
             if (RandomX > MaxAndMinXOfThunder.x - MaxAndMinXOfThunder.x / 1.2f && RandomX < MaxAndMinXOfThunder.y + MaxAndMinXOfThunder.y / 1.2f)
             {
                 if (Random.Range(0, 2) == 1)
                     randomWhiteRotation = Random.Range(-10f, 10f);
                 else
-                    randomWhiteRotation = Random.Range(-170f, 190f);
+                    randomWhiteRotation = Random.Range(170f, 190f);
             }
             else if (RandomX < MaxAndMinXOfThunder.y + MaxAndMinXOfThunder.y / 1.2f)
                 randomWhiteRotation = Random.Range(0f, 180f);
@@ -170,8 +170,8 @@ public class TOD_RainManager : MonoBehaviour
 
     void ConfigRainType()
     {
-        // Medium spaces thunder at base times multiplier (10 × 3 = 30 s), heavy at the base; light
-        // and none leave the interval as it was.
+        // Medium spaces thunder at base times multiplier (10 × 3 = 30 s), heavy at the base, and the
+        // bolt's disable time moves with the interval; light and none leave both as they were.
         switch (weatherManager.Rain)
         {
             case TOD_WeatherManager.RainType.None:
@@ -182,10 +182,12 @@ public class TOD_RainManager : MonoBehaviour
                 break;
             case TOD_WeatherManager.RainType.Medium:
                 RainMaxAudioVolume = 0.45f;
+                DisableThunder += AuxThunderTimer * MediumRainThunderMultiplier - TimeBetweenThunders;
                 TimeBetweenThunders = AuxThunderTimer * MediumRainThunderMultiplier;
                 break;
             case TOD_WeatherManager.RainType.Heavy:
                 RainMaxAudioVolume = 0.75f;
+                DisableThunder += AuxThunderTimer - TimeBetweenThunders;
                 TimeBetweenThunders = AuxThunderTimer;
                 break;
         }

@@ -28,7 +28,7 @@ public class TutorialArrowPulse : MonoBehaviour {
                 }
                 break;
             case MovementType.Rotation:
-                SumOfValue = new Vector3(rect.rotation.x, rect.rotation.y, rect.rotation.z + Offset);
+                SumOfValue = new Vector3(rect.eulerAngles.x, rect.eulerAngles.y, rect.eulerAngles.z + Offset);
                 iTween.RotateTo(gameObject, iTween.Hash("rotation", SumOfValue, "time", time, "loopType", "pingPong", "easeType", easeType));
                 break;
         }

@@ -123,7 +123,7 @@ public class TutorialConfigSet : MonoBehaviour {
             
                 break;
             case 4:
-                TimePause += Time.deltaTime;
+                TimePause += timeInterval;
                 if (TimePause > MaxTimePause) {
                     UpdateTutorial();
                 } else if (PauseMenu.Firstpaused) {

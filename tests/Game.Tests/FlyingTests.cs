@@ -88,6 +88,35 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheTutorialsPauseStepTurnsItsArrowFromWhereItLiesAndMovesOnAfterTenSecondsWithoutAPause()
+		{
+			Board();
+			GameObject[] steps = Object.FindObjectOfType<TutorialConfigSet>().TutorialObjs;
+			EngineHost.SetAxis("throttle joystick", -1f);
+			EngineHost.RunFrames(400);
+			Click("Layout/Tabs/Engines");
+			EngineHost.RunFrames(820);
+			Button("Gear");
+			EngineHost.SetAxis("elevator", -0.2f);
+			EngineHost.RunFrames(600);
+			EngineHost.SetAxis("aileron", 0.5f);
+			EngineHost.SetAxis("elevator", 0.5f);
+			EngineHost.RunFrames(400);
+			EngineHost.SetAxis("aileron", 0f);
+			EngineHost.SetAxis("elevator", 0f);
+			Assert.True(steps[4].activeSelf);
+			Transform arrow = steps[4].transform.Find("Arrow");
+			for (int i = 0; i < 3; i++)
+			{
+				EngineHost.RunSeconds(0.5f);
+				Assert.InRange(arrow.eulerAngles.z, 89f, 111f);
+			}
+			EngineHost.RunSeconds(10f);
+			Assert.True(steps[5].activeSelf);
+			AssertNoErrors();
+		}
+
+		[Fact]
 		public void PitchBankAndRudderFromTheStickAndPedalsTurnAndClimbTheAircraft()
 		{
 			TGAircraft aircraft = Board();
