@@ -75,13 +75,13 @@ public class TGFuelBar : MonoBehaviour {
 		if(transferFuel && ctd % 5 == 0){
 			switch (swithPosition) {
 			case SWICTH_LEFT:
-				if (qtdeFuelLeft < 100) {
+				if (qtdeFuelLeft < 100 && qtdeFuelRight > 2) {
 					qtdeFuelRight--;
 					qtdeFuelLeft++;
 				}
 				break;
 			case SWICTH_RIGHT:
-				if (qtdeFuelRight < 100) {
+				if (qtdeFuelRight < 100 && qtdeFuelLeft > 2) {
 					qtdeFuelRight++;
 					qtdeFuelLeft--;
 				}

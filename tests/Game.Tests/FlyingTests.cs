@@ -246,5 +246,30 @@ namespace Game.Tests
 			Assert.True(aircraft.speed > 5f);
 			AssertNoErrors();
 		}
+
+		[Fact]
+		public void AFuelTransferStopsWhenTheTankItEmptiesIsLow()
+		{
+			Board();
+			Click("Layout/Tabs/Engines");
+			EngineHost.RunFrames(60);
+			string fuel = "Layout/Tabs/Engines/Drawer/Fuel/";
+			Press(fuel + "Dump");
+			EngineHost.RunSeconds(8f);
+			Release(fuel + "Dump");
+			Click(fuel + "SwitchLeft");
+			Press(fuel + "Transfer");
+			EngineHost.RunSeconds(5f);
+			Release(fuel + "Transfer");
+			Assert.Equal(2f, Find<RectTransform>(fuel + "Right").sizeDelta.x, 3);
+			Assert.True(Find<RectTransform>(fuel + "Left").sizeDelta.x > 30f);
+			Click(fuel + "SwitchRight");
+			Click(fuel + "SwitchRight");
+			Press(fuel + "Transfer");
+			EngineHost.RunSeconds(5f);
+			Release(fuel + "Transfer");
+			Assert.Equal(2f, Find<RectTransform>(fuel + "Left").sizeDelta.x, 3);
+			AssertNoErrors();
+		}
 	}
 }
