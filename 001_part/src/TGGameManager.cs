@@ -160,7 +160,6 @@ public class TGGameManager : MonoBehaviour
 		{
 			Debug.LogError(@string);
 			num = UnityEngine.Random.Range(0, component.Positions.Length);
-			return;
 		}
 		GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
 		waypointsParent = gameObject4.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
@@ -199,7 +198,6 @@ public class TGGameManager : MonoBehaviour
 		{
 			Debug.LogError(string3);
 			num2 = UnityEngine.Random.Range(0, component4.Positions.Length);
-			return;
 		}
 		TGLandingHelper tGLandingHelper = UnityEngine.Object.FindObjectOfType<TGLandingHelper>();
 		tGLandingHelper.thresholdLandingPosition = component4.Positions[num2];

@@ -167,6 +167,23 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		/// <summary>A saved mission whose runway numbers name none of its airports' runways.</summary>
+		[Fact]
+		public void AMissionWhoseRunwaysMatchNoneOfItsAirportsStartsAndEndsOnOneOfTheirRunways()
+		{
+			OpenMenu();
+			ClickAndWait("Canvas/Families/cezna172");
+			PlayerPrefs.SetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER", "09");
+			PlayerPrefs.SetString("SELECTED_MISSION_TO_RUNWAY_NUMBER", "27");
+			FlyNow();
+			Assert.NotNull(TGAircraft.aircraft);
+			Assert.NotNull(Object.FindObjectOfType<HUDInfos>());
+			Vector3 at = TGAircraft.aircraftTransform.position + TGGameManager.Instance.worldOffset;
+			Assert.Contains(GameObject.Find("TNCM").GetComponent<AirportData>().Positions, p => Vector3.Distance(at, p) < 5f);
+			Assert.Contains(Object.FindObjectOfType<TGLandingHelper>().thresholdLandingPosition, GameObject.Find("TFFG").GetComponent<AirportData>().Positions);
+			Assert.DoesNotContain(EngineHost.Errors, e => e.StartsWith("Exception: "));
+		}
+
 		/// <summary>How the head movement turns the showcase camera in one frame (about x and z; the turn
 		/// around the preview is about y).</summary>
 		static Vector2 HeadTurn(Transform camera)
