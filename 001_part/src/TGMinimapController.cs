@@ -134,6 +134,8 @@ public class TGMinimapController : MonoBehaviour
     /// </summary>
     public void UpdateMinimap(Vector3 offset)
     {
+        if (!isInited)
+            return;
         // Update minimap image
         GetRawImageUVsForMinimap(TGAircraft.aircraftTransform.position + TGGameManager.Instance.worldOffset, minimapReferenceTransform, minimapImageSize, minimapZoom, out minimapUVs);
         // uvRect returns a struct, so it is copied, its origin is changed and the whole rect is
