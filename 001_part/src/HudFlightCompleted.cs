@@ -148,6 +148,7 @@ public class HudFlightCompleted : MonoBehaviour
 
     public void WatchVideoToEarnHours()
     {
+        BrilaNia.Ads.onRewardedCompleted -= RewardedCompletedHours;
         BrilaNia.Ads.onRewardedCompleted += RewardedCompletedHours;
         BrilaNia.Ads.ShowRewarded();
     }
@@ -164,6 +165,7 @@ public class HudFlightCompleted : MonoBehaviour
 
     public void WatchVideo()
     {
+        BrilaNia.Ads.onRewardedCompleted -= RewardedCompleted;
         BrilaNia.Ads.onRewardedCompleted += RewardedCompleted;
         BrilaNia.Ads.ShowRewarded();
     }
