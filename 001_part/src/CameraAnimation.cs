@@ -26,7 +26,7 @@ public class CameraAnimation : MonoBehaviour {
             target = newTarget;
             size = newSize;
             if (enabled) TargetUpdated();
-             if (!BrilaNia.isMobilePlatform()){
+             if (!BrilaNia.isMobilePlatform() && depthOfField != null){
                   UpdateDepthOfField();
              }
         }
