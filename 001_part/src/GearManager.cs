@@ -142,6 +142,7 @@ public class GearManager : TGAircraftDependency {
     {
         // Plays the clip backwards at a hundred times the normal speed, snapping the gear to its
         // lowered pose almost at once.
+        CancelInvoke("Unblock");
         animAircraft[animationName].speed = -speed * 100;
         animAircraft.Play(animationName);
 
