@@ -83,7 +83,7 @@ public class TGDestroyAircraft : MonoBehaviour
              
 
             flame =  TGStaticsAndTools.InstantiateAtZero(flamePrefab, transform);
-            flame.transform.position = TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor[UnityEngine.Random.Range(0,TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor.Length-1)].transform.position;
+            flame.transform.position = TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor[UnityEngine.Random.Range(0,TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor.Length)].transform.position;
             flame.transform.localEulerAngles=new Vector3(0,-180,0);
             
             TGAircraftFacade.setMissionFailed();
