@@ -100,7 +100,8 @@ public class TGAircraftFacade : MonoBehaviour
         missionCompleted    = false;
         isCockpitCamera     = false;
         isUsingAcelerometer = false;
-        TGAircraft.aircraft.reverseManager.setReverseStatus(false);
+        if (TGAircraft.aircraft != null)
+            TGAircraft.aircraft.reverseManager.setReverseStatus(false);
         hudControls           = myHudControl;
 
         if (simulateAircraft)
@@ -191,7 +192,7 @@ public class TGAircraftFacade : MonoBehaviour
         if (simulateAircraft)
         {
             altimeterAltitude       = aircraftTransform.position.y;
-            IAS                     = aircraftRigidBody.velocity.sqrMagnitude;
+            IAS                     = aircraftRigidBody.velocity.magnitude;
         }
 
     }
