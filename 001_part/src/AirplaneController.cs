@@ -303,10 +303,10 @@ public class AirplaneController : TGAircraftDependency
 
     private void updateFirstRotations()
     {
+        CancelInvoke("updateFirstRotations");
+        aileronsLeftFirstRotation = new Vector3[0];
         if (aileronsLeft != null && aileronsLeft.Length > 0)
         {
-            CancelInvoke("updateFirstRotations");
-
             aileronsLeftFirstRotation = new Vector3[aileronsLeft.Length];
             for (int i = 0; i < aileronsLeft.Length; i++)
                 aileronsLeftFirstRotation[i] = aileronsLeft[i].transform.localEulerAngles;

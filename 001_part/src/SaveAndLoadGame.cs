@@ -220,10 +220,10 @@ public class SaveAndLoadGame : MonoBehaviour
         int hour = int.Parse(arrayStrings[4]);
         int min = int.Parse(arrayStrings[5]);
         int sec = int.Parse(arrayStrings[6]);
-        // Hours 13 to 23 become 1 to 11 PM and 12 is "12 PM". Hours 0 to 11 are left unchanged and
-        // marked AM. Minutes and seconds are not zero-padded.
+        // Hours 13 to 23 become 1 to 11 PM and 12 is "12 PM". Hour 0 is "12 AM" and hours 1 to 11
+        // are left unchanged and marked AM. Minutes and seconds are not zero-padded.
         string ampm = hour >= 12 ? "PM" : "AM";
-        hour = hour > 12 ? hour - 12 : hour;
+        hour = hour > 12 ? hour - 12 : hour == 0 ? 12 : hour;
         return hour + ":" + min + ":" + sec + " "+ ampm + " " + month + "/" + day + "/" + year;
     }
 

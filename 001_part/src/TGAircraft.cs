@@ -328,7 +328,7 @@ public class TGAircraft : MonoBehaviour
 
 
 				//changing up down
-				if (timingTurbulence % timingUpDown == 0) {
+				if (ctd % timingUpDown == 0) {
 					turbulenceUp = !turbulenceUp;
 					timingUpDown = UnityEngine.Random.Range (10, 50);
 				}

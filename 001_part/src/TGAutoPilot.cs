@@ -57,7 +57,7 @@ public class TGAutoPilot:MonoBehaviour
         if (oppDir < nearDir)
         {
             TGAircraftFacade.setAileronInput(autoinput);
-            mydir.z = Mathf.Abs(mydir.z - rotadir) < 2 * angspd ? mydir.z : mydir.z < -rotadir ? mydir.z + angspd : mydir.z - angspd;
+            mydir.z = Mathf.Abs(mydir.z + rotadir) < 2 * angspd ? mydir.z : mydir.z < -rotadir ? mydir.z + angspd : mydir.z - angspd;
             dir = angspd;
         }
         else

@@ -81,6 +81,8 @@ public class TGMath
 
             float s = (b * f - c * e) / d;
             closestPointLine1 = linePoint1 + lineVec1 * s;
+            float t = (a * f - b * c) / d;
+            if ((closestPointLine1 - (linePoint2 + lineVec2 * t)).sqrMagnitude > 0.0001f) return false;
 
             Vector3 l1ps = linePoint1;
             Vector3 l1pe = linePoint1b;
@@ -140,7 +142,7 @@ public static Vector2 MoveVectorSideways(Vector2 start, Vector2 end, Side side)
             sum += (newPoints[i + 1].x - newPoints[i].x) * (newPoints[i + 1].y + newPoints[i].y) / 2.0f;
         }
 
-        return (sum < 0.0f);
+        return (sum > 0.0f);
     }
     public static bool CheckSegmentsCrossnew(Vector3 linePoint1Start, Vector3 linePoint1End, Vector3 linePoint2Start, Vector3 linePoint2End, out Vector3 closestPointLine1, float precision = 0.0001f)
     {

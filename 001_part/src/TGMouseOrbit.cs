@@ -138,7 +138,7 @@ public class TGMouseOrbit
                 CameraAngleX *= 0.95f;
                 CameraAngleY *= 0.95f;
 
-                if (CameraAngleX <= 1 && CameraAngleY <= 1) {
+                if (Mathf.Abs(CameraAngleX) <= 1 && Mathf.Abs(CameraAngleY) <= 1) {
                    canCenterView = false;
                 }
                

@@ -358,16 +358,16 @@ public class TGPlaneControl : MonoBehaviour
 			    steerWheel.localEulerAngles = desloc;
 			}
 
-			// After more than 500 consecutive airborne steps the flight counts as a takeoff; while
-			// grounded, the counter is left alone unless a takeoff was recorded.
+			// After more than 500 consecutive airborne steps the flight counts as a takeoff; a
+			// touchdown resets the counter, and after a takeoff it starts the forced landing.
 			if(!grounded){
 				ctdTakeoff++;
 				if(ctdTakeoff > 500)
 					alreadyTakeOff = true;
 			}else if(ctdTakeoff > 0){
+				ctdTakeoff = 0;
 				if(alreadyTakeOff)
 				{
-					ctdTakeoff = 0;
 					forceLanding = true;
 					ajustXLanding = ajustZLanding = true;
 				}

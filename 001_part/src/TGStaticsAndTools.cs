@@ -104,7 +104,7 @@ public class TGStaticsAndTools : MonoBehaviour {
 
 			float s = (distAB + distBC + distCA) / 2;
 
-			float areax = Mathf.Sqrt(s * (s - distAB) * (s - distBC) * (s - distCA));
+			float areax = Mathf.Sqrt(Mathf.Max(0, s * (s - distAB) * (s - distBC) * (s - distCA)));
 			area += areax;
 		}
 		return Mathf.Abs(area);
