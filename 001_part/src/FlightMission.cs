@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class FlightMission
 {
@@ -106,7 +107,7 @@ public class FlightMission
 
                         string city = route[i].Split('|')[0];
                         string[] parse = route[i].Split('|')[1].Split(new char[] { ':' }, System.StringSplitOptions.RemoveEmptyEntries);
-                        points.Add(new FlightMissionPoint() { index = int.Parse(parse[0]), latitude = float.Parse(parse[1]), longitude = float.Parse(parse[2]), type = int.Parse(parse[0]), city = city });
+                        points.Add(new FlightMissionPoint() { index = int.Parse(parse[0]), latitude = float.Parse(parse[1], CultureInfo.InvariantCulture), longitude = float.Parse(parse[2], CultureInfo.InvariantCulture), type = int.Parse(parse[0]), city = city });
                     }
                     else//passage ou airport
                     {
@@ -130,7 +131,7 @@ public class FlightMission
             else if (line.StartsWith("CALCULATED_DISTANCE"))
             {
                 GAME_DISTANCE = GetLineValue(line);
-                CASH_REWARD = (float.Parse(GAME_DISTANCE) * cashMultiplier).ToString("n2");
+                CASH_REWARD = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) * cashMultiplier).ToString("n2");
                 int maxAltitude = 0;
                 for (int i = 0; i < TGInApps.INAPPS.Length; i++)
                 {
@@ -140,7 +141,7 @@ public class FlightMission
                         break;
                     }
                 }
-                float time = (float.Parse(GAME_DISTANCE) / 1000f) / (150f + (maxAltitude * 50f)) * 1.852f;
+                float time = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000f) / (150f + (maxAltitude * 50f)) * 1.852f;
                 TIME_REWARD = TGGameManager.GetFormattedTime(time, false);
             }
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 using UnityEngine.UI.Extensions;
 using TMPro;
 using UnityEngine.UI;
@@ -1334,15 +1335,15 @@ public class GPSMissionsManager : MonoBehaviour
             }
             GameObject pPosition = new GameObject(pName);
             FixInfo fi = pPosition.AddComponent<FixInfo>();
-            fi.latitude = float.Parse(fixdata[1]);
-            fi.longitude = float.Parse(fixdata[0]);
+            fi.latitude = float.Parse(fixdata[1], CultureInfo.InvariantCulture);
+            fi.longitude = float.Parse(fixdata[0], CultureInfo.InvariantCulture);
             fi.type = (FixTypes)int.Parse(fixdata[2]);
-            fi.visibleZoom = float.Parse(fixdata[3]);
+            fi.visibleZoom = float.Parse(fixdata[3], CultureInfo.InvariantCulture);
             fi.addedToRoute = false;
             fi.descriptiveName = descriptiveName;
             RectTransform rt = pPosition.AddComponent<RectTransform>();
             rt.SetParent(Scroll.GetComponent<RectTransform>());
-            rt.anchoredPosition = new Vector2(float.Parse(fixdata[4]), float.Parse(fixdata[5]));
+            rt.anchoredPosition = new Vector2(float.Parse(fixdata[4], CultureInfo.InvariantCulture), float.Parse(fixdata[5], CultureInfo.InvariantCulture));
 
             Image image = pPosition.AddComponent<Image>();
             switch(fi.type)
@@ -1429,16 +1430,16 @@ public class GPSMissionsManager : MonoBehaviour
                 {
                     Number = GetIntFromText(fixdata[1]),
                     Side = GetTextFromText(fixdata[1]),
-                    Latitude = float.Parse(fixdata[2]),
-                    Longitude = float.Parse(fixdata[3]),
+                    Latitude = float.Parse(fixdata[2], CultureInfo.InvariantCulture),
+                    Longitude = float.Parse(fixdata[3], CultureInfo.InvariantCulture),
                     FullNumber = fixdata[1]
                 });
                 airportInfos[fixdata[0]].runways.Add(new RunwayInfo()
                 {
                     Number = GetIntFromText(fixdata[4]),
                     Side = GetTextFromText(fixdata[4]),
-                    Latitude = float.Parse(fixdata[5]),
-                    Longitude = float.Parse(fixdata[6]),
+                    Latitude = float.Parse(fixdata[5], CultureInfo.InvariantCulture),
+                    Longitude = float.Parse(fixdata[6], CultureInfo.InvariantCulture),
                     FullNumber = fixdata[4]
                 });
             }

@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.IO;
+using System.Globalization;
 
 public class SaveCustomRoute : MonoBehaviour
 {
@@ -319,8 +320,8 @@ public class SaveCustomRoute : MonoBehaviour
         // The straight-line total is stored as REAL_DISTANCE. The in-city total is stored as
         // GAME_DISTANCE, which the file writes under CALCULATED_DISTANCE. Both are kept in metres,
         // as the official missions give them.
-        newMission.REAL_DISTANCE = (distance * 1000f).ToString();
-        newMission.GAME_DISTANCE = (realDistance * 1000f).ToString();
+        newMission.REAL_DISTANCE = (distance * 1000f).ToString(CultureInfo.InvariantCulture);
+        newMission.GAME_DISTANCE = (realDistance * 1000f).ToString(CultureInfo.InvariantCulture);
         newMission.FLIGHT_HOUR = "10:00";
         newMission.routestring = route;
         newMission.MISSION_TYPE = FlightMission.MissionTypes.Custom;

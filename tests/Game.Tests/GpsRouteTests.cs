@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -159,6 +160,35 @@ namespace Game.Tests
 			Assert.Null(EngineHost.Find("Canvas/Missions/Content/mission_customplayermission_4"));
 			Assert.DoesNotContain("--- MISSION ---", File.ReadAllText(CustomFile));
 			AssertNoErrors();
+		}
+
+		[Fact]
+		public void OnADeviceWithCommaDecimalsASavedRouteKeepsItsDistanceAndRewardAfterARelaunch()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				OpenPlanner("SaintMartin");
+				AddPoint("SaintMartin", "TNCM");
+				Click("Legend/VOR_DME");
+				AddPoint("SaintMartin", "PJM");
+				AddPoint("SaintMartin", "TFFJ");
+				Assert.Equal("33km", Rows.GetChild(2).Find("DistanceText").GetComponent<TMP_Text>().text);
+				Click("SaveRoute");
+				Click("MessageBox/OK");
+				Assert.Equal("32.327,27", Row("CashReward"));
+
+				Relaunch();
+				Click("Canvas/Families/cezna172");
+				Assert.Equal("32.327,27", Row("CashReward"));
+				Assert.Equal("00h23m", Row("TimeReward"));
+				AssertNoErrors();
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 }

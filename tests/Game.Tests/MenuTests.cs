@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -58,6 +59,34 @@ namespace Game.Tests
 			Assert.Equal(FixTypes.VOR_DME, fixes.Find("PJM").GetComponent<FixInfo>().type);
 			Assert.Equal(18.1001f, tffg.latitude, 4);
 			AssertNoErrors();
+		}
+
+		[Fact]
+		public void OnADeviceWithCommaDecimalsTheMissionsFixesAndRunwaysReadAsShipped()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				OpenMenu();
+				Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
+				EngineHost.RunFrames(10);
+				Assert.Equal("9.322,40", Find<TMP_Text>("Canvas/Missions/Content/mission_cezna172_1/CashReward").text);
+				Assert.True(EngineHost.Click(EngineHost.Find("Canvas/NewRoute")));
+				EngineHost.RunFrames(5);
+				GPSMissionsManager gps = Object.FindObjectOfType<GPSMissionsManager>();
+				Assert.Equal(18.04113f, gps.airportInfos["TNCM"].runways[0].Latitude, 4);
+				Assert.True(EngineHost.Click(EngineHost.Find("SaintMartinPoint")));
+				EngineHost.RunFrames(2);
+				Transform tffg = EngineHost.Find("FixesParent/SaintMartin/TFFG").transform;
+				Assert.Equal(18.1001f, tffg.GetComponent<FixInfo>().latitude, 4);
+				Assert.Equal(-286.9f, ((RectTransform)tffg).anchoredPosition.x, 2);
+				AssertNoErrors();
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 	}
 }
