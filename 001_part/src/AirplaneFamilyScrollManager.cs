@@ -10,6 +10,10 @@ public class AirplaneFamilyScrollManager : MonoBehaviour {
 		TGMenuItemButton.onMenuItemSelected += OnMenuItemSelected;
 	}
 
+	void OnDestroy () {
+		TGMenuItemButton.onMenuItemSelected -= OnMenuItemSelected;
+	}
+
 	void OnMenuItemSelected(string bundle)
 	{
 		TGMenuItemButton.onMenuItemSelected -= OnMenuItemSelected;

@@ -25,6 +25,8 @@ public class AirplanesTypeButton : MonoBehaviour
 
 	int ctdSound;
 
+	Coroutine fadeOut;
+
 	public void Initialize (int scrollPosition)
 	{
 		if (scrollPosition == 0) 
@@ -84,8 +86,8 @@ public class AirplanesTypeButton : MonoBehaviour
 		PlayerPrefs.SetString ("LAST_AIRPLANE_TYPE_SELECTED_"+myBundle, gameObject.name);
 		PlayerPrefs.Save ();
 		System.GC.Collect ();
-		StopCoroutine(FadeOut());
-		StartCoroutine(FadeOut());
+		if (fadeOut != null) StopCoroutine(fadeOut);
+		fadeOut = StartCoroutine(FadeOut());
 
 		if (AirplanesTypesScrollManager.runOnceHideScroll) 
 		{			
@@ -150,7 +152,7 @@ public class AirplanesTypeButton : MonoBehaviour
 		
 		TGAircraft aircraft = airplaneInstance.GetComponent<TGAircraft> ();
 		
-		SetCameraView(aircraftInfo2,aircraft.isTailWheel);
+		SetCameraView(aircraftInfo2,isToCreateAircraft && aircraft.isTailWheel);
 
 		
 
@@ -313,7 +315,8 @@ public class AirplanesTypeButton : MonoBehaviour
 		float currentSize = info.aircraftSize;
 		float newSize = 60;
 
-		GameObject newTarget = new GameObject ("target_camera");
+		Transform oldTarget = info.transform.Find ("target_camera");
+		GameObject newTarget = oldTarget != null ? oldTarget.gameObject : new GameObject ("target_camera");
 		newTarget.transform.position = info.transform.position;
 		
 		switch (info.aircraftType)
@@ -356,7 +359,7 @@ public class AirplanesTypeButton : MonoBehaviour
 		info.transform.localScale = new Vector3 ((newSize / currentSize), (newSize / currentSize), (newSize / currentSize));
 		if (isTailWheel) 
 		{
-			GameObject Model = GameObject.Find("Model");
+			GameObject Model = info.transform.Find("Model").gameObject;
 			Model.transform.Rotate(new Vector3(-14,0,0));
 
 		}

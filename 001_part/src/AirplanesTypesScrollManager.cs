@@ -13,6 +13,7 @@ public class AirplanesTypesScrollManager : MonoBehaviour
     public RectTransform myTransform;
     public Image fadeinout;
     bool isExpanded;
+    Coroutine expanding;
     string lastBundle;
     public Texture cubemapDay, cubemapNight;
     public CanvasGroup[] toBlockScrollCanvasGroup;
@@ -41,6 +42,7 @@ public class AirplanesTypesScrollManager : MonoBehaviour
         AirplanesTypeButton selectedButton = null;
         string lastAirplane = null;
         bool sameBundle = true;
+        int position = 0;
         if (lastBundle != bundle)
         {
             sameBundle = false;
@@ -74,7 +76,7 @@ public class AirplanesTypesScrollManager : MonoBehaviour
                 }
                 else
                 {
-                    button.Initialize(content.transform.childCount - 1);
+                    button.Initialize(position++);
                 }
                 if (lastAirplane == type.AIRPLANE_SAFE_NAME)
                 {
@@ -111,10 +113,11 @@ public class AirplanesTypesScrollManager : MonoBehaviour
 
     public void ShowAirplanesTypeBar()
     {
-        if (!isExpanded)
+        if (!isExpanded || myTransform.anchoredPosition.y < 179)
         {
             this.gameObject.SetActive(true);
-            StartCoroutine(ProcessExpand(true));
+            if (expanding != null) StopCoroutine(expanding);
+            expanding = StartCoroutine(ProcessExpand(true));
         }
     }
 
@@ -123,7 +126,7 @@ public class AirplanesTypesScrollManager : MonoBehaviour
     {
         if (isExpanded)
         {
-            StartCoroutine(ProcessExpand(false));
+            expanding = StartCoroutine(ProcessExpand(false));
         }
     }
 

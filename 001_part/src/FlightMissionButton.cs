@@ -15,6 +15,7 @@ public class FlightMissionButton : MonoBehaviour
     public TextMeshProUGUI CASH_REWARD;
     public TextMeshProUGUI TIME_REWARD;
     public LayoutElement layoutElement;
+    private Coroutine expanding;
     public Toggle toggleButton;
     public GameObject expandedInfoObject;
     public Image cityImage;
@@ -218,7 +219,8 @@ public class FlightMissionButton : MonoBehaviour
 
         if (gameObject.activeInHierarchy)
         {
-            StartCoroutine(ProcessExpand(toggle));
+            if (expanding != null) StopCoroutine(expanding);
+            expanding = StartCoroutine(ProcessExpand(toggle));
         }
 
     }

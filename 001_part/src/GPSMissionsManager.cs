@@ -1121,7 +1121,7 @@ public class GPSMissionsManager : MonoBehaviour
         double dist =
             Math.Sin(rlat1) * Math.Sin(rlat2) + Math.Cos(rlat1) *
             Math.Cos(rlat2) * Math.Cos(rtheta);
-        dist = Math.Acos(dist);
+        dist = Math.Acos(Math.Min(dist, 1));
         dist = dist * 180 / Math.PI;
         dist = dist * 60 * 1.1515;
 
@@ -1169,6 +1169,11 @@ public class GPSMissionsManager : MonoBehaviour
             {
                 minY = newpoints[i].y;
             }
+        }
+
+        if (newpoints.Count == 0)
+        {
+            maxX = minX = maxY = minY = 0;
         }
 
         float lineWidth = maxX - minX;

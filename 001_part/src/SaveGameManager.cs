@@ -14,6 +14,7 @@ public class SaveGameManager : MonoBehaviour {
 
 	public GameObject noSaveGameAvailable;
 	private RectTransform rawImageRect;
+	private Texture2D shownTexture;
 	public RawImage imagemEmpty;
 
 	public GameObject lastSavedLabel;
@@ -128,6 +129,8 @@ public class SaveGameManager : MonoBehaviour {
 			byte[] pngShot = File.ReadAllBytes(path);
 			Texture2D texture = new Texture2D(73, 73);
 			texture.LoadImage(pngShot);
+			if (shownTexture != null) Destroy(shownTexture);
+			shownTexture = texture;
 			rawImage.texture = texture;
 		}
 	}

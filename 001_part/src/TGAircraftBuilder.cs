@@ -9,7 +9,7 @@ using UnityEditor;
 public class TGAircraftBuilder : MonoBehaviour
 {
 	public enum AircraftPadrao{Cessna, Fighter, Jato, WW2, Helicopter}
-	public enum EngineType{Helice2 = 0, Helice3 = 4, Helice4 = 1, Turbina = 2, TurbinaJato = 3, HeliceHelicopter = 4}
+	public enum EngineType{Helice2 = 0, Helice3 = 4, Helice4 = 1, Turbina = 2, TurbinaJato = 3, HeliceHelicopter = 5}
 
 	public GameObject prefabAircraft;
     public GameObject prefabHelicopter;

@@ -23,7 +23,7 @@ public class TextureResourcesManager : MonoBehaviour {
 			result = false;
 		} else {
 			for (int i = 0; i < lstMaterials.Length; i++) {
-				if (lstMaterials [i].name.IndexOf (material.name) >= 0) {
+				if (lstMaterials [i].name == material.name) {
 					return true;
 				}
 			}
