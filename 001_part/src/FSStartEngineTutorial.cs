@@ -21,7 +21,8 @@ public class FSStartEngineTutorial : MonoBehaviour {
     IEnumerator StartDelay ()
     {
         yield return new WaitForSeconds(10f);
-        Sequences[0].SetActive(true);
+        if (count == 0)
+            Sequences[0].SetActive(true);
     }
 
     void UpdateTutorialInfos ()
@@ -62,6 +63,7 @@ public class FSStartEngineTutorial : MonoBehaviour {
                 if (btnSwitch[i].isOn)
                 {
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }
@@ -76,6 +78,7 @@ public class FSStartEngineTutorial : MonoBehaviour {
                 if (engineStarter.rpms[i] >= 70)
                 {
                     UpdateTutorialInfos();
+                    break;
                 }
             }
         }

@@ -67,5 +67,24 @@ namespace Game.Tests
 			Assert.Equal(1, PlayerPrefs.GetInt("FSMISSION_DONE_UNLOCK_NEXT_MISSION"));
 			AssertNoErrors();
 		}
+
+		[Fact]
+		public void TheFirstStepStaysHiddenWhenTheEnginesTabIsOpenedBeforeItShows()
+		{
+			PlayerPrefs.SetInt("FSMISSION_STATE6", 1);
+			OpenMenu();
+			Click("Canvas/FlightSchool");
+			EngineHost.RunFrames(30);
+			Click("Content/Lesson7");
+			EngineHost.RunFrames(5);
+			Click("FSCanvas(Clone)/Fly");
+			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 600);
+			EngineHost.RunSeconds(1f);
+			Assert.Equal("", Step());
+			Click("Layout/Tabs/Engines");
+			EngineHost.RunSeconds(11f);
+			Assert.Equal("Switch", Step());
+			AssertNoErrors();
+		}
 	}
 }
