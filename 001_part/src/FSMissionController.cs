@@ -637,7 +637,7 @@ public class FSMissionController : MonoBehaviour {
 			}
 			break;
 		case FSMissionType.FlyUnderRadar:
-			if (TGAircraft.aircraftTransform.position.y + TGAircraft.altimeterCorrection > MaxYPos) {
+			if (UnderRadar && TGAircraft.aircraftTransform.position.y - TGAircraft.altimeterCorrection > MaxYPos) {
 				CountOutOfY += Time.deltaTime;
 				if(!LockTextMsg){
 					FSHudTip.FSsetText ("Please fly under the radar altitude.");
@@ -753,7 +753,7 @@ public class FSMissionController : MonoBehaviour {
 		case FSMissionType.AirShowNearAirport:
 			if (!AirShowComplete) {
 				if (TGAircraft.aircraftTransform.position.y - TGAircraft.altimeterCorrection < AirshowMaxYPos) {
-					if (TGAircraft.aircraftTransform.position.y + TGAircraft.altimeterCorrection > AirshowMinYPos) {
+					if (TGAircraft.aircraftTransform.position.y - TGAircraft.altimeterCorrection > AirshowMinYPos) {
 						AirShowCount += Time.deltaTime;
 						if (AirShowCount >= AirShowMaxTime) {
 							AirShowComplete = true;
@@ -806,7 +806,7 @@ public class FSMissionController : MonoBehaviour {
 									ObjectFollowCorrectly = false;
 								}
 							} else {
-								ChasingTime++;
+								ChasingTime += DistanceCalculateInterval;
 								HintText.text = "Current distance: " + currentDistance.ToString ("n2") + "\nMax distance: " + MaxDistanceFromTarget.ToString ("n2")
 								+ "\nRemaining time: " + ChasingTime + " / " + MaxChasingTime;
 								if (ChasingTime >= MaxChasingTime) {

@@ -208,6 +208,20 @@ namespace Game.Tests
 			AssertNoErrors();
 		}
 
+		[Fact]
+		public void TheRadarLessonStaysFailedWhenTheAircraftLandsAfterBeingCaught()
+		{
+			FSMissionController lesson = Fly(1);
+			lesson.TotalObjectives = 0;
+			lesson.MaxYPos = -1f;
+			lesson.MissionType = FSMissionController.FSMissionType.FlyUnderRadar;
+			EngineHost.RunSeconds(7f);
+			Assert.Equal("MISSION FAILED", Status());
+			lesson.OnCompleteTrigger(true);
+			Assert.Equal("Mission Failed", Tip());
+			AssertNoErrors();
+		}
+
 		/// <summary>A lesson that starts in the air, opened as a player who has done the ones before it.</summary>
 		static FSMissionController FlyInTheAir(int number)
 		{
