@@ -332,12 +332,17 @@ public class ChopperController : MonoBehaviour
                     {
                         groundSmokeParticle.Stop();
                     }
+                    Landing = false;
                 }
             }
             else
             {
                 Landing = false;
             }
+        }
+        else if (groundSmokeParticle != null && groundSmokeParticle.isPlaying)
+        {
+            groundSmokeParticle.Stop();
         }
 
     }

@@ -17,7 +17,7 @@ public class FSCameraLookAt : MonoBehaviour {
         transform.LookAt(TGAircraft.aircraftTransform);
 
         if(dist>150)
-        transform.Translate(0, 0, 1+dist/25 * Time.deltaTime,Space.World);
+        transform.Translate(0, 0, 1+dist/25 * Time.deltaTime,Space.Self);
 
 
 

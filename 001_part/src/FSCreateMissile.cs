@@ -12,12 +12,12 @@ public class FSCreateMissile : MonoBehaviour {
         InstPos = TGAircraft.aircraftTransform.position;
         if (Side == 0)
         {
-            InstPos.x -= 10;
+            InstPos -= TGAircraft.aircraftTransform.right * 10;
             Side = 1;
         }
         else
         {
-            InstPos.x += 10;
+            InstPos += TGAircraft.aircraftTransform.right * 10;
             Side = 0;
         }
         Instantiate(MissilePrefab, InstPos, TGAircraft.aircraftTransform.rotation, TGGameManager.Instance.worldTransform);
