@@ -35,6 +35,7 @@ namespace Game.Tests
 			Unibiller.onPurchaseDeferred = null;
 			TGBuildConfig.BUILD_TYPE = TGBuildType.Paid;
 			TGGameManager.isTutorial = false;
+			TGGameManager.isFsMission = false;
 			TGGameManager.selectedMission = null;
 			FSGoToFlightSchool.backFromFS = false;
 			FSGoToFlightSchool.LastSelectedTypeByn = null;
