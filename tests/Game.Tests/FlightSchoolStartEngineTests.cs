@@ -20,8 +20,8 @@ namespace Game.Tests
 			return shown == null ? "" : shown.name;
 		}
 
-		[Fact]
-		public void TheLessonStepsThroughStartingTheEngineAndIsDoneAfterTheTakeOff()
+		/// <summary>The taxi lesson done, the start-the-engine lesson picked in the school and flown.</summary>
+		static void FlyTheLesson()
 		{
 			PlayerPrefs.SetInt("FSMISSION_STATE6", 1);
 			OpenMenu();
@@ -31,6 +31,12 @@ namespace Game.Tests
 			EngineHost.RunFrames(5);
 			Click("FSCanvas(Clone)/Fly");
 			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 600);
+		}
+
+		[Fact]
+		public void TheLessonStepsThroughStartingTheEngineAndIsDoneAfterTheTakeOff()
+		{
+			FlyTheLesson();
 			EngineHost.RunSeconds(11f);
 			TGTurbineManager engine = TGAircraft.aircraft.engineManager.engines[0];
 			Assert.False(engine.isOn);
@@ -71,14 +77,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheFirstStepStaysHiddenWhenTheEnginesTabIsOpenedBeforeItShows()
 		{
-			PlayerPrefs.SetInt("FSMISSION_STATE6", 1);
-			OpenMenu();
-			Click("Canvas/FlightSchool");
-			EngineHost.RunFrames(30);
-			Click("Content/Lesson7");
-			EngineHost.RunFrames(5);
-			Click("FSCanvas(Clone)/Fly");
-			EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 600);
+			FlyTheLesson();
 			EngineHost.RunSeconds(1f);
 			Assert.Equal("", Step());
 			Click("Layout/Tabs/Engines");
