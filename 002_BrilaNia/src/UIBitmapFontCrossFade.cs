@@ -6,7 +6,6 @@ public class UIBitmapFontCrossFade : MonoBehaviour
 
 	private CanvasGroup canvasGroup;
 	private float endAlpha;
-	private float step;
 	private bool ignoreTimeScale;
 	private float startAlpha;
 	private float duration;
@@ -21,7 +20,6 @@ public class UIBitmapFontCrossFade : MonoBehaviour
 	{
 		canvasGroup = _canvasGroup;
 		duration = _duration;
-		step = Time.deltaTime;
 		ignoreTimeScale = _ignoreTimeScale;
 		endAlpha = _alpha;
 		startAlpha = _canvasGroup.alpha;

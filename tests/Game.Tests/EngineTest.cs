@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection.Emit;
 using UnityEngine;
@@ -106,6 +107,21 @@ namespace Game.Tests
 		protected static void AssertNoErrors()
 		{
 			Assert.Empty(EngineHost.Errors);
+		}
+
+		/// <summary>The job run on a device whose culture writes decimals with a comma.</summary>
+		protected static void OnACommaDecimalDevice(Action job)
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				job();
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		public virtual void Dispose()

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -165,9 +164,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnADeviceWithCommaDecimalsASavedRouteKeepsItsDistanceAndRewardAfterARelaunch()
 		{
-			CultureInfo culture = CultureInfo.CurrentCulture;
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			try
+			OnACommaDecimalDevice(() =>
 			{
 				OpenPlanner("SaintMartin");
 				AddPoint("SaintMartin", "TNCM");
@@ -184,11 +181,7 @@ namespace Game.Tests
 				Assert.Equal("32.327,27", Row("CashReward"));
 				Assert.Equal("00h23m", Row("TimeReward"));
 				AssertNoErrors();
-			}
-			finally
-			{
-				CultureInfo.CurrentCulture = culture;
-			}
+			});
 		}
 	}
 }

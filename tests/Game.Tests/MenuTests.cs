@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -64,9 +63,7 @@ namespace Game.Tests
 		[Fact]
 		public void OnADeviceWithCommaDecimalsTheMissionsFixesAndRunwaysReadAsShipped()
 		{
-			CultureInfo culture = CultureInfo.CurrentCulture;
-			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			try
+			OnACommaDecimalDevice(() =>
 			{
 				OpenMenu();
 				Assert.True(EngineHost.Click(EngineHost.Find("Canvas/Families/cezna172")));
@@ -82,11 +79,7 @@ namespace Game.Tests
 				Assert.Equal(18.1001f, tffg.GetComponent<FixInfo>().latitude, 4);
 				Assert.Equal(-286.9f, ((RectTransform)tffg).anchoredPosition.x, 2);
 				AssertNoErrors();
-			}
-			finally
-			{
-				CultureInfo.CurrentCulture = culture;
-			}
+			});
 		}
 	}
 }
