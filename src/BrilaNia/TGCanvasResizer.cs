@@ -5,7 +5,7 @@ using static BrilaNia;
 [RequireComponent(typeof(Canvas))]
 [RequireComponent(typeof(CanvasScaler))]
 
-public partial class TGCanvasResizer : MonoBehaviour {
+public class TGCanvasResizer : MonoBehaviour {
     Canvas myCanvas;
 
     private void Start() {
