@@ -27,7 +27,7 @@ public class TOD_Rain : MonoBehaviour
     {
         if (Started)
         {
-            float angle = 90 + Mathf.Atan2(todCamera.cameraTransform.position.z - oldPos.z, todCamera.cameraTransform.position.x - oldPos.x) * -57.29578f;
+            float angle = 90 + Mathf.Atan2(todCamera.cameraTransform.position.z - oldPos.z, todCamera.cameraTransform.position.x - oldPos.x) * -Mathf.Rad2Deg;
             angle = Mathf.DeltaAngle(angle, todCamera.cameraTransform.eulerAngles.y);
             speed = Vector3.Distance(todCamera.cameraTransform.position, oldPos) / (Time.time - oldTime);
             // Motion more than 90 degrees off the camera's heading counts as backward, so speed
