@@ -591,7 +591,7 @@ public class GPSMissionsManager : MonoBehaviour
             Mathf.Clamp(ScrollRectT.anchoredPosition.y - ((mousedistcentroimagemY / pixelsnaimgY * mapSizeActual * ScrollRectT.localScale.y) - (mousedistcentroimagemNormalY)), -maxValueY, maxValueY));
 
         //altera o tamanho das pedras do mapa qe indicam os fix para a escala atual
-        newSizeDelta = new Vector2(scalefactor / scale * 7, scalefactor / scale * 7);
+        newSizeDelta = new Vector2(scalefactor / scale * fixScales, scalefactor / scale * fixScales);
         newAirportSizeDelta = new Vector2(scalefactor / scale * airportIconScales, scalefactor / scale * airportIconScales);
         showFix = true;
 
@@ -1101,9 +1101,9 @@ public class GPSMissionsManager : MonoBehaviour
                 if (cityName != agora.city)
                 {
                     cityName = agora.city;
-                    GameObject p = GameObject.Find(cityName + "Point");
-                    newpoints.Add(p.GetComponent<RectTransform>().anchoredPosition);
-                    p.GetComponent<Image>().color = selectedItemColor;
+                    GameObject cityPoint = GameObject.Find(cityName + "Point");
+                    newpoints.Add(cityPoint.GetComponent<RectTransform>().anchoredPosition);
+                    cityPoint.GetComponent<Image>().color = selectedItemColor;
                 }
             }
         }
