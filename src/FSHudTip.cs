@@ -50,11 +50,11 @@ public class FSHudTip : MonoBehaviour {
 
         }
 
-        int a1 = OUT +FULL;
-        if (ctd>OUT && ctd<= a1)
+        int fadeOutEnd = OUT +FULL;
+        if (ctd>OUT && ctd<= fadeOutEnd)
         {
-            float a = ((float)(a1) - (float)ctd) / (float)FULL;
-            a = ctd > a1 - 2 ? 0 : a;
+            float a = ((float)(fadeOutEnd) - (float)ctd) / (float)FULL;
+            a = ctd > fadeOutEnd - 2 ? 0 : a;
             label.color = new Color(label.color.r, label.color.g, label.color.b, a);
             imgBKG.color = new Color(imgBKG.color.r, imgBKG.color.g, imgBKG.color.b, a);
             Instructor.color = new Color(Instructor.color.r, Instructor.color.g, Instructor.color.b, a);

@@ -55,12 +55,12 @@ public class HUDAirport : MonoBehaviour
 	public void setIsDestination()
 	{
 		isDestination = true;
-		GameObject gg = (GameObject)Instantiate (Resources.Load ("Hud/MissionMarker"));
-		gg.transform.SetParent (transform, false);
-		RectTransform rt = gg.GetComponent<RectTransform> ();
+		GameObject markerObject = (GameObject)Instantiate (Resources.Load ("Hud/MissionMarker"));
+		markerObject.transform.SetParent (transform, false);
+		RectTransform rt = markerObject.GetComponent<RectTransform> ();
 		rt.anchoredPosition = Vector2.zero;
 		rt.localScale = new Vector3 (1, 1, 1);
-		missionMarker = gg.GetComponent<HUDMissionMarker> ();
+		missionMarker = markerObject.GetComponent<HUDMissionMarker> ();
 		missionMarker.bitmapFont.text = "- Mission Objective -" + System.Environment.NewLine + bitmapFont.text;
 		bitmapFont.gameObject.SetActive (false);
 		imagem.enabled = false;

@@ -5,7 +5,7 @@ public class HUDBankIndicator : TGAircraftDependency
 	Vector3 desloc;
 	public RectTransform bankImage;
 	public RectTransform bankSquare;
-	Vector2 v0;
+	Vector2 squarePosition;
 
 	public override void aircraftOnScene()
 	{
@@ -20,8 +20,8 @@ public class HUDBankIndicator : TGAircraftDependency
 		bankImage.localEulerAngles = desloc;
 
 		bank = bank <= 360 && bank > 180 ? bank - 360 : bank;
-		v0 = bankSquare.anchoredPosition;
-		v0.x = bank / 2;
-		bankSquare.anchoredPosition = v0;
+		squarePosition = bankSquare.anchoredPosition;
+		squarePosition.x = bank / 2;
+		bankSquare.anchoredPosition = squarePosition;
 	}
 }

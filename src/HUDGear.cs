@@ -27,14 +27,14 @@ public class HUDGear : TGAircraftDependency {
             return;
         }
 
-        bool get = false;
+        bool gearSettled = false;
         if (TGAircraft.aircraft.gearManager.GEAR_STATE == GearManager.GEAR_UP) {
-            get = true;
+            gearSettled = true;
         } else if (TGAircraft.aircraft.gearManager.GEAR_STATE == GearManager.GEAR_DOWN) {
-            get = true;
+            gearSettled = true;
         }
 
-        if (get && !ignoreGear) {
+        if (gearSettled && !ignoreGear) {
             TGAircraft.aircraft.gearManager.tryingToSetGear();
         }
 
