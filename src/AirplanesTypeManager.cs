@@ -19,9 +19,9 @@ public class AirplanesTypeManager : MonoBehaviour
 		
 		airplanes = new List<AirplanesType> (lines.Length - 1);
 		
-		foreach (string pilotLine in lines) 
+		foreach (string airplaneLine in lines) 
 		{
-			ParseAirplaneLine (pilotLine.Trim());
+			ParseAirplaneLine (airplaneLine.Trim());
 		}
 	}
 	

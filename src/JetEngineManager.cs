@@ -30,8 +30,8 @@ public class JetEngineManager : TGAircraftDependency
     }
     void updateJetEngine()
     {
-        float f = TGStaticsAndTools.clamp(TGAircraft.aircraft.ThrottleInput, 0, 1);
-        speedHasToBe = minSpeed + (f * (maxSpeed - minSpeed));
+        float throttle = TGStaticsAndTools.clamp(TGAircraft.aircraft.ThrottleInput, 0, 1);
+        speedHasToBe = minSpeed + (throttle * (maxSpeed - minSpeed));
 
         speed += speed < speedHasToBe ? 0.05f : -0.05f;
 
@@ -42,7 +42,7 @@ public class JetEngineManager : TGAircraftDependency
         
         
         
-        startSize.constant = f > 0.1f ? constantValue : 0;
+        startSize.constant = throttle > 0.1f ? constantValue : 0;
         startSpeed.constant = speed;
 
         myMain.startSize = startSize;   //  move values to Main module

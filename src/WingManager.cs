@@ -72,10 +72,10 @@ public class WingManager : MonoBehaviour
 				else
 					flap = flap - 1 <= 0 ? 0 : flap - 1;
 
-				float onc = flap * (1f / (qtde - 1));
+				float targetTime = flap * (1f / (qtde - 1));
 
 				CancelInvoke ("pararFlap");
-				Invoke ("pararFlap", Mathf.Abs(time - onc) * lenght);
+				Invoke ("pararFlap", Mathf.Abs(time - targetTime) * lenght);
 
 				/**	carregar os valores de inicio e fim pra fazer a animacao. Como o player nao esta na mesma taxa de fps desta animacao, o tempo de pausa em F inicial e final estao "trocados"	**/
 				animAirplane[animationName].normalizedTime = oflap == 0 ? 0 : oflap == (qtde - 1) ? 1 : time;
