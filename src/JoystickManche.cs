@@ -49,10 +49,10 @@ public class JoystickManche : MonoBehaviour {
 
         if (joystick != null) {
             if (!acelerometer) {
-                ((MonoBehaviour)joystick).gameObject.SetActive(true);
+                joystick.gameObject.SetActive(true);
                 joystickOnScreen = true;
             } else {
-                ((MonoBehaviour)joystick).gameObject.SetActive(false);
+                joystick.gameObject.SetActive(false);
                 joystickOnScreen = false;
             }
         }

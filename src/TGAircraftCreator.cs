@@ -111,9 +111,9 @@ public class TGAircraftCreator : MonoBehaviour
 			RotatingWheels rw = child.GetComponent<RotatingWheels> ();
 			if (rw != null) {
 				if (Application.isPlaying) {
-					Destroy (rw as Object);
+					Destroy (rw);
 				} else {
-					DestroyImmediate (rw as Object);
+					DestroyImmediate (rw);
 				}
 			}				
 		}
