@@ -179,10 +179,10 @@ public class FSMissionController : MonoBehaviour {
 			for (int i = 0; i < TGAircraft.aircraft.engineManager.engines.Length; i++) {
 				TGAircraft.aircraft.engineManager.engines [i].isOn = false;
 			}
-			HUDReferenceToDisables i2 = FindObjectOfType<HUDReferenceToDisables>();
-			for (int i = 0; i < i2.engineStarter.manualStarter.Length; i++) {
-				i2.engineStarter.manualStarter[i].isOn = false;
-				i2.engineStarter.manualStarter[i].changeState ();
+			HUDReferenceToDisables starterHud = FindObjectOfType<HUDReferenceToDisables>();
+			for (int i = 0; i < starterHud.engineStarter.manualStarter.Length; i++) {
+				starterHud.engineStarter.manualStarter[i].isOn = false;
+				starterHud.engineStarter.manualStarter[i].changeState ();
 			}
 			GameObject FSHintUI = Instantiate (Resources.Load<GameObject> ("TutorialFSMission"), TGAircraftFacade.hudControls.transform.GetChild (0), false);
 			RectTransform FSHintUIrt = FSHintUI.GetComponent<RectTransform> ();
@@ -212,13 +212,13 @@ public class FSMissionController : MonoBehaviour {
 			setaPoint.toLook = GetComponentInChildren<FSWayPointFollow>().transform;
 			break;
 		case FSMissionType.PerformLandWithBreakMotor:
-			GameObject EF = Instantiate (EngineFlames, TGAircraft.aircraft.engineManager.engines [0].transform.position, TGAircraft.aircraft.engineManager.engines [0].transform.rotation, TGAircraft.aircraft.engineManager.engines [0].transform.parent) as GameObject;
+			GameObject EF = Instantiate (EngineFlames, TGAircraft.aircraft.engineManager.engines [0].transform.position, TGAircraft.aircraft.engineManager.engines [0].transform.rotation, TGAircraft.aircraft.engineManager.engines [0].transform.parent);
 			EF.transform.Rotate (0, 180, 0, Space.Self);
 			EF.transform.Translate (-1, 0, 0, Space.Self);
 			TGAircraft.aircraft.engineManager.engines [0].isOn = false;
-			HUDReferenceToDisables i1 = FindObjectOfType<HUDReferenceToDisables>();
-			i1.engineStarter.manualStarter[0].isOn = false;
-			i1.engineStarter.manualStarter[0].changeState ();
+			HUDReferenceToDisables brokenEngineHud = FindObjectOfType<HUDReferenceToDisables>();
+			brokenEngineHud.engineStarter.manualStarter[0].isOn = false;
+			brokenEngineHud.engineStarter.manualStarter[0].changeState ();
 			break;
 		case FSMissionType.FlyAroundAirportWaitingForLandPermission:
 			setaPoint.toLook = FindObjectOfType<FSAirplaneLandingPermission> ().transform;
@@ -263,8 +263,8 @@ public class FSMissionController : MonoBehaviour {
 		TGAircraftFacade.setDistanceToAirport (Vector3.Distance (TGAircraft.aircraftTransform.position, WayPoint [(WayPoint.Count - 1)].position));
 
 		if(AccelerateAirplaneOnAir){
-			HUDReferenceToDisables i1 = FindObjectOfType<HUDReferenceToDisables>();
-			i1.hudThrottle.GetComponent<Slider>().value = 1f;
+			HUDReferenceToDisables hudReferences = FindObjectOfType<HUDReferenceToDisables>();
+			hudReferences.hudThrottle.GetComponent<Slider>().value = 1f;
 			TGAircraft.aircraft.gameObject.AddComponent<FSAccelerateAirplane> ();
 		}
 
@@ -607,13 +607,13 @@ public class FSMissionController : MonoBehaviour {
 			if (!EngineOn) {
 				
 
-				int i_ = 0;
+				int runningEngines = 0;
 				for (int i = 0; i < TGAircraft.aircraft.engineManager.engines.Length; i++) {
 					if (TGAircraft.aircraft.engineManager.engines [i].isOn) {
-						i_++;
+						runningEngines++;
 					}
 				}
-				if (i_ >= TGAircraft.aircraft.engineManager.engines.Length) {
+				if (runningEngines >= TGAircraft.aircraft.engineManager.engines.Length) {
 					EngineOn = true;
 					if(!LockTextMsg){
 						FSHudTip.FSsetText ("Engine on, now taxi the airplane and take off.");
