@@ -184,21 +184,19 @@ public class BOEINGAltSpeed : TGAircraftDependency
 
 		speed.text = string.Empty + ctdSpeed;
 
-		string newAass = string.Empty + (ctdAltitude <= 0?0:ctdAltitude);
-
-		altimeter.text = newAass;
+		altimeter.text = string.Empty + (ctdAltitude <= 0?0:ctdAltitude);
 
 		////agora calcular o desloc dos marcadores , para dar a ilusao de movimento/////
 		float traco = 59.85f; //quantidade de deslocamento entre um traco e outro
 		float totalSpaceTraco = traco * 2; //unidades que sao mostradas na tela
 
-		float baseAss = ((float)ctdAltitude / 50) * (float)traco;
+		float baseAltitude = ((float)ctdAltitude / 50) * traco;
 
-		desloc.y = -(baseAss % 600) - (ctdAltitude >= 300 ? 300 : 0);
+		desloc.y = -(baseAltitude % 600) - (ctdAltitude >= 300 ? 300 : 0);
 
 		float baseSpeed = ((float)ctdSpeed / 10) * traco;
 
-		RectTransform rr2 = null;
+		RectTransform zeroAltitudeTraco = null;
 
 		for (int i = 0; i < labelSpeed.Length; i++) 
 		{
@@ -214,20 +212,20 @@ public class BOEINGAltSpeed : TGAircraftDependency
 
 
 			desloc = labelAltitudeTraco [i].localPosition;
-			desloc.y = -(baseAss % totalSpaceTraco) + ((i - 2) * totalSpaceTraco);
+			desloc.y = -(baseAltitude % totalSpaceTraco) + ((i - 2) * totalSpaceTraco);
 			labelAltitudeTraco [i].localPosition = desloc;
 
 			int valor2 = (i * 100) + ((ctdAltitude/ 100) * 100) - 200;
 			labelAltitudeTracoImagem [i].enabled = !(labelAltitudeTraco [i].localPosition.y < minMaxTracoPosition.x || labelAltitudeTraco [i].localPosition.y > minMaxTracoPosition.y || valor2 <= 0);
 			labelAltitude [i].text = labelAltitudeTracoImagem [i].enabled ? (valor2 <= 0 ? string.Empty : string.Empty + valor2) : string.Empty;
 
-			rr2 = valor2 == 0 ? labelAltitudeTraco [i] : rr2; //valor 0 encontrado, usar essa linha dps para mostrar um troco indo pra baixo do zero
+			zeroAltitudeTraco = valor2 == 0 ? labelAltitudeTraco [i] : zeroAltitudeTraco; //valor 0 encontrado, usar essa linha dps para mostrar um troco indo pra baixo do zero
 		}
 
-		if (rr2 != null) 
+		if (zeroAltitudeTraco != null) 
 		{
-			altitudeLessZero.anchoredPosition = rr2.anchoredPosition;
-			float novoFillAmount = ((float)altitudeLessZero.anchoredPosition.y + 300) / 600;
+			altitudeLessZero.anchoredPosition = zeroAltitudeTraco.anchoredPosition;
+			float novoFillAmount = (altitudeLessZero.anchoredPosition.y + 300) / 600;
 			altitudeLessZeroImage.fillAmount = novoFillAmount;
 		}
 
