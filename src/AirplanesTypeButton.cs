@@ -136,15 +136,15 @@ public class AirplanesTypeButton : MonoBehaviour
             PlayerPrefs.SetString("SELECTED_MISSION_AIRCRAFT_PREFAB", "Aircraft/" + aircraftPrefab);
             PlayerPrefs.Save();
 
-            airplaneInstance = Instantiate (Resources.Load<GameObject>("Aircraft/"+aircraftPrefab)) as GameObject;
+            airplaneInstance = Instantiate (Resources.Load<GameObject>("Aircraft/"+aircraftPrefab));
 		}
 		
 		AirplaneInstanceForNonStaticUse = airplaneInstance;
 		
-		TGAircraftInfo aircraftInfo2 = airplaneInstance.GetComponent<TGAircraftInfo>();
-		aircraftInfo2.name = gameObject.name;
+		TGAircraftInfo airplaneInfo = airplaneInstance.GetComponent<TGAircraftInfo>();
+		airplaneInfo.name = gameObject.name;
 		
-		airplaneInstance.transform.position = new Vector3 (0, Mathf.Clamp ((3500 * (aircraftInfo2.aircraftSize / 60)), 2000, 3500), 0);
+		airplaneInstance.transform.position = new Vector3 (0, Mathf.Clamp ((3500 * (airplaneInfo.aircraftSize / 60)), 2000, 3500), 0);
 		
 		if (isToCreateAircraft) {
 			ProcessAirplane ();
@@ -152,16 +152,16 @@ public class AirplanesTypeButton : MonoBehaviour
 		
 		TGAircraft aircraft = airplaneInstance.GetComponent<TGAircraft> ();
 		
-		SetCameraView(aircraftInfo2,isToCreateAircraft && aircraft.isTailWheel);
+		SetCameraView(airplaneInfo,isToCreateAircraft && aircraft.isTailWheel);
 
 		
 
 		aircraft.enabled = false;
 		
 		
-		if (OnAircraftSelected != null && aircraftInfo2 != null) 
+		if (OnAircraftSelected != null && airplaneInfo != null) 
 		{
-			OnAircraftSelected.Invoke(aircraftInfo2);
+			OnAircraftSelected.Invoke(airplaneInfo);
 			EnableScrollCanvasGroups(true);
 			
 		}
