@@ -57,7 +57,7 @@ public class LiveryScrollManager : MonoBehaviour
             }
 
             lastLivery = PlayerPrefs.GetString("LAST_AIRPLANE_LIVERY_SELECTED_" + aircraftInfo.aircraftName);
-            LiveryButton button = (Instantiate(liveryButtonPrefab, content) as GameObject).GetComponent<LiveryButton>();
+            LiveryButton button = Instantiate(liveryButtonPrefab, content).GetComponent<LiveryButton>();
             Toggle toggle = button.GetComponent<Toggle>();
             button.transform.localScale = Vector3.one;
             button.name = liveryId;

@@ -58,7 +58,7 @@ public class SaveGameManager : MonoBehaviour {
 
 				selectedSaveFileName = selectedSaveFileName.Length == 0 ? fileName : selectedSaveFileName;
 
-				GameObject itemObj = Instantiate(itemPrefab) as GameObject;
+				GameObject itemObj = Instantiate(itemPrefab);
 
 				ItemSaved itm = itemObj.GetComponent<ItemSaved>();
 				if (itemRect == null) {
@@ -73,8 +73,7 @@ public class SaveGameManager : MonoBehaviour {
 				itm.saveGameManager = this;
 
 				itemObj.transform.parent = content;
-				RectTransform tmpRect = itemObj.GetComponent<RectTransform>();
-				tmpRect.localScale = new Vector3(1, 1, 1);
+				itemObj.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
 				lstItens.Add(itm);
 
