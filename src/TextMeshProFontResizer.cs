@@ -29,7 +29,7 @@ public class TextMeshProFontResizer : MonoBehaviour
     {
         // Working from the cached originals keeps repeated calls from compounding. Example: scale
         // 2 turns a 200×50 rect with font 36 into 100×25 with font 18. The scale must be nonzero.
-        myRectTransform.sizeDelta = new Vector2((originalX * 1f) / scale, (originalY * 1f) / scale);
+        myRectTransform.sizeDelta = new Vector2(originalX / scale, originalY / scale);
         myText.fontSize = originalFontSize * (1f / scale);
     }
 
