@@ -91,18 +91,17 @@ public class TGGameManager : MonoBehaviour
 
 	public static string GetFormattedTime(float totaltime, bool remove0Hour = false)
 	{
-		float num = Mathf.Floor(totaltime);
-		float num2 = totaltime - num;
-		float num3 = num2 * 60f;
-		if (num == 0.0 && num3 < 1.0)
+		float hours = Mathf.Floor(totaltime);
+		float minutes = (totaltime - hours) * 60f;
+		if (hours == 0f && minutes < 1f)
 		{
 			return "00m" + ((int)(totaltime * 3600f)).ToString("D2") + "s";
 		}
-		if (remove0Hour && (int)num == 0)
+		if (remove0Hour && (int)hours == 0)
 		{
-			return ((int)num3).ToString("D2") + "m";
+			return ((int)minutes).ToString("D2") + "m";
 		}
-		return ((int)num).ToString("D2") + "h" + ((int)num3).ToString("D2") + "m";
+		return ((int)hours).ToString("D2") + "h" + ((int)minutes).ToString("D2") + "m";
 	}
 
 	private void Start()
@@ -372,22 +371,22 @@ public class TGGameManager : MonoBehaviour
 
 	public static float DistanceTo(float lat1, float lon1, float lat2, float lon2, char unit = 'K')
 	{
-		float num = (float)Math.PI * lat1 / 180f;
-		float num2 = (float)Math.PI * lat2 / 180f;
-		float num3 = lon1 - lon2;
-		float num4 = (float)Math.PI * num3 / 180f;
-		float num5 = Mathf.Sin(num) * Mathf.Sin(num2) + Mathf.Cos(num) * Mathf.Cos(num2) * Mathf.Cos(num4);
-		num5 = Mathf.Acos(Mathf.Clamp(num5, -1f, 1f));
-		num5 = num5 * 180f / (float)Math.PI;
-		num5 = num5 * 60f * 1.1515f;
+		float radLat1 = Mathf.PI * lat1 / 180f;
+		float radLat2 = Mathf.PI * lat2 / 180f;
+		float theta = lon1 - lon2;
+		float radTheta = Mathf.PI * theta / 180f;
+		float dist = Mathf.Sin(radLat1) * Mathf.Sin(radLat2) + Mathf.Cos(radLat1) * Mathf.Cos(radLat2) * Mathf.Cos(radTheta);
+		dist = Mathf.Acos(Mathf.Clamp(dist, -1f, 1f));
+		dist = dist * 180f / Mathf.PI;
+		dist = dist * 60f * 1.1515f;
 		switch (unit)
 		{
 		case 'K':
-			return num5 * 1.609344f;
+			return dist * 1.609344f;
 		case 'N':
-			return num5 * 0.8684f;
+			return dist * 0.8684f;
 		default:
-			return num5;
+			return dist;
 		}
 	}
 
