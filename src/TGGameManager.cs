@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -108,136 +107,129 @@ public class TGGameManager : MonoBehaviour
 	{
 		FlightHours = 0f;
 		spawnBuildingSkip = 0;
-		if (UnityEngine.Object.FindObjectOfType<TutorialConfigSet>() != null)
+		if (FindObjectOfType<TutorialConfigSet>() != null)
 		{
-			UnityEngine.Object.FindObjectOfType<TutorialConfigSet>().Initialize();
+			FindObjectOfType<TutorialConfigSet>().Initialize();
 		}
 		InitializeCityPositions();
 		worldOffset = Vector3.zero;
-		int @int = PlayerPrefs.GetInt("IS_NEW_GAME");
-		int num3 = -1;
-		if (@int != 0)
+		int savedGameIndex = PlayerPrefs.GetInt("IS_NEW_GAME");
+		int indexToLoad = -1;
+		if (savedGameIndex != 0)
 		{
-			saveAndLoad = UnityEngine.Object.FindObjectOfType<SaveAndLoadGame>();
-			num3 = @int;
-			if (num3 >= 0)
+			saveAndLoad = FindObjectOfType<SaveAndLoadGame>();
+			indexToLoad = savedGameIndex;
+			if (indexToLoad >= 0)
 			{
-				saveAndLoad.loadGame(num3);
+				saveAndLoad.loadGame(indexToLoad);
 			}
 		}
 		cityName = PlayerPrefs.GetString("SELECTED_MISSION_CITY").ToLower().Replace(" ", string.Empty);
-		string text = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
-		string text2 = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
-		if (text == "INAIR")
+		string fromIcao = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
+		string toIcao = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
+		if (fromIcao == "INAIR")
 		{
-			text = text2;
+			fromIcao = toIcao;
 		}
-		if (text2 == "INAIR")
+		if (toIcao == "INAIR")
 		{
-			text2 = text;
+			toIcao = fromIcao;
 		}
 		Instance = this;
 		cityBuildingsSpawner = new TGCityBuildingsSpawner();
-		GameObject gameObject = UnityEngine.Resources.Load<GameObject>("Terrain/World/" + cityName + "/" + cityName);
-		cityName = gameObject.name;
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-		worldTransform = gameObject2.transform;
+		GameObject cityPrefab = Resources.Load<GameObject>("Terrain/World/" + cityName + "/" + cityName);
+		cityName = cityPrefab.name;
+		worldTransform = Instantiate(cityPrefab).transform;
 		LoadMonument();
-		GameObject gameObject3 = GameObject.Find(text);
-		AirportData component = gameObject3.GetComponent<AirportData>();
-		int num = -1;
-		string @string = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
-		for (int i = 0; i < component.Names.Length; i++)
+		AirportData fromAirportData = GameObject.Find(fromIcao).GetComponent<AirportData>();
+		int fromRunwayIndex = -1;
+		string fromRunwayNumber = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
+		for (int i = 0; i < fromAirportData.Names.Length; i++)
 		{
-			if (component.Names[i].Replace("Runway_" + text + "_", string.Empty).Replace("_Threshold", string.Empty) == @string)
+			if (fromAirportData.Names[i].Replace("Runway_" + fromIcao + "_", string.Empty).Replace("_Threshold", string.Empty) == fromRunwayNumber)
 			{
-				num = i;
+				fromRunwayIndex = i;
 				break;
 			}
 		}
-		if (num == -1)
+		if (fromRunwayIndex == -1)
 		{
-			Debug.LogError(@string);
-			num = UnityEngine.Random.Range(0, component.Positions.Length);
+			Debug.LogError(fromRunwayNumber);
+			fromRunwayIndex = Random.Range(0, fromAirportData.Positions.Length);
 		}
-		GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
-		waypointsParent = gameObject4.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
-		string string2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
-		GameObject original = Resources.Load<GameObject>(string2);
-		GameObject gameObject5 = UnityEngine.Object.Instantiate(original);
-		TGAircraft component2 = gameObject5.GetComponent<TGAircraft>();
-		component2.init();
-		HUDReferenceToDisables component3 = gameObject4.GetComponent<HUDReferenceToDisables>();
-		component3.hudFadeOut.gameObject.SetActive(true);
+		GameObject hud = Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
+		waypointsParent = hud.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
+		string aircraftPrefabPath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
+		GameObject aircraftObject = Instantiate(Resources.Load<GameObject>(aircraftPrefabPath));
+		aircraftObject.GetComponent<TGAircraft>().init();
+		hud.GetComponent<HUDReferenceToDisables>().hudFadeOut.gameObject.SetActive(true);
 		isFsMission = PlayerPrefs.GetInt("IsFSMission") == 1;
 		if (!isFsMission)
 		{
-			gameObject5.transform.position = component.Positions[num];
-			gameObject5.transform.rotation = component.Rotations[num];
-			gameObject5.transform.Rotate(0f, 90f, 0f, Space.Self);
+			aircraftObject.transform.position = fromAirportData.Positions[fromRunwayIndex];
+			aircraftObject.transform.rotation = fromAirportData.Rotations[fromRunwayIndex];
+			aircraftObject.transform.Rotate(0f, 90f, 0f, Space.Self);
 		}
-		GameObject gameObject6 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AirplaneSpawners"));
-		gameObject6.transform.SetParent(gameObject5.transform, false);
-		GameObject gameObject7 = GameObject.Find(text2);
-		AirportData component4 = gameObject7.GetComponent<AirportData>();
-		int num2 = -1;
-		string string3 = PlayerPrefs.GetString("SELECTED_MISSION_TO_RUNWAY_NUMBER");
-		for (int j = 0; j < component4.Names.Length; j++)
+		Instantiate(Resources.Load<GameObject>("AirplaneSpawners")).transform.SetParent(aircraftObject.transform, false);
+		GameObject toAirportObject = GameObject.Find(toIcao);
+		AirportData toAirportData = toAirportObject.GetComponent<AirportData>();
+		int toRunwayIndex = -1;
+		string toRunwayNumber = PlayerPrefs.GetString("SELECTED_MISSION_TO_RUNWAY_NUMBER");
+		for (int j = 0; j < toAirportData.Names.Length; j++)
 		{
-			if (component4.Names[j].Replace("Runway_" + text2 + "_", string.Empty).Replace("_Threshold", string.Empty) == string3)
+			if (toAirportData.Names[j].Replace("Runway_" + toIcao + "_", string.Empty).Replace("_Threshold", string.Empty) == toRunwayNumber)
 			{
-				num2 = j;
+				toRunwayIndex = j;
 				break;
 			}
 		}
-		TGAircraftFacade.missionStartingAirport = text;
-		TGAircraftFacade.missionEndingAirport = text2;
+		TGAircraftFacade.missionStartingAirport = fromIcao;
+		TGAircraftFacade.missionEndingAirport = toIcao;
 		GameObject.Find(TGAircraftFacade.missionEndingAirport).tag = "DESTINATIONAIRPORT";
-		if (num2 == -1)
+		if (toRunwayIndex == -1)
 		{
-			Debug.LogError(string3);
-			num2 = UnityEngine.Random.Range(0, component4.Positions.Length);
+			Debug.LogError(toRunwayNumber);
+			toRunwayIndex = Random.Range(0, toAirportData.Positions.Length);
 		}
-		TGLandingHelper tGLandingHelper = UnityEngine.Object.FindObjectOfType<TGLandingHelper>();
-		tGLandingHelper.thresholdLandingPosition = component4.Positions[num2];
-		tGLandingHelper.thresholdLandingRotation = component4.Rotations[num2];
-		tGLandingHelper.InitHelper();
-		toAirport = tGLandingHelper.thresholdLandingPosition;
+		TGLandingHelper landingHelper = FindObjectOfType<TGLandingHelper>();
+		landingHelper.thresholdLandingPosition = toAirportData.Positions[toRunwayIndex];
+		landingHelper.thresholdLandingRotation = toAirportData.Rotations[toRunwayIndex];
+		landingHelper.InitHelper();
+		toAirport = landingHelper.thresholdLandingPosition;
 		toAirportOriginal = toAirport;
-		fromAirport = component.Positions[num];
+		fromAirport = fromAirportData.Positions[fromRunwayIndex];
 		fromAirportOriginal = fromAirport;
-		MinimapController = UnityEngine.Object.FindObjectOfType<TGMinimapController>();
-		MinimapController.Initialize(gameObject7, cityName);
-		TGAircraftCreator tGAircraftCreator = UnityEngine.Object.FindObjectOfType<TGAircraftCreator>();
-		string path = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE");
-		string path2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY");
-		Material mat = Resources.Load(path) as Material;
-		Material mat2 = Resources.Load(path2) as Material;
-		tGAircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material = mat;
-		tGAircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>().material = mat2;
-		mat2.SetFloat("_ShadowIntensity", 0.15f);
-		Transform transform = GameObject.Find("LandingHelper").transform;
-		transform.SetParent(worldTransform, true);
-		TGAircraftInfo aircraftInfo = UnityEngine.Object.FindObjectOfType<TGAircraftInfo>();
-		Material mat3 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabine);
-		Material mat4 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabineOpacity);
-		SetMaterialTo(tGAircraftCreator.cabine, mat3);
-		SetMaterialTo(tGAircraftCreator.cabineOpacity, mat4);
-		MeshRenderer component5 = tGAircraftCreator.cabineOpacity.GetComponent<MeshRenderer>();
-		SkinnedMeshRenderer component6 = tGAircraftCreator.cabineOpacity.GetComponent<SkinnedMeshRenderer>();
-		if (component5 != null)
+		MinimapController = FindObjectOfType<TGMinimapController>();
+		MinimapController.Initialize(toAirportObject, cityName);
+		TGAircraftCreator aircraftCreator = FindObjectOfType<TGAircraftCreator>();
+		string liveryAirplanePath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE");
+		string liveryOpacityPath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY");
+		Material airplaneMaterial = Resources.Load(liveryAirplanePath) as Material;
+		Material opacityMaterial = Resources.Load(liveryOpacityPath) as Material;
+		aircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material = airplaneMaterial;
+		aircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>().material = opacityMaterial;
+		opacityMaterial.SetFloat("_ShadowIntensity", 0.15f);
+		GameObject.Find("LandingHelper").transform.SetParent(worldTransform, true);
+		TGAircraftInfo aircraftInfo = FindObjectOfType<TGAircraftInfo>();
+		Material cabineMaterial = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabine);
+		Material cabineOpacityMaterial = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabineOpacity);
+		SetMaterialTo(aircraftCreator.cabine, cabineMaterial);
+		SetMaterialTo(aircraftCreator.cabineOpacity, cabineOpacityMaterial);
+		MeshRenderer cabineOpacityMeshRenderer = aircraftCreator.cabineOpacity.GetComponent<MeshRenderer>();
+		SkinnedMeshRenderer cabineOpacitySkinnedRenderer = aircraftCreator.cabineOpacity.GetComponent<SkinnedMeshRenderer>();
+		if (cabineOpacityMeshRenderer != null)
 		{
-			component5.enabled = false;
+			cabineOpacityMeshRenderer.enabled = false;
 		}
-		if (component6 != null)
+		if (cabineOpacitySkinnedRenderer != null)
 		{
-			component6.enabled = false;
+			cabineOpacitySkinnedRenderer.enabled = false;
 		}
-		if (@int != 0)
+		if (savedGameIndex != 0)
 		{
-			if (num3 >= 0)
+			if (indexToLoad >= 0)
 			{
-				saveAndLoad.loadAircraftState(gameObject5.GetComponent<TGAircraft>());
+				saveAndLoad.loadAircraftState(aircraftObject.GetComponent<TGAircraft>());
 			}
 		}
 		else
@@ -247,11 +239,10 @@ public class TGGameManager : MonoBehaviour
 		}
 		if (isFsMission)
 		{
-			GameObject original2 = Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab"));
-			UnityEngine.Object.Instantiate(original2);
+			Instantiate(Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab")));
 		}
-		hudArrow = UnityEngine.Object.FindObjectOfType<SetaPointToMission>();
-		GPSMissionsManager gps = LoadGPS(gameObject4);
+		hudArrow = FindObjectOfType<SetaPointToMission>();
+		GPSMissionsManager gps = LoadGPS(hud);
 		LoadWaypoints(gps);
 		if (worldX == 0f)
 		{
