@@ -262,16 +262,15 @@ public class TGGameManager : MonoBehaviour
 		{
 			if (i != 0 && i != selectedMission.points.Count - 1)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(waypointObject);
-				FixInfo component = ((Component)gps.fixesParent.GetChild(0).GetChild(selectedMission.points[i].index)).GetComponent<FixInfo>();
-				AirWaypointBehaviour airWaypointBehaviour = gameObject.AddComponent<AirWaypointBehaviour>();
-				airWaypointBehaviour.SetText(component.name, this);
-				gameObject.transform.position = GetWorldPosition(component.latitude, 1000f, component.longitude);
-				gameObject.transform.SetParent(waypointsParent, false);
-				waypointsToPass.Add(gameObject);
+				GameObject waypoint = Instantiate(waypointObject);
+				FixInfo fixInfo = gps.fixesParent.GetChild(0).GetChild(selectedMission.points[i].index).GetComponent<FixInfo>();
+				waypoint.AddComponent<AirWaypointBehaviour>().SetText(fixInfo.name, this);
+				waypoint.transform.position = GetWorldPosition(fixInfo.latitude, 1000f, fixInfo.longitude);
+				waypoint.transform.SetParent(waypointsParent, false);
+				waypointsToPass.Add(waypoint);
 				if (i == 1)
 				{
-					hudArrow.toLook = gameObject.transform;
+					hudArrow.toLook = waypoint.transform;
 				}
 			}
 		}
@@ -282,24 +281,23 @@ public class TGGameManager : MonoBehaviour
 	{
 		for (int i = 0; i < hudInstantiated.transform.GetChild(0).childCount; i++)
 		{
-			GameObject gameObject = hudInstantiated.transform.GetChild(0).GetChild(i).gameObject;
-			if (gameObject.name == "HUD-Pause")
+			GameObject hudPanel = hudInstantiated.transform.GetChild(0).GetChild(i).gameObject;
+			if (hudPanel.name == "HUD-Pause")
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("CanvasGPS"));
-				gpsManager = gameObject2.GetComponentInChildren<GPSMissionsManager>();
+				GameObject canvasGps = Instantiate(Resources.Load<GameObject>("CanvasGPS"));
+				gpsManager = canvasGps.GetComponentInChildren<GPSMissionsManager>();
 				gpsManager.Initialize(false);
 				gpsManager.SetToGameSceneModeBefore();
 				gpsManager.ShowHideDeleteRouteButton(false);
 				gpsManager.SetToGameSceneModeAfter();
-				gameObject2.transform.SetParent(gameObject.transform, true);
-				RectTransform component = gameObject2.GetComponent<RectTransform>();
-				component.localScale = Vector3.one;
-				component.anchoredPosition = Vector2.zero;
-				component.sizeDelta = Vector2.zero;
-				component.SetAsFirstSibling();
+				canvasGps.transform.SetParent(hudPanel.transform, true);
+				RectTransform canvasRect = canvasGps.GetComponent<RectTransform>();
+				canvasRect.localScale = Vector3.one;
+				canvasRect.anchoredPosition = Vector2.zero;
+				canvasRect.sizeDelta = Vector2.zero;
+				canvasRect.SetAsFirstSibling();
 				airplaneIcon = new GameObject("planeIcon");
-				Image image = airplaneIcon.AddComponent<Image>();
-				image.sprite = planeIconSprite;
+				airplaneIcon.AddComponent<Image>().sprite = planeIconSprite;
 				airplaneIcon.transform.SetParent(gpsManager.fixesParent, worldPositionStays: true);
 				return gpsManager;
 			}
@@ -309,54 +307,54 @@ public class TGGameManager : MonoBehaviour
 
 	private void LoadMonument()
 	{
-		GameObject original = null;
+		GameObject monumentPrefab = null;
 		if (cityName == "newyork")
 		{
-			original = Resources.Load<GameObject>("Statue_Of_Liberty");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(40.68919f, 0f, -74.044464f), Quaternion.Euler(0f, 134f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Statue_Of_Liberty");
+			Instantiate(monumentPrefab, GetWorldPosition(40.68919f, 0f, -74.044464f), Quaternion.Euler(0f, 134f, 0f), worldTransform);
 		}
 		else if (cityName == "washington")
 		{
-			original = Resources.Load<GameObject>("White_House");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.897648f, 0f, -77.03654f), Quaternion.Euler(0f, 180f, 0f), worldTransform);
-			original = Resources.Load<GameObject>("Pentagon");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.871006f, 0f, -77.05598f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("White_House");
+			Instantiate(monumentPrefab, GetWorldPosition(38.897648f, 0f, -77.03654f), Quaternion.Euler(0f, 180f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Pentagon");
+			Instantiate(monumentPrefab, GetWorldPosition(38.871006f, 0f, -77.05598f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
 		}
 		else if (cityName == "hawaii")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(19.81048f, 0f, -156.0069f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(20.833918f, 0f, -156.11658f), Quaternion.Euler(0f, 139f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(21.330359f, 0f, -158.13257f), Quaternion.Euler(0f, -6f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(19.81048f, 0f, -156.0069f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(20.833918f, 0f, -156.11658f), Quaternion.Euler(0f, 139f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(21.330359f, 0f, -158.13257f), Quaternion.Euler(0f, -6f, 0f), worldTransform);
 		}
 		else if (cityName == "seattle")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(47.587025f, -0.5f, -122.35304f), Quaternion.Euler(0f, 90f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(47.587025f, -0.5f, -122.35304f), Quaternion.Euler(0f, 90f, 0f), worldTransform);
 		}
 		else if (cityName == "lasvegas")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.21178f, 112f, -115.19465f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.22743f, 100.5f, -115.03904f), Quaternion.Euler(0f, -48.5f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(36.21178f, 112f, -115.19465f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(36.22743f, 100.5f, -115.03904f), Quaternion.Euler(0f, -48.5f, 0f), worldTransform);
 		}
 		else if (cityName == "saintmartin")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.034384f, 0f, -63.10695f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.11255f, 0f, -63.067253f), Quaternion.Euler(0f, -88.32f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(18.034384f, 0f, -63.10695f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(18.11255f, 0f, -63.067253f), Quaternion.Euler(0f, -88.32f, 0f), worldTransform);
 		}
 		else if (cityName == "losangeles")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(34.259785f, 16.5f, -118.40642f), Quaternion.Euler(0f, 49.153f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(34.259785f, 16.5f, -118.40642f), Quaternion.Euler(0f, 49.153f, 0f), worldTransform);
 		}
 		else if (cityName == "sanfrancisco")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.257008f, 8f, -122.6083f), Quaternion.Euler(0f, 36.387f, 0f), worldTransform);
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(37.762184f, 0f, -122.52144f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(38.257008f, 8f, -122.6083f), Quaternion.Euler(0f, 36.387f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(37.762184f, 0f, -122.52144f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
 		}
 	}
 
