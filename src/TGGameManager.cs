@@ -386,110 +386,110 @@ public class TGGameManager : MonoBehaviour
 
 	private Vector3 GetWorldPosition(float latitude, float Ypos, float longitude)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
+		float topDegrees = 0f;
+		float bottomDegrees = 0f;
+		float leftDegrees = 0f;
+		float rightDegrees = 0f;
 		worldX = 0f;
 		worldY = 0f;
 		if (cityName == "newyork")
 		{
-			num = 41.20722f;
-			num3 = -74.55474f;
-			num2 = 40.342316f;
-			num4 = -73.412605f;
+			topDegrees = 41.20722f;
+			leftDegrees = -74.55474f;
+			bottomDegrees = 40.342316f;
+			rightDegrees = -73.412605f;
 			worldY = 127000f;
 			worldX = 127000f;
 		}
 		else if (cityName == "chicago")
 		{
-			num = 42.845078f;
-			num3 = -89.55926f;
-			num2 = 41.14759f;
-			num4 = -87.27497f;
+			topDegrees = 42.845078f;
+			leftDegrees = -89.55926f;
+			bottomDegrees = 41.14759f;
+			rightDegrees = -87.27497f;
 			worldY = 254000.5f;
 			worldX = 254001f;
 		}
 		else if (cityName == "hawaii")
 		{
-			num = 22.42806f;
-			num3 = -160.30504f;
-			num2 = 17.211405f;
-			num4 = -154.7575f;
+			topDegrees = 22.42806f;
+			leftDegrees = -160.30504f;
+			bottomDegrees = 17.211405f;
+			rightDegrees = -154.7575f;
 			worldY = 616858.4f;
 			worldX = -616858f;
 		}
 		else if (cityName == "lasvegas")
 		{
-			num = 37.33238f;
-			num3 = -116.4243f;
-			num2 = 35.494255f;
-			num4 = -114.14002f;
+			topDegrees = 37.33238f;
+			leftDegrees = -116.4243f;
+			bottomDegrees = 35.494255f;
+			rightDegrees = -114.14002f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "losangeles")
 		{
-			num = 34.451515f;
-			num3 = -118.69436f;
-			num2 = 32.546833f;
-			num4 = -116.41008f;
+			topDegrees = 34.451515f;
+			leftDegrees = -118.69436f;
+			bottomDegrees = 32.546833f;
+			rightDegrees = -116.41008f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "saintmartin")
 		{
-			num = 18.300522f;
-			num3 = -63.211147f;
-			num2 = 17.868166f;
-			num4 = -62.75632f;
+			topDegrees = 18.300522f;
+			leftDegrees = -63.211147f;
+			bottomDegrees = 17.868166f;
+			rightDegrees = -62.75632f;
 			worldY = 50574.375f;
 			worldX = -50574.5f;
 		}
 		else if (cityName == "sanfrancisco")
 		{
-			num = 38.741745f;
-			num3 = -123.03603f;
-			num2 = 36.937946f;
-			num4 = -120.751755f;
+			topDegrees = 38.741745f;
+			leftDegrees = -123.03603f;
+			bottomDegrees = 36.937946f;
+			rightDegrees = -120.751755f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "seattle")
 		{
-			num = 48.583168f;
-			num3 = -123.96764f;
-			num2 = 47.049408f;
-			num4 = -121.683365f;
+			topDegrees = 48.583168f;
+			leftDegrees = -123.96764f;
+			bottomDegrees = 47.049408f;
+			rightDegrees = -121.683365f;
 			worldY = 254000.5f;
 			worldX = -254000f;
 		}
 		else if (cityName == "sidney")
 		{
-			num = -33.574085f;
-			num3 = 150.27184f;
-			num2 = -34.462677f;
-			num4 = 151.34393f;
+			topDegrees = -33.574085f;
+			leftDegrees = 150.27184f;
+			bottomDegrees = -34.462677f;
+			rightDegrees = 151.34393f;
 			worldY = 119211f;
 			worldX = -119212f;
 		}
 		else if (cityName == "washington")
 		{
-			num = 39.784496f;
-			num3 = -78.209305f;
-			num2 = 38.00683f;
-			num4 = -75.925026f;
+			topDegrees = 39.784496f;
+			leftDegrees = -78.209305f;
+			bottomDegrees = 38.00683f;
+			rightDegrees = -75.925026f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
-		float num5 = num - num2;
-		float num6 = num4 - num3;
+		float latitudeSpan = topDegrees - bottomDegrees;
+		float longitudeSpan = rightDegrees - leftDegrees;
 		worldY = Mathf.Abs(worldY);
 		worldX = Mathf.Abs(worldX);
-		float num7 = worldY / 2f;
-		float num8 = worldX / 2f;
-		float x = (longitude - num3) / num6 * worldX - num8;
-		float z = (latitude - num2) / num5 * worldY - num7;
+		float halfWorldY = worldY / 2f;
+		float halfWorldX = worldX / 2f;
+		float x = (longitude - leftDegrees) / longitudeSpan * worldX - halfWorldX;
+		float z = (latitude - bottomDegrees) / latitudeSpan * worldY - halfWorldY;
 		return new Vector3(x, Ypos, z);
 	}
 
