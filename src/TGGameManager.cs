@@ -571,7 +571,7 @@ public class TGGameManager : MonoBehaviour
 
 	private void MoveWorldIfNeeded()
 	{
-		if (!(TGAircraft.aircraftTransform != null) || !(TGAircraft.aircraftTransform.position.x > 10000f || TGAircraft.aircraftTransform.position.x < -10000f || TGAircraft.aircraftTransform.position.z > 10000f || TGAircraft.aircraftTransform.position.z < -10000f))
+		if (TGAircraft.aircraftTransform == null || !(TGAircraft.aircraftTransform.position.x > maxWorldPos || TGAircraft.aircraftTransform.position.x < minWorldPos || TGAircraft.aircraftTransform.position.z > maxWorldPos || TGAircraft.aircraftTransform.position.z < minWorldPos))
 		{
 			return;
 		}
@@ -584,20 +584,20 @@ public class TGGameManager : MonoBehaviour
 
 	private void SetMaterialTo(GameObject obj, Material mat)
 	{
-		if (!(obj == null))
+		if (obj != null)
 		{
-			MeshRenderer component = obj.GetComponent<MeshRenderer>();
-			if (component != null)
+			MeshRenderer meshRenderer = obj.GetComponent<MeshRenderer>();
+			if (meshRenderer != null)
 			{
-				component.materials = new Material[1];
-				component.material = mat;
+				meshRenderer.materials = new Material[1];
+				meshRenderer.material = mat;
 				return;
 			}
-			SkinnedMeshRenderer component2 = obj.GetComponent<SkinnedMeshRenderer>();
-			if (component2 != null)
+			SkinnedMeshRenderer skinnedMeshRenderer = obj.GetComponent<SkinnedMeshRenderer>();
+			if (skinnedMeshRenderer != null)
 			{
-				component2.materials = new Material[1];
-				component2.material = mat;
+				skinnedMeshRenderer.materials = new Material[1];
+				skinnedMeshRenderer.material = mat;
 			}
 			else
 			{
@@ -623,20 +623,20 @@ public class TGGameManager : MonoBehaviour
 			{
 				FlightHours += Time.deltaTime / Time.timeScale / 3600f;
 			}
-			Vector3 vector = TGAircraft.aircraftTransform.position + worldOffset;
-			float num = vector.x + worldX / 2f;
-			num /= worldX;
-			num *= 2048f;
-			num -= 1024f;
-			float num2 = vector.z + worldY / 2f;
-			num2 /= worldY;
-			num2 *= 2048f;
-			num2 -= 1024f;
+			Vector3 worldPosition = TGAircraft.aircraftTransform.position + worldOffset;
+			float iconX = worldPosition.x + worldX / 2f;
+			iconX /= worldX;
+			iconX *= 2048f;
+			iconX -= 1024f;
+			float iconY = worldPosition.z + worldY / 2f;
+			iconY /= worldY;
+			iconY *= 2048f;
+			iconY -= 1024f;
 			if (airplaneIconRectT == null)
 			{
 				airplaneIconRectT = airplaneIcon.GetComponent<RectTransform>();
 			}
-			airplaneIconRectT.anchoredPosition = new Vector2(num, num2);
+			airplaneIconRectT.anchoredPosition = new Vector2(iconX, iconY);
 			airplaneIconRectT.rotation = MinimapController.PlayerMinimapIcon.rotation;
 			airplaneIconRectT.sizeDelta = new Vector2(gpsManager.newAirportSizeDelta.x, gpsManager.newAirportSizeDelta.x);
 		}
@@ -644,24 +644,24 @@ public class TGGameManager : MonoBehaviour
 
 	private void UpdateAltimeterCorrection()
 	{
-		if (!(TGAircraft.aircraftTransform == null) && !(TGAircraft.aircraft == null))
+		if (TGAircraft.aircraftTransform != null && TGAircraft.aircraft != null)
 		{
-			float num = Vector3.Distance(fromAirport, TGAircraft.aircraftTransform.position);
-			float num2 = Vector3.Distance(toAirport, TGAircraft.aircraftTransform.position);
-			TGAircraftFacade.setDistanceToAirport(num2);
-			TGAircraft.aircraft.updateAltimeterCorrection((!(num < num2)) ? toAirport.y : fromAirport.y);
+			float distanceFromDeparture = Vector3.Distance(fromAirport, TGAircraft.aircraftTransform.position);
+			float distanceToDestination = Vector3.Distance(toAirport, TGAircraft.aircraftTransform.position);
+			TGAircraftFacade.setDistanceToAirport(distanceToDestination);
+			TGAircraft.aircraft.updateAltimeterCorrection((distanceFromDeparture < distanceToDestination) ? fromAirport.y : toAirport.y);
 		}
 	}
 
 	public void PassedWaypoint(AirWaypointBehaviour waypoint)
 	{
-		if (waypointsToPass.Count > 0 && waypointsToPass[0] == ((Component)waypoint).gameObject)
+		if (waypointsToPass.Count > 0 && waypointsToPass[0] == waypoint.gameObject)
 		{
 			waypointsToPass.RemoveAt(0);
-			UnityEngine.Object.Destroy(((Component)waypoint).gameObject);
+			Destroy(waypoint.gameObject);
 			if (waypointsToPass.Count == 0)
 			{
-				hudArrow.toLook = UnityEngine.Object.FindObjectOfType<HUDControls>().airportPoint.transform;
+				hudArrow.toLook = FindObjectOfType<HUDControls>().airportPoint.transform;
 			}
 			else
 			{
