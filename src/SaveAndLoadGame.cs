@@ -264,11 +264,11 @@ public class SaveAndLoadGame : MonoBehaviour
         //Load airplane state
         string[] saveByBarra = loadedString.Split('|');
         string[] positionIntString = saveByBarra[1].Split(SEPARATOR[0]);
-        Vector3 positionString = new Vector3(int.Parse(positionIntString[0]), int.Parse(positionIntString[1]), int.Parse(positionIntString[2]));
+        Vector3 position = new Vector3(int.Parse(positionIntString[0]), int.Parse(positionIntString[1]), int.Parse(positionIntString[2]));
         string[] rotationIntString = saveByBarra[2].Split(SEPARATOR[0]);
-        Vector3 rotationString = new Vector3(int.Parse(rotationIntString[0]), int.Parse(rotationIntString[1]), int.Parse(rotationIntString[2]));
+        Vector3 rotation = new Vector3(int.Parse(rotationIntString[0]), int.Parse(rotationIntString[1]), int.Parse(rotationIntString[2]));
         string[] velocityIntString = saveByBarra[3].Split(SEPARATOR[0]);
-        Vector3 velocityString = new Vector3(int.Parse(velocityIntString[0]), int.Parse(velocityIntString[1]), int.Parse(velocityIntString[2]));
+        Vector3 velocity = new Vector3(int.Parse(velocityIntString[0]), int.Parse(velocityIntString[1]), int.Parse(velocityIntString[2]));
         string flapsString = saveByBarra[4];
         // Reverses the ×10 scaling used when saving: a stored 5 becomes 0.5.
         flapValue = int.Parse(flapsString) / 10f;
@@ -282,11 +282,11 @@ public class SaveAndLoadGame : MonoBehaviour
         float throttle = int.Parse(throttleValue) / 10.0f;
         this.throttleValue = throttle;
         TGAircraftFacade.changeThrottle(throttle);
-        aircraft.transform.position = positionString;
-        aircraft.transform.eulerAngles = rotationString;
+        aircraft.transform.position = position;
+        aircraft.transform.eulerAngles = rotation;
         // The saved velocity is handed to the aircraft as startVelocity rather than set on a body
         // here.
-        aircraft.startVelocity = velocityString;
+        aircraft.startVelocity = velocity;
 
         //DayTime e weater
         string[] dateToLoad = saveByBarra[8].Split(SEPARATOR[0]);
