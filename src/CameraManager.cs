@@ -133,8 +133,8 @@ public class CameraManager : MonoBehaviour {
 
 		previousCamera = index;
 		mainCamera.gameObject.transform.parent = order[index].transform;
-		mainCamera.transform.localPosition = UnityEngine.Vector3.zero;
-		mainCamera.transform.localEulerAngles = UnityEngine.Vector3.zero;
+		mainCamera.transform.localPosition = Vector3.zero;
+		mainCamera.transform.localEulerAngles = Vector3.zero;
 	
 		for(int i = 0;i < order.Length; i++){
 			AircraftCamera camera = order[i].GetComponent<AircraftCamera>();

@@ -11,7 +11,7 @@ public class INDICATOR_SimpleCompass : TGAircraftDependency
 	float a0,a1,a2;
 
 	UIBitmapFont texts0, texts1, texts2;
-	UnityEngine.UI.Image[] imagensRects;
+	Image[] imagensRects;
 	RectTransform[] rectsRects;
 	bool canExecute;
 
@@ -47,15 +47,15 @@ public class INDICATOR_SimpleCompass : TGAircraftDependency
 		simpleCompass1_middle.anchoredPosition = v1_middle;
 		simpleCompass2_middle.anchoredPosition = v2_middle;
 
-		imagensRects = new UnityEngine.UI.Image[6];
+		imagensRects = new Image[6];
 		rectsRects = new RectTransform[6];
-		imagensRects[0] = simpleCompass0.GetComponent<UnityEngine.UI.Image>();
-		imagensRects[1] = simpleCompass1.GetComponent<UnityEngine.UI.Image>();
-		imagensRects[2] = simpleCompass2.GetComponent<UnityEngine.UI.Image>();
+		imagensRects[0] = simpleCompass0.GetComponent<Image>();
+		imagensRects[1] = simpleCompass1.GetComponent<Image>();
+		imagensRects[2] = simpleCompass2.GetComponent<Image>();
 
-		imagensRects[3] = simpleCompass0_middle.GetComponent<UnityEngine.UI.Image>();
-		imagensRects[4] = simpleCompass1_middle.GetComponent<UnityEngine.UI.Image>();
-		imagensRects[5] = simpleCompass2_middle.GetComponent<UnityEngine.UI.Image>();
+		imagensRects[3] = simpleCompass0_middle.GetComponent<Image>();
+		imagensRects[4] = simpleCompass1_middle.GetComponent<Image>();
+		imagensRects[5] = simpleCompass2_middle.GetComponent<Image>();
 
 		for(int i = 0; i < rectsRects.Length; i++)
 		{

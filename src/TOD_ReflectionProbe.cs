@@ -27,7 +27,7 @@ public class TOD_ReflectionProbe : MonoBehaviour
     {
         UpdateComponents();
         // Renders one cube face per frame, spreading the cost.
-        probe.timeSlicingMode = UnityEngine.Rendering.ReflectionProbeTimeSlicingMode.IndividualFaces;
+        probe.timeSlicingMode = ReflectionProbeTimeSlicingMode.IndividualFaces;
         RenderProbe();
     }
 
