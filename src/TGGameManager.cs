@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
@@ -91,154 +90,146 @@ public class TGGameManager : MonoBehaviour
 
 	public static string GetFormattedTime(float totaltime, bool remove0Hour = false)
 	{
-		float num = Mathf.Floor(totaltime);
-		float num2 = totaltime - num;
-		float num3 = num2 * 60f;
-		if (num == 0.0 && num3 < 1.0)
+		float hours = Mathf.Floor(totaltime);
+		float minutes = (totaltime - hours) * 60f;
+		if (hours == 0f && minutes < 1f)
 		{
 			return "00m" + ((int)(totaltime * 3600f)).ToString("D2") + "s";
 		}
-		if (remove0Hour && (int)num == 0)
+		if (remove0Hour && (int)hours == 0)
 		{
-			return ((int)num3).ToString("D2") + "m";
+			return ((int)minutes).ToString("D2") + "m";
 		}
-		return ((int)num).ToString("D2") + "h" + ((int)num3).ToString("D2") + "m";
+		return ((int)hours).ToString("D2") + "h" + ((int)minutes).ToString("D2") + "m";
 	}
 
 	private void Start()
 	{
 		FlightHours = 0f;
 		spawnBuildingSkip = 0;
-		if (UnityEngine.Object.FindObjectOfType<TutorialConfigSet>() != null)
+		if (FindObjectOfType<TutorialConfigSet>() != null)
 		{
-			UnityEngine.Object.FindObjectOfType<TutorialConfigSet>().Initialize();
+			FindObjectOfType<TutorialConfigSet>().Initialize();
 		}
 		InitializeCityPositions();
 		worldOffset = Vector3.zero;
-		int @int = PlayerPrefs.GetInt("IS_NEW_GAME");
-		int num3 = -1;
-		if (@int != 0)
+		int savedGameIndex = PlayerPrefs.GetInt("IS_NEW_GAME");
+		int indexToLoad = -1;
+		if (savedGameIndex != 0)
 		{
-			saveAndLoad = UnityEngine.Object.FindObjectOfType<SaveAndLoadGame>();
-			num3 = @int;
-			if (num3 >= 0)
+			saveAndLoad = FindObjectOfType<SaveAndLoadGame>();
+			indexToLoad = savedGameIndex;
+			if (indexToLoad >= 0)
 			{
-				saveAndLoad.loadGame(num3);
+				saveAndLoad.loadGame(indexToLoad);
 			}
 		}
 		cityName = PlayerPrefs.GetString("SELECTED_MISSION_CITY").ToLower().Replace(" ", string.Empty);
-		string text = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
-		string text2 = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
-		if (text == "INAIR")
+		string fromIcao = PlayerPrefs.GetString("SELECTED_MISSION_FROM_ICAO");
+		string toIcao = PlayerPrefs.GetString("SELECTED_MISSION_TO_ICAO");
+		if (fromIcao == "INAIR")
 		{
-			text = text2;
+			fromIcao = toIcao;
 		}
-		if (text2 == "INAIR")
+		if (toIcao == "INAIR")
 		{
-			text2 = text;
+			toIcao = fromIcao;
 		}
 		Instance = this;
 		cityBuildingsSpawner = new TGCityBuildingsSpawner();
-		GameObject gameObject = UnityEngine.Resources.Load<GameObject>("Terrain/World/" + cityName + "/" + cityName);
-		cityName = gameObject.name;
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-		worldTransform = gameObject2.transform;
+		GameObject cityPrefab = Resources.Load<GameObject>("Terrain/World/" + cityName + "/" + cityName);
+		cityName = cityPrefab.name;
+		worldTransform = Instantiate(cityPrefab).transform;
 		LoadMonument();
-		GameObject gameObject3 = GameObject.Find(text);
-		AirportData component = gameObject3.GetComponent<AirportData>();
-		int num = -1;
-		string @string = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
-		for (int i = 0; i < component.Names.Length; i++)
+		AirportData fromAirportData = GameObject.Find(fromIcao).GetComponent<AirportData>();
+		int fromRunwayIndex = -1;
+		string fromRunwayNumber = PlayerPrefs.GetString("SELECTED_MISSION_FROM_RUNWAY_NUMBER");
+		for (int i = 0; i < fromAirportData.Names.Length; i++)
 		{
-			if (component.Names[i].Replace("Runway_" + text + "_", string.Empty).Replace("_Threshold", string.Empty) == @string)
+			if (fromAirportData.Names[i].Replace("Runway_" + fromIcao + "_", string.Empty).Replace("_Threshold", string.Empty) == fromRunwayNumber)
 			{
-				num = i;
+				fromRunwayIndex = i;
 				break;
 			}
 		}
-		if (num == -1)
+		if (fromRunwayIndex == -1)
 		{
-			Debug.LogError(@string);
-			num = UnityEngine.Random.Range(0, component.Positions.Length);
+			Debug.LogError(fromRunwayNumber);
+			fromRunwayIndex = Random.Range(0, fromAirportData.Positions.Length);
 		}
-		GameObject gameObject4 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
-		waypointsParent = gameObject4.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
-		string string2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
-		GameObject original = Resources.Load<GameObject>(string2);
-		GameObject gameObject5 = UnityEngine.Object.Instantiate(original);
-		TGAircraft component2 = gameObject5.GetComponent<TGAircraft>();
-		component2.init();
-		HUDReferenceToDisables component3 = gameObject4.GetComponent<HUDReferenceToDisables>();
-		component3.hudFadeOut.gameObject.SetActive(true);
+		GameObject hud = Instantiate(Resources.Load<GameObject>("Hud/HUD-FLYWINGS"));
+		waypointsParent = hud.transform.Find("Layout/LandingHelper").GetComponent<RectTransform>();
+		string aircraftPrefabPath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_PREFAB");
+		GameObject aircraftObject = Instantiate(Resources.Load<GameObject>(aircraftPrefabPath));
+		aircraftObject.GetComponent<TGAircraft>().init();
+		hud.GetComponent<HUDReferenceToDisables>().hudFadeOut.gameObject.SetActive(true);
 		isFsMission = PlayerPrefs.GetInt("IsFSMission") == 1;
 		if (!isFsMission)
 		{
-			gameObject5.transform.position = component.Positions[num];
-			gameObject5.transform.rotation = component.Rotations[num];
-			gameObject5.transform.Rotate(0f, 90f, 0f, Space.Self);
+			aircraftObject.transform.position = fromAirportData.Positions[fromRunwayIndex];
+			aircraftObject.transform.rotation = fromAirportData.Rotations[fromRunwayIndex];
+			aircraftObject.transform.Rotate(0f, 90f, 0f, Space.Self);
 		}
-		GameObject gameObject6 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("AirplaneSpawners"));
-		gameObject6.transform.SetParent(gameObject5.transform, false);
-		GameObject gameObject7 = GameObject.Find(text2);
-		AirportData component4 = gameObject7.GetComponent<AirportData>();
-		int num2 = -1;
-		string string3 = PlayerPrefs.GetString("SELECTED_MISSION_TO_RUNWAY_NUMBER");
-		for (int j = 0; j < component4.Names.Length; j++)
+		Instantiate(Resources.Load<GameObject>("AirplaneSpawners")).transform.SetParent(aircraftObject.transform, false);
+		GameObject toAirportObject = GameObject.Find(toIcao);
+		AirportData toAirportData = toAirportObject.GetComponent<AirportData>();
+		int toRunwayIndex = -1;
+		string toRunwayNumber = PlayerPrefs.GetString("SELECTED_MISSION_TO_RUNWAY_NUMBER");
+		for (int j = 0; j < toAirportData.Names.Length; j++)
 		{
-			if (component4.Names[j].Replace("Runway_" + text2 + "_", string.Empty).Replace("_Threshold", string.Empty) == string3)
+			if (toAirportData.Names[j].Replace("Runway_" + toIcao + "_", string.Empty).Replace("_Threshold", string.Empty) == toRunwayNumber)
 			{
-				num2 = j;
+				toRunwayIndex = j;
 				break;
 			}
 		}
-		TGAircraftFacade.missionStartingAirport = text;
-		TGAircraftFacade.missionEndingAirport = text2;
+		TGAircraftFacade.missionStartingAirport = fromIcao;
+		TGAircraftFacade.missionEndingAirport = toIcao;
 		GameObject.Find(TGAircraftFacade.missionEndingAirport).tag = "DESTINATIONAIRPORT";
-		if (num2 == -1)
+		if (toRunwayIndex == -1)
 		{
-			Debug.LogError(string3);
-			num2 = UnityEngine.Random.Range(0, component4.Positions.Length);
+			Debug.LogError(toRunwayNumber);
+			toRunwayIndex = Random.Range(0, toAirportData.Positions.Length);
 		}
-		TGLandingHelper tGLandingHelper = UnityEngine.Object.FindObjectOfType<TGLandingHelper>();
-		tGLandingHelper.thresholdLandingPosition = component4.Positions[num2];
-		tGLandingHelper.thresholdLandingRotation = component4.Rotations[num2];
-		tGLandingHelper.InitHelper();
-		toAirport = tGLandingHelper.thresholdLandingPosition;
+		TGLandingHelper landingHelper = FindObjectOfType<TGLandingHelper>();
+		landingHelper.thresholdLandingPosition = toAirportData.Positions[toRunwayIndex];
+		landingHelper.thresholdLandingRotation = toAirportData.Rotations[toRunwayIndex];
+		landingHelper.InitHelper();
+		toAirport = landingHelper.thresholdLandingPosition;
 		toAirportOriginal = toAirport;
-		fromAirport = component.Positions[num];
+		fromAirport = fromAirportData.Positions[fromRunwayIndex];
 		fromAirportOriginal = fromAirport;
-		MinimapController = UnityEngine.Object.FindObjectOfType<TGMinimapController>();
-		MinimapController.Initialize(gameObject7, cityName);
-		TGAircraftCreator tGAircraftCreator = UnityEngine.Object.FindObjectOfType<TGAircraftCreator>();
-		string path = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE");
-		string path2 = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY");
-		Material mat = Resources.Load(path) as Material;
-		Material mat2 = Resources.Load(path2) as Material;
-		tGAircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material = mat;
-		tGAircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>().material = mat2;
-		mat2.SetFloat("_ShadowIntensity", 0.15f);
-		Transform transform = GameObject.Find("LandingHelper").transform;
-		transform.SetParent(worldTransform, true);
-		TGAircraftInfo aircraftInfo = UnityEngine.Object.FindObjectOfType<TGAircraftInfo>();
-		Material mat3 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabine);
-		Material mat4 = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabineOpacity);
-		SetMaterialTo(tGAircraftCreator.cabine, mat3);
-		SetMaterialTo(tGAircraftCreator.cabineOpacity, mat4);
-		MeshRenderer component5 = tGAircraftCreator.cabineOpacity.GetComponent<MeshRenderer>();
-		SkinnedMeshRenderer component6 = tGAircraftCreator.cabineOpacity.GetComponent<SkinnedMeshRenderer>();
-		if (component5 != null)
+		MinimapController = FindObjectOfType<TGMinimapController>();
+		MinimapController.Initialize(toAirportObject, cityName);
+		TGAircraftCreator aircraftCreator = FindObjectOfType<TGAircraftCreator>();
+		string liveryAirplanePath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_AIRPLANE");
+		string liveryOpacityPath = PlayerPrefs.GetString("SELECTED_MISSION_AIRCRAFT_LIVERY_OPACITY");
+		Material airplaneMaterial = Resources.Load(liveryAirplanePath) as Material;
+		Material opacityMaterial = Resources.Load(liveryOpacityPath) as Material;
+		aircraftCreator.airplane.GetComponent<SkinnedMeshRenderer>().material = airplaneMaterial;
+		aircraftCreator.opacity.GetComponent<SkinnedMeshRenderer>().material = opacityMaterial;
+		opacityMaterial.SetFloat("_ShadowIntensity", 0.15f);
+		GameObject.Find("LandingHelper").transform.SetParent(worldTransform, true);
+		TGAircraftInfo aircraftInfo = FindObjectOfType<TGAircraftInfo>();
+		Material cabineMaterial = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabine);
+		Material cabineOpacityMaterial = (Material)Resources.Load("Aircraft/Materials/" + aircraftInfo.materialCabineOpacity);
+		SetMaterialTo(aircraftCreator.cabine, cabineMaterial);
+		SetMaterialTo(aircraftCreator.cabineOpacity, cabineOpacityMaterial);
+		MeshRenderer cabineOpacityMeshRenderer = aircraftCreator.cabineOpacity.GetComponent<MeshRenderer>();
+		SkinnedMeshRenderer cabineOpacitySkinnedRenderer = aircraftCreator.cabineOpacity.GetComponent<SkinnedMeshRenderer>();
+		if (cabineOpacityMeshRenderer != null)
 		{
-			component5.enabled = false;
+			cabineOpacityMeshRenderer.enabled = false;
 		}
-		if (component6 != null)
+		if (cabineOpacitySkinnedRenderer != null)
 		{
-			component6.enabled = false;
+			cabineOpacitySkinnedRenderer.enabled = false;
 		}
-		if (@int != 0)
+		if (savedGameIndex != 0)
 		{
-			if (num3 >= 0)
+			if (indexToLoad >= 0)
 			{
-				saveAndLoad.loadAircraftState(gameObject5.GetComponent<TGAircraft>());
+				saveAndLoad.loadAircraftState(aircraftObject.GetComponent<TGAircraft>());
 			}
 		}
 		else
@@ -248,11 +239,10 @@ public class TGGameManager : MonoBehaviour
 		}
 		if (isFsMission)
 		{
-			GameObject original2 = Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab"));
-			UnityEngine.Object.Instantiate(original2);
+			Instantiate(Resources.Load<GameObject>(PlayerPrefs.GetString("FSMissionPrefab")));
 		}
-		hudArrow = UnityEngine.Object.FindObjectOfType<SetaPointToMission>();
-		GPSMissionsManager gps = LoadGPS(gameObject4);
+		hudArrow = FindObjectOfType<SetaPointToMission>();
+		GPSMissionsManager gps = LoadGPS(hud);
 		LoadWaypoints(gps);
 		if (worldX == 0f)
 		{
@@ -272,16 +262,15 @@ public class TGGameManager : MonoBehaviour
 		{
 			if (i != 0 && i != selectedMission.points.Count - 1)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(waypointObject);
-				FixInfo component = ((Component)gps.fixesParent.GetChild(0).GetChild(selectedMission.points[i].index)).GetComponent<FixInfo>();
-				AirWaypointBehaviour airWaypointBehaviour = gameObject.AddComponent<AirWaypointBehaviour>();
-				airWaypointBehaviour.SetText(component.name, this);
-				gameObject.transform.position = GetWorldPosition(component.latitude, 1000f, component.longitude);
-				gameObject.transform.SetParent(waypointsParent, false);
-				waypointsToPass.Add(gameObject);
+				GameObject waypoint = Instantiate(waypointObject);
+				FixInfo fixInfo = gps.fixesParent.GetChild(0).GetChild(selectedMission.points[i].index).GetComponent<FixInfo>();
+				waypoint.AddComponent<AirWaypointBehaviour>().SetText(fixInfo.name, this);
+				waypoint.transform.position = GetWorldPosition(fixInfo.latitude, 1000f, fixInfo.longitude);
+				waypoint.transform.SetParent(waypointsParent, false);
+				waypointsToPass.Add(waypoint);
 				if (i == 1)
 				{
-					hudArrow.toLook = gameObject.transform;
+					hudArrow.toLook = waypoint.transform;
 				}
 			}
 		}
@@ -292,24 +281,23 @@ public class TGGameManager : MonoBehaviour
 	{
 		for (int i = 0; i < hudInstantiated.transform.GetChild(0).childCount; i++)
 		{
-			GameObject gameObject = hudInstantiated.transform.GetChild(0).GetChild(i).gameObject;
-			if (gameObject.name == "HUD-Pause")
+			GameObject hudPanel = hudInstantiated.transform.GetChild(0).GetChild(i).gameObject;
+			if (hudPanel.name == "HUD-Pause")
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("CanvasGPS"));
-				gpsManager = gameObject2.GetComponentInChildren<GPSMissionsManager>();
+				GameObject canvasGps = Instantiate(Resources.Load<GameObject>("CanvasGPS"));
+				gpsManager = canvasGps.GetComponentInChildren<GPSMissionsManager>();
 				gpsManager.Initialize(false);
 				gpsManager.SetToGameSceneModeBefore();
 				gpsManager.ShowHideDeleteRouteButton(false);
 				gpsManager.SetToGameSceneModeAfter();
-				gameObject2.transform.SetParent(gameObject.transform, true);
-				RectTransform component = gameObject2.GetComponent<RectTransform>();
-				component.localScale = Vector3.one;
-				component.anchoredPosition = Vector2.zero;
-				component.sizeDelta = Vector2.zero;
-				component.SetAsFirstSibling();
+				canvasGps.transform.SetParent(hudPanel.transform, true);
+				RectTransform canvasRect = canvasGps.GetComponent<RectTransform>();
+				canvasRect.localScale = Vector3.one;
+				canvasRect.anchoredPosition = Vector2.zero;
+				canvasRect.sizeDelta = Vector2.zero;
+				canvasRect.SetAsFirstSibling();
 				airplaneIcon = new GameObject("planeIcon");
-				Image image = airplaneIcon.AddComponent<Image>();
-				image.sprite = planeIconSprite;
+				airplaneIcon.AddComponent<Image>().sprite = planeIconSprite;
 				airplaneIcon.transform.SetParent(gpsManager.fixesParent, worldPositionStays: true);
 				return gpsManager;
 			}
@@ -319,75 +307,75 @@ public class TGGameManager : MonoBehaviour
 
 	private void LoadMonument()
 	{
-		GameObject original = null;
+		GameObject monumentPrefab = null;
 		if (cityName == "newyork")
 		{
-			original = Resources.Load<GameObject>("Statue_Of_Liberty");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(40.68919f, 0f, -74.044464f), Quaternion.Euler(0f, 134f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Statue_Of_Liberty");
+			Instantiate(monumentPrefab, GetWorldPosition(40.68919f, 0f, -74.044464f), Quaternion.Euler(0f, 134f, 0f), worldTransform);
 		}
 		else if (cityName == "washington")
 		{
-			original = Resources.Load<GameObject>("White_House");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.897648f, 0f, -77.03654f), Quaternion.Euler(0f, 180f, 0f), worldTransform);
-			original = Resources.Load<GameObject>("Pentagon");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.871006f, 0f, -77.05598f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("White_House");
+			Instantiate(monumentPrefab, GetWorldPosition(38.897648f, 0f, -77.03654f), Quaternion.Euler(0f, 180f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Pentagon");
+			Instantiate(monumentPrefab, GetWorldPosition(38.871006f, 0f, -77.05598f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
 		}
 		else if (cityName == "hawaii")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(19.81048f, 0f, -156.0069f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(20.833918f, 0f, -156.11658f), Quaternion.Euler(0f, 139f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(21.330359f, 0f, -158.13257f), Quaternion.Euler(0f, -6f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(19.81048f, 0f, -156.0069f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(20.833918f, 0f, -156.11658f), Quaternion.Euler(0f, 139f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(21.330359f, 0f, -158.13257f), Quaternion.Euler(0f, -6f, 0f), worldTransform);
 		}
 		else if (cityName == "seattle")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(47.587025f, -0.5f, -122.35304f), Quaternion.Euler(0f, 90f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(47.587025f, -0.5f, -122.35304f), Quaternion.Euler(0f, 90f, 0f), worldTransform);
 		}
 		else if (cityName == "lasvegas")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.21178f, 112f, -115.19465f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(36.22743f, 100.5f, -115.03904f), Quaternion.Euler(0f, -48.5f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(36.21178f, 112f, -115.19465f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(36.22743f, 100.5f, -115.03904f), Quaternion.Euler(0f, -48.5f, 0f), worldTransform);
 		}
 		else if (cityName == "saintmartin")
 		{
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.034384f, 0f, -63.10695f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(18.11255f, 0f, -63.067253f), Quaternion.Euler(0f, -88.32f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(18.034384f, 0f, -63.10695f), Quaternion.Euler(0f, 50f, 0f), worldTransform);
+			Instantiate(monumentPrefab, GetWorldPosition(18.11255f, 0f, -63.067253f), Quaternion.Euler(0f, -88.32f, 0f), worldTransform);
 		}
 		else if (cityName == "losangeles")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(34.259785f, 16.5f, -118.40642f), Quaternion.Euler(0f, 49.153f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(34.259785f, 16.5f, -118.40642f), Quaternion.Euler(0f, 49.153f, 0f), worldTransform);
 		}
 		else if (cityName == "sanfrancisco")
 		{
-			original = Resources.Load<GameObject>("Tanks");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(38.257008f, 8f, -122.6083f), Quaternion.Euler(0f, 36.387f, 0f), worldTransform);
-			original = Resources.Load<GameObject>("Carrier");
-			UnityEngine.Object.Instantiate(original, GetWorldPosition(37.762184f, 0f, -122.52144f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Tanks");
+			Instantiate(monumentPrefab, GetWorldPosition(38.257008f, 8f, -122.6083f), Quaternion.Euler(0f, 36.387f, 0f), worldTransform);
+			monumentPrefab = Resources.Load<GameObject>("Carrier");
+			Instantiate(monumentPrefab, GetWorldPosition(37.762184f, 0f, -122.52144f), Quaternion.Euler(0f, 0f, 0f), worldTransform);
 		}
 	}
 
 	public static float DistanceTo(float lat1, float lon1, float lat2, float lon2, char unit = 'K')
 	{
-		float num = (float)Math.PI * lat1 / 180f;
-		float num2 = (float)Math.PI * lat2 / 180f;
-		float num3 = lon1 - lon2;
-		float num4 = (float)Math.PI * num3 / 180f;
-		float num5 = Mathf.Sin(num) * Mathf.Sin(num2) + Mathf.Cos(num) * Mathf.Cos(num2) * Mathf.Cos(num4);
-		num5 = Mathf.Acos(Mathf.Clamp(num5, -1f, 1f));
-		num5 = num5 * 180f / (float)Math.PI;
-		num5 = num5 * 60f * 1.1515f;
+		float radLat1 = Mathf.PI * lat1 / 180f;
+		float radLat2 = Mathf.PI * lat2 / 180f;
+		float theta = lon1 - lon2;
+		float radTheta = Mathf.PI * theta / 180f;
+		float dist = Mathf.Sin(radLat1) * Mathf.Sin(radLat2) + Mathf.Cos(radLat1) * Mathf.Cos(radLat2) * Mathf.Cos(radTheta);
+		dist = Mathf.Acos(Mathf.Clamp(dist, -1f, 1f));
+		dist = dist * 180f / Mathf.PI;
+		dist = dist * 60f * 1.1515f;
 		switch (unit)
 		{
 		case 'K':
-			return num5 * 1.609344f;
+			return dist * 1.609344f;
 		case 'N':
-			return num5 * 0.8684f;
+			return dist * 0.8684f;
 		default:
-			return num5;
+			return dist;
 		}
 	}
 
@@ -398,110 +386,110 @@ public class TGGameManager : MonoBehaviour
 
 	private Vector3 GetWorldPosition(float latitude, float Ypos, float longitude)
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		float num4 = 0f;
+		float topDegrees = 0f;
+		float bottomDegrees = 0f;
+		float leftDegrees = 0f;
+		float rightDegrees = 0f;
 		worldX = 0f;
 		worldY = 0f;
 		if (cityName == "newyork")
 		{
-			num = 41.20722f;
-			num3 = -74.55474f;
-			num2 = 40.342316f;
-			num4 = -73.412605f;
+			topDegrees = 41.20722f;
+			leftDegrees = -74.55474f;
+			bottomDegrees = 40.342316f;
+			rightDegrees = -73.412605f;
 			worldY = 127000f;
 			worldX = 127000f;
 		}
 		else if (cityName == "chicago")
 		{
-			num = 42.845078f;
-			num3 = -89.55926f;
-			num2 = 41.14759f;
-			num4 = -87.27497f;
+			topDegrees = 42.845078f;
+			leftDegrees = -89.55926f;
+			bottomDegrees = 41.14759f;
+			rightDegrees = -87.27497f;
 			worldY = 254000.5f;
 			worldX = 254001f;
 		}
 		else if (cityName == "hawaii")
 		{
-			num = 22.42806f;
-			num3 = -160.30504f;
-			num2 = 17.211405f;
-			num4 = -154.7575f;
+			topDegrees = 22.42806f;
+			leftDegrees = -160.30504f;
+			bottomDegrees = 17.211405f;
+			rightDegrees = -154.7575f;
 			worldY = 616858.4f;
 			worldX = -616858f;
 		}
 		else if (cityName == "lasvegas")
 		{
-			num = 37.33238f;
-			num3 = -116.4243f;
-			num2 = 35.494255f;
-			num4 = -114.14002f;
+			topDegrees = 37.33238f;
+			leftDegrees = -116.4243f;
+			bottomDegrees = 35.494255f;
+			rightDegrees = -114.14002f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "losangeles")
 		{
-			num = 34.451515f;
-			num3 = -118.69436f;
-			num2 = 32.546833f;
-			num4 = -116.41008f;
+			topDegrees = 34.451515f;
+			leftDegrees = -118.69436f;
+			bottomDegrees = 32.546833f;
+			rightDegrees = -116.41008f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "saintmartin")
 		{
-			num = 18.300522f;
-			num3 = -63.211147f;
-			num2 = 17.868166f;
-			num4 = -62.75632f;
+			topDegrees = 18.300522f;
+			leftDegrees = -63.211147f;
+			bottomDegrees = 17.868166f;
+			rightDegrees = -62.75632f;
 			worldY = 50574.375f;
 			worldX = -50574.5f;
 		}
 		else if (cityName == "sanfrancisco")
 		{
-			num = 38.741745f;
-			num3 = -123.03603f;
-			num2 = 36.937946f;
-			num4 = -120.751755f;
+			topDegrees = 38.741745f;
+			leftDegrees = -123.03603f;
+			bottomDegrees = 36.937946f;
+			rightDegrees = -120.751755f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
 		else if (cityName == "seattle")
 		{
-			num = 48.583168f;
-			num3 = -123.96764f;
-			num2 = 47.049408f;
-			num4 = -121.683365f;
+			topDegrees = 48.583168f;
+			leftDegrees = -123.96764f;
+			bottomDegrees = 47.049408f;
+			rightDegrees = -121.683365f;
 			worldY = 254000.5f;
 			worldX = -254000f;
 		}
 		else if (cityName == "sidney")
 		{
-			num = -33.574085f;
-			num3 = 150.27184f;
-			num2 = -34.462677f;
-			num4 = 151.34393f;
+			topDegrees = -33.574085f;
+			leftDegrees = 150.27184f;
+			bottomDegrees = -34.462677f;
+			rightDegrees = 151.34393f;
 			worldY = 119211f;
 			worldX = -119212f;
 		}
 		else if (cityName == "washington")
 		{
-			num = 39.784496f;
-			num3 = -78.209305f;
-			num2 = 38.00683f;
-			num4 = -75.925026f;
+			topDegrees = 39.784496f;
+			leftDegrees = -78.209305f;
+			bottomDegrees = 38.00683f;
+			rightDegrees = -75.925026f;
 			worldY = 254000.5f;
 			worldX = -254001f;
 		}
-		float num5 = num - num2;
-		float num6 = num4 - num3;
+		float latitudeSpan = topDegrees - bottomDegrees;
+		float longitudeSpan = rightDegrees - leftDegrees;
 		worldY = Mathf.Abs(worldY);
 		worldX = Mathf.Abs(worldX);
-		float num7 = worldY / 2f;
-		float num8 = worldX / 2f;
-		float x = (longitude - num3) / num6 * worldX - num8;
-		float z = (latitude - num2) / num5 * worldY - num7;
+		float halfWorldY = worldY / 2f;
+		float halfWorldX = worldX / 2f;
+		float x = (longitude - leftDegrees) / longitudeSpan * worldX - halfWorldX;
+		float z = (latitude - bottomDegrees) / latitudeSpan * worldY - halfWorldY;
 		return new Vector3(x, Ypos, z);
 	}
 
@@ -583,7 +571,7 @@ public class TGGameManager : MonoBehaviour
 
 	private void MoveWorldIfNeeded()
 	{
-		if (!(TGAircraft.aircraftTransform != null) || !(TGAircraft.aircraftTransform.position.x > 10000f || TGAircraft.aircraftTransform.position.x < -10000f || TGAircraft.aircraftTransform.position.z > 10000f || TGAircraft.aircraftTransform.position.z < -10000f))
+		if (TGAircraft.aircraftTransform == null || !(TGAircraft.aircraftTransform.position.x > maxWorldPos || TGAircraft.aircraftTransform.position.x < minWorldPos || TGAircraft.aircraftTransform.position.z > maxWorldPos || TGAircraft.aircraftTransform.position.z < minWorldPos))
 		{
 			return;
 		}
@@ -596,20 +584,20 @@ public class TGGameManager : MonoBehaviour
 
 	private void SetMaterialTo(GameObject obj, Material mat)
 	{
-		if (!(obj == null))
+		if (obj != null)
 		{
-			MeshRenderer component = obj.GetComponent<MeshRenderer>();
-			if (component != null)
+			MeshRenderer meshRenderer = obj.GetComponent<MeshRenderer>();
+			if (meshRenderer != null)
 			{
-				component.materials = new Material[1];
-				component.material = mat;
+				meshRenderer.materials = new Material[1];
+				meshRenderer.material = mat;
 				return;
 			}
-			SkinnedMeshRenderer component2 = obj.GetComponent<SkinnedMeshRenderer>();
-			if (component2 != null)
+			SkinnedMeshRenderer skinnedMeshRenderer = obj.GetComponent<SkinnedMeshRenderer>();
+			if (skinnedMeshRenderer != null)
 			{
-				component2.materials = new Material[1];
-				component2.material = mat;
+				skinnedMeshRenderer.materials = new Material[1];
+				skinnedMeshRenderer.material = mat;
 			}
 			else
 			{
@@ -635,20 +623,20 @@ public class TGGameManager : MonoBehaviour
 			{
 				FlightHours += Time.deltaTime / Time.timeScale / 3600f;
 			}
-			Vector3 vector = TGAircraft.aircraftTransform.position + worldOffset;
-			float num = vector.x + worldX / 2f;
-			num /= worldX;
-			num *= 2048f;
-			num -= 1024f;
-			float num2 = vector.z + worldY / 2f;
-			num2 /= worldY;
-			num2 *= 2048f;
-			num2 -= 1024f;
+			Vector3 worldPosition = TGAircraft.aircraftTransform.position + worldOffset;
+			float iconX = worldPosition.x + worldX / 2f;
+			iconX /= worldX;
+			iconX *= 2048f;
+			iconX -= 1024f;
+			float iconY = worldPosition.z + worldY / 2f;
+			iconY /= worldY;
+			iconY *= 2048f;
+			iconY -= 1024f;
 			if (airplaneIconRectT == null)
 			{
 				airplaneIconRectT = airplaneIcon.GetComponent<RectTransform>();
 			}
-			airplaneIconRectT.anchoredPosition = new Vector2(num, num2);
+			airplaneIconRectT.anchoredPosition = new Vector2(iconX, iconY);
 			airplaneIconRectT.rotation = MinimapController.PlayerMinimapIcon.rotation;
 			airplaneIconRectT.sizeDelta = new Vector2(gpsManager.newAirportSizeDelta.x, gpsManager.newAirportSizeDelta.x);
 		}
@@ -656,24 +644,24 @@ public class TGGameManager : MonoBehaviour
 
 	private void UpdateAltimeterCorrection()
 	{
-		if (!(TGAircraft.aircraftTransform == null) && !(TGAircraft.aircraft == null))
+		if (TGAircraft.aircraftTransform != null && TGAircraft.aircraft != null)
 		{
-			float num = Vector3.Distance(fromAirport, TGAircraft.aircraftTransform.position);
-			float num2 = Vector3.Distance(toAirport, TGAircraft.aircraftTransform.position);
-			TGAircraftFacade.setDistanceToAirport(num2);
-			TGAircraft.aircraft.updateAltimeterCorrection((!(num < num2)) ? toAirport.y : fromAirport.y);
+			float distanceFromDeparture = Vector3.Distance(fromAirport, TGAircraft.aircraftTransform.position);
+			float distanceToDestination = Vector3.Distance(toAirport, TGAircraft.aircraftTransform.position);
+			TGAircraftFacade.setDistanceToAirport(distanceToDestination);
+			TGAircraft.aircraft.updateAltimeterCorrection((distanceFromDeparture < distanceToDestination) ? fromAirport.y : toAirport.y);
 		}
 	}
 
 	public void PassedWaypoint(AirWaypointBehaviour waypoint)
 	{
-		if (waypointsToPass.Count > 0 && waypointsToPass[0] == ((Component)waypoint).gameObject)
+		if (waypointsToPass.Count > 0 && waypointsToPass[0] == waypoint.gameObject)
 		{
 			waypointsToPass.RemoveAt(0);
-			UnityEngine.Object.Destroy(((Component)waypoint).gameObject);
+			Destroy(waypoint.gameObject);
 			if (waypointsToPass.Count == 0)
 			{
-				hudArrow.toLook = UnityEngine.Object.FindObjectOfType<HUDControls>().airportPoint.transform;
+				hudArrow.toLook = FindObjectOfType<HUDControls>().airportPoint.transform;
 			}
 			else
 			{
