@@ -240,8 +240,8 @@ public class TGPlaneControl : MonoBehaviour
 			FusAero = myBody.GetPointVelocity(A2.position);
 			wingAero = myBody.GetPointVelocity(LAileron.position);
 			wingAero2 = myBody.GetPointVelocity(RAileron.position);
-			float y = myTransform.InverseTransformDirection(wingAero).y;
-			float y2 = myTransform.InverseTransformDirection(wingAero2).y;
+			float leftAileronVerticalSpeed = myTransform.InverseTransformDirection(wingAero).y;
+			float rightAileronVerticalSpeed = myTransform.InverseTransformDirection(wingAero2).y;
 			FusAero2 = myBody.GetPointVelocity(A1.position);
 			FusAeroX = myTransform.InverseTransformDirection(FusAero).x;
 			FusAeroY = myTransform.InverseTransformDirection(FusAero).y;
@@ -266,11 +266,11 @@ public class TGPlaneControl : MonoBehaviour
 				myBody.AddForceAtPosition(myTransform.TransformDirection(desloc), A1.position);
 				desloc.x = 0;
 				// Each aileron point is damped by its own vertical speed, which resists rolling.
-				desloc.y = -(y) * aileronDamp * (Speed / 30);
+				desloc.y = -(leftAileronVerticalSpeed) * aileronDamp * (Speed / 30);
 				desloc.z = 0;
 				myBody.AddForceAtPosition(myTransform.TransformDirection(desloc), LAileron.position);
 				desloc.x = 0;
-				desloc.y = -(y2) * aileronDamp * (Speed / 30);
+				desloc.y = -(rightAileronVerticalSpeed) * aileronDamp * (Speed / 30);
 				desloc.z = 0;
 				myBody.AddForceAtPosition(myTransform.TransformDirection(desloc), RAileron.position);
 				desloc.x = 0f;
@@ -288,13 +288,13 @@ public class TGPlaneControl : MonoBehaviour
 				// Equal and opposite forces at the two aileron points make a pure roll; e.g.
 				// aileronForce 100, full input and Speed 80 give +100 on the left and -100 on the
 				// right.
-				float num = aileronForce * airplaneController.axisAileron * (Speed / 80);
+				float rollForce = aileronForce * airplaneController.axisAileron * (Speed / 80);
 				desloc.x = 0;
-				desloc.y = num;
+				desloc.y = rollForce;
 				desloc.z = 0;
 				myBody.AddForceAtPosition(myTransform.TransformDirection(desloc), LAileron.position);
 				desloc.x = 0;
-				desloc.y = -num;
+				desloc.y = -rollForce;
 				desloc.z = 0;
 				myBody.AddForceAtPosition(myTransform.TransformDirection(desloc), RAileron.position);
 				desloc.x = 0;
@@ -404,8 +404,8 @@ public class TGPlaneControl : MonoBehaviour
 				auxLanding = transform.localEulerAngles;
 				ajustXLanding = false;
 				if(ajustXLanding){
-					float x2 = auxLanding.x > 180 ? auxLanding.x - 360 : auxLanding.x;
-					auxLanding.x += (x2 > 0 ? -vx : vx);
+					float pitch = auxLanding.x > 180 ? auxLanding.x - 360 : auxLanding.x;
+					auxLanding.x += (pitch > 0 ? -vx : vx);
 					if(vx < 0.1f ){
 						ajustXLanding = false;
 					}
@@ -413,8 +413,8 @@ public class TGPlaneControl : MonoBehaviour
 				// Moves roll toward zero by 1% of its size each step and stops once the tilt is
 				// under 10 degrees; e.g. 30 degrees steps by 0.3, then by 0.297, and so on.
 				if(ajustZLanding){
-					float z2 = auxLanding.z > 180 ? auxLanding.z - 360 : auxLanding.z;
-					auxLanding.z += (z2 > 0 ? -vz : vz);
+					float roll = auxLanding.z > 180 ? auxLanding.z - 360 : auxLanding.z;
+					auxLanding.z += (roll > 0 ? -vz : vz);
 					if(vz < 0.1f ){
 						ajustZLanding = false;
 					}
