@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CameraGear : AircraftCamera {
 
-	UnityEngine.Vector3 firstPosition = UnityEngine.Vector3.zero;
+	Vector3 firstPosition = Vector3.zero;
 
 	public override void init () {
         if(alreadyInited()){
@@ -11,9 +11,9 @@ public class CameraGear : AircraftCamera {
 	}
 
 	public override void enable(){
-		if(firstPosition == UnityEngine.Vector3.zero){
+		if(firstPosition == Vector3.zero){
 			firstPosition = transform.position;
-			transform.position += UnityEngine.Vector3.up*0.01f;
+			transform.position += Vector3.up*0.01f;
 		}
 	}
 
