@@ -147,7 +147,7 @@ public class TGAircraftFacade : MonoBehaviour
         missionCompleted
                                = false;
         isCockpitCamera        = false;
-        aircraftType           = (TGAircraftFacade.AircraftPadrao) TGAircraft.aircraft.aircraftInfo.aircraftType;
+        aircraftType           = (AircraftPadrao) TGAircraft.aircraft.aircraftInfo.aircraftType;
  
         MAX_POWER_REVERSE
                                = (aircraftType == AircraftPadrao.Cessna || aircraftType == AircraftPadrao.WW2 || aircraftType == AircraftPadrao.Helicopter) ? 0f : (-0.2f);
@@ -620,7 +620,7 @@ public static void setAutoSpeed(float value)
         time = TGStaticsAndTools.clamp(time, 0, 999);
 
         int hour                = (int) time;                     // discard decimals
-        int minutes             = (int) ((((float) time - (int) time) * 60));        // discard hours, and find possible minutes if hours has decimals
+        int minutes             = (int) (((time - (int) time) * 60));        // discard hours, and find possible minutes if hours has decimals
         String timeEta          = (hour>23) ? ("---") : (
                                 hour + ":" + (minutes < 10 ? "0" + minutes : minutes + ""));
         return timeEta;
