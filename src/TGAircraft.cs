@@ -209,10 +209,10 @@ public class TGAircraft : MonoBehaviour
 	 */
 	void AddColliderTags ()
 	{
-		MeshCollider[] aux = FindObjectsOfType (typeof(MeshCollider)) as MeshCollider[];
-		for (int i = 0; i < aux.Length; i++) {
-			if (aux [i].name.IndexOf ("COLLIDER") >= 0) {
-				aux [i].tag = "AIRPLANECOLLIDER";
+		MeshCollider[] meshColliders = FindObjectsOfType (typeof(MeshCollider)) as MeshCollider[];
+		for (int i = 0; i < meshColliders.Length; i++) {
+			if (meshColliders [i].name.IndexOf ("COLLIDER") >= 0) {
+				meshColliders [i].tag = "AIRPLANECOLLIDER";
 			}
 		}
 	}
@@ -302,7 +302,7 @@ public class TGAircraft : MonoBehaviour
 		windDirection += 270;	
 		windDirection = windDirection >= 360 ? windDirection - 360 : windDirection;
 
-		float mass = myBody.mass < 5000f ? 10 : 100;
+		float massFactor = myBody.mass < 5000f ? 10 : 100;
 		if (TGAircraftFacade.turbulence != 0f) {
 
 			multiplicador = TGAircraftFacade.turbulence;
@@ -322,8 +322,8 @@ public class TGAircraft : MonoBehaviour
 				float timeChange = (5 - TGAircraftFacade.turbulence) * 100;
 				nextTurbulence = (int)UnityEngine.Random.Range (timeChange, timeChange * 2f);
 				//changing direction
-				float cosDir = Mathf.Cos (0.0174532925f * angleTurbulence); 			//cos dir= x 
-				float sinDir = Mathf.Sin (0.0174532925f * angleTurbulence);				//sin dir = z 
+				float cosDir = Mathf.Cos (Mathf.Deg2Rad * angleTurbulence); 			//cos dir= x 
+				float sinDir = Mathf.Sin (Mathf.Deg2Rad * angleTurbulence);				//sin dir = z 
 
 
 
@@ -339,7 +339,7 @@ public class TGAircraft : MonoBehaviour
 				float localTurbulenceForce = TGAircraftFacade.altimeterAltitude < 20 ? turbulenceForce / 10 : turbulenceForce;
 				localTurbulenceForce *= lowMiltiplicador;
 				float lowMultiplicador2 = TGStaticsAndTools.clamp (TGAircraftFacade.altimeterAltitude / 30, 0, 1);
-				forceTurbulence = new Vector3 (cosDir * localTurbulenceForce, localTurbulenceForce * (turbulenceUp ? 1 : -1), sinDir * localTurbulenceForce) * mass * lowMultiplicador2;		
+				forceTurbulence = new Vector3 (cosDir * localTurbulenceForce, localTurbulenceForce * (turbulenceUp ? 1 : -1), sinDir * localTurbulenceForce) * massFactor * lowMultiplicador2;		
 
 
 			}
@@ -352,10 +352,10 @@ public class TGAircraft : MonoBehaviour
 		}
 
 		//WIND
-		float cosDirInimigo = Mathf.Cos (0.0174532925f * windDirection); 			//cos dir= x 
-		float sinDirInimigo = Mathf.Sin (0.0174532925f * windDirection);				//sin dir = z 
-		float val = IAS < 10 ? 0f : windSpeed;
-		Vector3 vectorWind = new Vector3 (cosDirInimigo * val, 0, sinDirInimigo * val) * mass;
+		float cosDirWind = Mathf.Cos (Mathf.Deg2Rad * windDirection); 			//cos dir= x 
+		float sinDirWind = Mathf.Sin (Mathf.Deg2Rad * windDirection);				//sin dir = z 
+		float appliedWindSpeed = IAS < 10 ? 0f : windSpeed;
+		Vector3 vectorWind = new Vector3 (cosDirWind * appliedWindSpeed, 0, sinDirWind * appliedWindSpeed) * massFactor;
 		myBody.AddForceAtPosition (vectorWind, TGAircraft.aircraftTransform.position);
 	}
 
@@ -438,9 +438,7 @@ public class TGAircraft : MonoBehaviour
 		Throttle = TGStaticsAndTools.clamp (Throttle, 0f, 1f);
 		Throttle = TGStaticsAndTools.snap (Throttle, ThrottleInput, m_ThrottleChangeSpeed);
 		Throttle = IAS < 30 ? Throttle < 0f ? 0f : Throttle : Throttle;
-		float asd = engineManager.engineOnMultiplier * (Throttle * m_MaxEnginePower);
-
-		EnginePower = asd;
+		EnginePower = engineManager.engineOnMultiplier * (Throttle * m_MaxEnginePower);
 	}
 
 	float multiplicador = 1f;
