@@ -34,25 +34,25 @@ public class TGEnginesManager:MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        TGAircraftCreator tmp = TGAircraft.aircraft.aircraftCreator;
+        TGAircraftCreator aircraftCreator = TGAircraft.aircraft.aircraftCreator;
         GameObject pointeraux = new GameObject("pointer");
         pointer = pointeraux.transform;
         pointer.parent = TGAircraft.aircraft.centerOfMass.transform;
         pointer.transform.localPosition = Vector3.zero;
         pointer.parent = TGAircraft.aircraftTransform;
-        audioState1 = tmp.soundStage1.GetComponent<AudioSource>();
-        audioState2 = tmp.soundStage2.GetComponent<AudioSource>();
-        audioWind = tmp.soundWindSounds.GetComponent<AudioSource>();
+        audioState1 = aircraftCreator.soundStage1.GetComponent<AudioSource>();
+        audioState2 = aircraftCreator.soundStage2.GetComponent<AudioSource>();
+        audioWind = aircraftCreator.soundWindSounds.GetComponent<AudioSource>();
         audioWind.Play();
         audioState1.Play();
         audioState2.Play();
-        var cam = cameras.GetComponentInChildren<TGGameCamera>();
-        if (cam)
+        var gameCamera = cameras.GetComponentInChildren<TGGameCamera>();
+        if (gameCamera)
         {
-            var c = cam.GetComponent<Camera>();
-            if (c)
+            var camera = gameCamera.GetComponent<Camera>();
+            if (camera)
             {
-                cameraPosition = c.transform;
+                cameraPosition = camera.transform;
             }
         }
        
