@@ -83,7 +83,7 @@ public class TGDestroyAircraft : MonoBehaviour
              
 
             flame =  TGStaticsAndTools.InstantiateAtZero(flamePrefab, transform);
-            flame.transform.position = TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor[UnityEngine.Random.Range(0,TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor.Length)].transform.position;
+            flame.transform.position = TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor[Random.Range(0,TGAircraft.aircraft.aircraftCreator.lstTurbinesVetor.Length)].transform.position;
             flame.transform.localEulerAngles=new Vector3(0,-180,0);
             
             TGAircraftFacade.setMissionFailed();
@@ -94,11 +94,11 @@ public class TGDestroyAircraft : MonoBehaviour
 
     private void createExplosions()
     {
-        var id = UnityEngine.Random.Range(0, colliders.Length);
+        var id = Random.Range(0, colliders.Length);
         if (meshFilters[id] != null)
         {
-            var e = TGStaticsAndTools.InstantiateAtZero(explosionPrefab, colliders[id]);
-            e.transform.position = colliders[id].TransformPoint(meshFilters[id].sharedMesh.vertices[UnityEngine.Random.Range(0, meshFilters[id].sharedMesh.vertices.Length)]);
+            var explosion = TGStaticsAndTools.InstantiateAtZero(explosionPrefab, colliders[id]);
+            explosion.transform.position = colliders[id].TransformPoint(meshFilters[id].sharedMesh.vertices[Random.Range(0, meshFilters[id].sharedMesh.vertices.Length)]);
         }
     }
 
