@@ -116,7 +116,7 @@ public class CameraFlyBy : AircraftCamera
             {
                 if (old == indice)
                 {
-                    indice = UnityEngine.Random.Range(0, lstPositionsDead.Length);
+                    indice = Random.Range(0, lstPositionsDead.Length);
                     if (indice != old) break;
                 }
             }
@@ -130,7 +130,7 @@ public class CameraFlyBy : AircraftCamera
             {
                 if (old == indice)
                 {
-                    indice = UnityEngine.Random.Range(0, lstPositions.Length);
+                    indice = Random.Range(0, lstPositions.Length);
                     if (indice != old) break;
                 }
             }

@@ -17,9 +17,9 @@ public class CameraOrbit : AircraftCamera {
 		if(mouseOrbit == null)mouseOrbit = GetComponent<TGMouseOrbit>();
 		mouseOrbit.enabled = false;
 		starting = true;
-		this.transform.localPosition += UnityEngine.Vector3.up * 3;
-		this.transform.localPosition += UnityEngine.Vector3.forward*mouseOrbit.distance;
-		this.transform.localPosition += UnityEngine.Vector3.right* (-mouseOrbit.distance / 6);
+		this.transform.localPosition += Vector3.up * 3;
+		this.transform.localPosition += Vector3.forward*mouseOrbit.distance;
+		this.transform.localPosition += Vector3.right* (-mouseOrbit.distance / 6);
 		translateY = 0.005f;
 		this.transform.LookAt(mouseOrbit.target);
 		Invoke("finishCamera",0.1f);
