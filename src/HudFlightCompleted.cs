@@ -70,14 +70,14 @@ public class HudFlightCompleted : MonoBehaviour
 
             if (TGGameManager.isFsMission)
             {
-                int currentFmanagementMission = PlayerPrefs.GetInt("LAST_FSMISSION_SELECTED");
-                if (currentFmanagementMission < 10 && currentFmanagementMission > 0)
+                int currentFsMission = PlayerPrefs.GetInt("LAST_FSMISSION_SELECTED");
+                if (currentFsMission < 10 && currentFsMission > 0)
                 {
-                    FlightNumber.text = "Flight 0" + currentFmanagementMission;
+                    FlightNumber.text = "Flight 0" + currentFsMission;
                 }
                 else
                 {
-                    FlightNumber.text = "Flight " + (currentFmanagementMission);
+                    FlightNumber.text = "Flight " + (currentFsMission);
                 }
             }
             else
@@ -114,7 +114,7 @@ public class HudFlightCompleted : MonoBehaviour
 
             TotalHours.text = TGGameManager.GetFormattedTime(TGGameManager.Instance.FlightHours, false);
 
-            if (BrilaNia.Social.GetUserHighScore().rank == System.Int32.MaxValue)
+            if (BrilaNia.Social.GetUserHighScore().rank == int.MaxValue)
             {
                 for (int i = 0; i < ObjsTodisableIfDisconnected.Length; i++)
                 {
