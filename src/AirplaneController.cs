@@ -68,8 +68,8 @@ public class AirplaneController : TGAircraftDependency
         aircraftRigidybody = new ArrayList();
         aircraftRigidybody.Add(gameObject.GetComponent<Rigidbody>());
 
-        Rigidbody[] aRigdBC = gameObject.GetComponentsInChildren<Rigidbody>();
-        for (int i = 0; i < aRigdBC.Length; i++) aircraftRigidybody.Add(aRigdBC[i]);
+        Rigidbody[] childRigidbodies = gameObject.GetComponentsInChildren<Rigidbody>();
+        for (int i = 0; i < childRigidbodies.Length; i++) aircraftRigidybody.Add(childRigidbodies[i]);
 
         TGAircraft.aircraft.spoilersOn = spoilersON;
 

@@ -14,10 +14,10 @@ public class CSACompass : TGAircraftDependency
 
 	void updateCompass()
 	{
-		var newMaking = TGAircraftFacade.aircraftTransform.eulerAngles.y;
-		newRotation.z = newMaking;
+		var heading = TGAircraftFacade.aircraftTransform.eulerAngles.y;
+		newRotation.z = heading;
 		compass.localEulerAngles = newRotation;
 
-		txtCompass.text = "H " + (int)newMaking;
+		txtCompass.text = "H " + (int)heading;
 	}
 }

@@ -69,8 +69,8 @@ public class FSInteligentMissiles : MonoBehaviour
             }
             if (bestTarget != null)
             {
-                float a = Vector3.Distance(bestTarget.transform.position, currentPosition);
-                if (a < 10000)
+                float targetDistance = Vector3.Distance(bestTarget.transform.position, currentPosition);
+                if (targetDistance < 10000)
                 {
                     return bestTarget;
                 }

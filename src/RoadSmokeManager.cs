@@ -15,8 +15,8 @@ public class RoadSmokeManager : MonoBehaviour {
         myY = transform.position.y;
         trailRender = GetComponent<TrailRenderer>();
 	    trailRender.startWidth = TGAircraft.aircraft.aircraftInfo.aircraftType == TGAircraftBuilder.AircraftPadrao.Jato ?1:0.25f;
-        float m = TGAircraft.aircraft.magnitudeRigidbody;
-        audioSource.volume = m >= 1 ? 1 : m;
+        float speed = TGAircraft.aircraft.magnitudeRigidbody;
+        audioSource.volume = speed >= 1 ? 1 : speed;
         audioSource.pitch = 0.8f + ((float)Random.Range(0, 4)/10f);
 
 	}
