@@ -49,10 +49,10 @@ public class TGParticleTurbine : MonoBehaviour
             var throttle = TGAircraftFacade.throttle;
             if (emiter!=null)
             {
-                var s = throttle * maxSize;
-                s = s <= 1 ? 1 : s;
-                ParticleSystem.MainModule emition = emiter.main;
-                emition.startSize = new ParticleSystem.MinMaxCurve(s);
+                var size = throttle * maxSize;
+                size = size <= 1 ? 1 : size;
+                ParticleSystem.MainModule mainModule = emiter.main;
+                mainModule.startSize = new ParticleSystem.MinMaxCurve(size);
             }
         }
     }
