@@ -131,7 +131,7 @@ public class TGLoadingScene : MonoBehaviour {
     void SelectAutomaticQuality() {
         // https://developer.oculus.com/blog/adding-graphic-quality-settings-to-your-unity-project/
 
-        int vram = (int)(SystemInfo.systemMemorySize - SystemInfo.graphicsMemorySize);
+        int vram = SystemInfo.systemMemorySize - SystemInfo.graphicsMemorySize;
         int cpus = Mathf.Clamp(SystemInfo.processorCount, 1, 4);
 
         Debug.Log("SystemInfo.systemMemorySize: " + SystemInfo.systemMemorySize);

@@ -42,8 +42,7 @@ public class TGRecGamePlay : MonoBehaviour
     }
     public bool RecordingAvailable()
     {
-        bool recordingAvailable = false;
-        return recordingAvailable;
+        return false;
     }
     void StartRecording()
     {
@@ -51,9 +50,7 @@ public class TGRecGamePlay : MonoBehaviour
     }
     public bool IsRecording()
     {
-        bool isRecording = false;
-
-        return isRecording;
+        return false;
     }
 
     public void StopRecording()
