@@ -10,10 +10,10 @@ public class AirplanesTypeManager : MonoBehaviour
 	
 	void Start ()
 	{
-		ParseMissionsFile ();	
+		ParseAirplanesFile ();	
 	}
 	
-	private void ParseMissionsFile ()
+	private void ParseAirplanesFile ()
 	{
 		string[] lines = airplanesTxtFile.text.Split ('\n');
 		

@@ -132,16 +132,16 @@ public class FlightMission
             {
                 GAME_DISTANCE = GetLineValue(line);
                 CASH_REWARD = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) * cashMultiplier).ToString("n2");
-                int maxAltitude = 0;
+                int maxDistance = 0;
                 for (int i = 0; i < TGInApps.INAPPS.Length; i++)
                 {
                     if (TGInApps.INAPPS[i].bundle == BUNDLE)
                     {
-                        maxAltitude = TGInApps.INAPPS[i].customData.maxdistance;
+                        maxDistance = TGInApps.INAPPS[i].customData.maxdistance;
                         break;
                     }
                 }
-                float time = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000f) / (150f + (maxAltitude * 50f)) * 1.852f;
+                float time = (float.Parse(GAME_DISTANCE, CultureInfo.InvariantCulture) / 1000f) / (150f + (maxDistance * 50f)) * 1.852f;
                 TIME_REWARD = TGGameManager.GetFormattedTime(time, false);
             }
         }

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class HUDComSet : MonoBehaviour {
 
-    public static int idCameraSet;
+    public static int idComSet;
 
     public int id;
     public Image clicked;
@@ -12,7 +12,7 @@ public class HUDComSet : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        id = idCameraSet++;
+        id = idComSet++;
         changeState();
     }
 

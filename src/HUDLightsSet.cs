@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class HUDLightsSet : MonoBehaviour {
-    public static int idCameraSet;
+    public static int idLightsSet;
 
     public int id;
     public TGAircraftFacade.Lights light;
@@ -11,7 +11,7 @@ public class HUDLightsSet : MonoBehaviour {
 
 
     void Start() {
-        id = idCameraSet++;
+        id = idLightsSet++;
         changeState();
     }
 

@@ -34,7 +34,7 @@ public class Helicopter : MonoBehaviour
     /// <summary>
     /// Retorna a Velocidade da Aeronave em Movimento Horizontal em "m/s".
     /// </summary>
-    public float GetAirspeedKnots()
+    public float GetAirspeed()
     {
         return (chopper != null && chopper.myBody != null ? new Vector3(chopper.myBody.velocity.x, 0, chopper.myBody.velocity.z).magnitude : 0);
     }
